@@ -1,0 +1,9 @@
+/// <summary>
+/// Adds nothing to the base sorcery; the cast is only the base attack.
+/// </summary>
+public class EssenceOfNature: Sorcery
+{
+    public EssenceOfNature() : base()
+    {
+    }
+}
