@@ -1,0 +1,10 @@
+// Stand-in for the Unity project's scene list: registers every scene builder of host/, one line each.
+using UnityEngine;
+
+public static class Scenes
+{
+    public static void RegisterAll()
+    {
+        EngineHost.RegisterScene("Init", InitScene.Build);
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for NGUI's input side: UIEventListener, UICamera.Notify and NGUITools.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+
+    public VoidDelegate onClick;
+
+    void OnClick() { if (onClick != null) onClick(gameObject); }
+
+    public static UIEventListener Get(GameObject go)
+    {
+        UIEventListener l = go.GetComponent<UIEventListener>();
+        return l != null ? l : go.AddComponent<UIEventListener>();
+    }
+}
+
+public class UICamera : MonoBehaviour
+{
+    // Sends the message to every script of an active object, as SendMessage does.
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj);
+    }
+}
+
+public static class NGUITools
+{
+    public static void DestroyChildren(this Transform t)
+    {
+        foreach (Transform child in t) Object.Destroy(child.gameObject);
+    }
+}

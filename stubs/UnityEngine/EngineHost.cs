@@ -1,0 +1,103 @@
+// Stand-in only (no Unity counterpart): what the host and the tests use to build scenes, run frames, click and read the screen.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        const int QuietFrames = 30;
+        static long s_printed;
+
+        // The text screen; tests may swap it for a StringWriter.
+        public static TextWriter Output { get; set; } = Console.Out;
+
+        // Exceptions thrown by scripts' messages and coroutines (Unity logs them and goes on).
+        public static readonly List<Exception> Exceptions = new List<Exception>();
+
+        // Extra "still busy" tests for RunUntilIdle (NGUI's tweens register here); kept across Reset.
+        public static readonly List<Func<bool>> BusyChecks = new List<Func<bool>>();
+
+        public static void Print(string line)
+        {
+            s_printed++;
+            Output.WriteLine(line.Replace("\r", "").Replace("\n", "\\n"));
+        }
+
+        // Prints "[kind] path: value" for an object of the scene (not for prefabs).
+        public static void Show(Component c, string kind, string value)
+        {
+            if (c.gameObject != null && Engine.InScene(c.gameObject)) Print("[" + kind + "] " + Engine.PathOf(c.gameObject) + ": " + value);
+        }
+
+        public static string PathOf(GameObject go) { return Engine.PathOf(go); }
+
+        public static float Time { get { return (float)Engine.s_time; } }
+
+        public static void RegisterScene(string name, Action build) { Engine.s_scenes[name] = build; }
+
+        public static void RegisterPrefab(string path, Func<GameObject> build)
+        {
+            Engine.s_prefabBuilders[path] = build;
+            Engine.s_prefabs.Remove(path);
+        }
+
+        public static void LoadScene(string name) { Engine.LoadSceneNow(name); }
+
+        public static void Step() { Engine.Frame(); }
+
+        // Runs frames until nothing has been pending or printed for a second, or maxSeconds have passed; true if idle.
+        public static bool RunUntilIdle(float maxSeconds)
+        {
+            double end = Engine.s_time + maxSeconds - 1e-6;
+            int quiet = 0;
+            while (Engine.s_time < end)
+            {
+                long printed = s_printed;
+                Engine.Frame();
+                if (Engine.Pending() || printed != s_printed) quiet = 0;
+                else if (++quiet >= QuietFrames) return true;
+            }
+            return false;
+        }
+
+        public static void Wait(float seconds)
+        {
+            int frames = (int)Math.Ceiling(seconds / Engine.Step - 1e-6);
+            for (int i = 0; i < frames; i++) Engine.Frame();
+        }
+
+        // Finds an active object by its path from a scene root (or below any root) and clicks it as NGUI would.
+        public static bool Click(string path)
+        {
+            GameObject go = FindActive(path);
+            if (go == null) { Print("[click] " + path + ": not found"); return false; }
+            Collider2D col = go.GetComponent<Collider2D>();
+            if (col != null && !col.enabled) { Print("[click] " + path + ": disabled"); return false; }
+            Print("[click] " + path);
+            go.SendMessage("OnClick", null);
+            return true;
+        }
+
+        public static GameObject FindActive(string path)
+        {
+            string p = path.Trim('/');
+            int slash = p.IndexOf('/');
+            string first = slash < 0 ? p : p.Substring(0, slash), rest = slash < 0 ? "" : p.Substring(slash + 1);
+            foreach (GameObject root in Engine.s_roots.ToArray())
+                if (root.name == first && Active(root.transform.Find(rest))) return root.transform.Find(rest).gameObject;
+            foreach (GameObject root in Engine.s_roots.ToArray())
+                if (Active(root.transform.Find(p))) return root.transform.Find(p).gameObject;
+            return null;
+        }
+
+        static bool Active(Transform t) { return t != null && t.gameObject.activeInHierarchy; }
+
+        public static void Reset()
+        {
+            Engine.Reset();
+            Exceptions.Clear();
+        }
+    }
+}
