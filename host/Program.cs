@@ -28,7 +28,7 @@ public static class Program
             string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
             if (cmd == "quit") { EngineHost.Print("[host] quit"); return 0; }
             if (cmd == "click") EngineHost.Click(arg);
-            else if (cmd == "wait" && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float secs)) EngineHost.Wait(secs);
+            else if (cmd == "wait" && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float secs)) { EngineHost.Print("[wait] " + arg); EngineHost.Wait(secs); }
             else { EngineHost.Print("[host] unknown command: " + line); continue; }
             EngineHost.RunUntilIdle(CommandBound);
         }

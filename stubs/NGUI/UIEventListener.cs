@@ -27,8 +27,16 @@ public class UICamera : MonoBehaviour
 
 public static class NGUITools
 {
+    // Children leave at once (the parent's count drops now), and are destroyed at the end of the frame.
     public static void DestroyChildren(this Transform t)
     {
-        foreach (Transform child in t) Object.Destroy(child.gameObject);
+        bool active = t.gameObject.activeInHierarchy;
+        for (int i = t.childCount; i-- > 0;)
+        {
+            Transform child = t.GetChild(i);
+            if (!active) { Object.DestroyImmediate(child.gameObject); continue; }
+            child.parent = null;
+            Object.Destroy(child.gameObject);
+        }
     }
 }

@@ -20,6 +20,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_assets = new List<GameObject>();
         static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
 
+        static readonly HashSet<string> s_reported = new HashSet<string>();
         internal static double s_time;
         internal static int s_frame;
         internal static int s_suspend;
@@ -61,7 +62,9 @@ namespace UnityEngine
         internal static void Report(Component c, string where, Exception e)
         {
             EngineHost.Exceptions.Add(e);
-            EngineHost.Print("[exception] " + c.GetType().Name + "." + where + ": " + e.GetType().Name + ": " + e.Message);
+            string line = "[exception] " + c.GetType().Name + "." + where + ": " + e.GetType().Name + ": " + e.Message;
+            if (!s_reported.Add(line)) return;
+            EngineHost.Print(line);
             Console.Error.WriteLine(e);
         }
 
@@ -298,16 +301,15 @@ namespace UnityEngine
             return go;
         }
 
-        internal static void UnloadScene()
+        internal static void UnloadScene(bool all)
         {
-            foreach (GameObject root in s_roots.ToArray()) DestroyNow(root);
-            s_roots.Clear();
+            foreach (GameObject root in s_roots.ToArray()) if (all || !root.m_keepOnLoad) DestroyNow(root);
             s_coroutines.RemoveAll(co => co.m_done);
         }
 
         internal static void LoadSceneNow(string name)
         {
-            UnloadScene();
+            UnloadScene(false);
             s_sceneName = name;
             bool known = s_scenes.TryGetValue(name, out Action build);
             EngineHost.Print("[scene] " + name + (known ? "" : ": unknown, empty scene"));
@@ -372,13 +374,15 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            UnloadScene();
+            UnloadScene(true);
+            s_roots.Clear();
             foreach (GameObject a in s_assets.ToArray()) DestroyNow(a);
             s_assets.Clear();
             s_coroutines.Clear();
             s_destroyQueue.Clear();
             s_awakeQueue.Clear();
             s_scenes.Clear();
+            s_reported.Clear();
             s_prefabBuilders.Clear();
             s_prefabs.Clear();
             s_time = 0;

@@ -13,7 +13,7 @@ namespace UnityEngine
         // The text screen; tests may swap it for a StringWriter.
         public static TextWriter Output { get; set; } = Console.Out;
 
-        // Exceptions thrown by scripts' messages and coroutines (Unity logs them and goes on).
+        // Exceptions thrown by scripts' messages and coroutines (Unity logs them and goes on; a repeated one prints once).
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
         // Extra "still busy" tests for RunUntilIdle (NGUI's tweens register here); kept across Reset.
@@ -32,8 +32,6 @@ namespace UnityEngine
         }
 
         public static string PathOf(GameObject go) { return Engine.PathOf(go); }
-
-        public static float Time { get { return (float)Engine.s_time; } }
 
         public static void RegisterScene(string name, Action build) { Engine.s_scenes[name] = build; }
 

@@ -45,6 +45,18 @@ namespace UnityEngine
             Engine.QueueDestroy(obj);
         }
 
+        public static void DestroyImmediate(Object obj)
+        {
+            if (!IsNull(obj)) Engine.DestroyNow(obj);
+        }
+
+        // The object's root survives scene loads.
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.m_keepOnLoad = true;
+        }
+
         public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
