@@ -1,0 +1,7 @@
+/// <summary>
+/// The background music tracks.
+/// </summary>
+public enum BGMusicIndex
+{
+        PrologueScreen
+}

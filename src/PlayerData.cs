@@ -1,0 +1,48 @@
+using System;
+using Newtonsoft.Json;
+
+/// <summary>
+/// A player's account as the server sends it.
+/// </summary>
+public class PlayerData
+{
+        public uint m_playerID;
+        public Guid m_guid;
+        public string m_uid;
+        public PlatformInfo m_platformInfo;
+
+        [JsonIgnore]
+        public uint PlayerID { get { return m_playerID; } }
+
+        [JsonIgnore]
+        public Guid PlayerGuid { get { return m_guid; } }
+
+        // The device the account was last used on.
+        [JsonIgnore]
+        public string PlayerUid { get { return m_uid; } set { m_uid = value; } }
+
+        [JsonIgnore]
+        public PlatformInfo PlatformInfo { get { return m_platformInfo; } }
+
+        /// <summary>
+        /// Returns true when the platform info changed, so that it must be sent to the server.
+        /// </summary>
+        public bool SetPlatformInfo(PlatformInfo.Platform platform, string deviceModel, string operatingSystem, bool notification, Settings.Language language)
+        {
+                if(m_platformInfo != null
+                   && m_platformInfo.m_platform == platform
+                   && m_platformInfo.m_deviceModel == deviceModel
+                   && m_platformInfo.m_operatingSystem == operatingSystem
+                   && m_platformInfo.m_notification == notification
+                   && m_platformInfo.m_language == language)
+                        return false;
+
+                m_platformInfo = new PlatformInfo();
+                m_platformInfo.m_platform = platform;
+                m_platformInfo.m_deviceModel = deviceModel;
+                m_platformInfo.m_operatingSystem = operatingSystem;
+                m_platformInfo.m_notification = notification;
+                m_platformInfo.m_language = language;
+                return true;
+        }
+}
