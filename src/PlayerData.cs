@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Newtonsoft.Json;
 
 /// <summary>
@@ -10,6 +11,8 @@ public class PlayerData
         public Guid m_guid;
         public string m_uid;
         public PlatformInfo m_platformInfo;
+        // The ids of the stages the player has won.
+        public List<int> m_completedStages = new List<int>();
 
         [JsonIgnore]
         public uint PlayerID { get { return m_playerID; } }

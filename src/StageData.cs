@@ -20,4 +20,32 @@ public class StageData
     /// </summary>
     [JsonIgnore]
     public ChapterData m_chapter;
+
+    /// <summary>
+    /// Has the player won this stage. With orLater, a won later stage of its chapter counts
+    /// too, since the stages of a chapter are played in order.
+    /// </summary>
+    public bool GetCompleted(PlayerData player, bool orLater)
+    {
+        if (player == null)
+        {
+            return false;
+        }
+        if (player.m_completedStages.Contains(m_id))
+        {
+            return true;
+        }
+        if (!orLater || m_chapter == null)
+        {
+            return false;
+        }
+        for (int i = m_chapter.m_stageList.IndexOf(this) + 1; i < m_chapter.m_stageList.Count; i++)
+        {
+            if (player.m_completedStages.Contains(m_chapter.m_stageList[i].m_id))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
 }
