@@ -6,6 +6,5 @@ public static class Scenes
     public static void RegisterAll()
     {
         EngineHost.RegisterScene("Init", InitScene.Build);
-        InitScene.RegisterPrefabs();
     }
 }
