@@ -1,10 +1,19 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Battle helpers: response and numeric-type tests, and walking the casters.
+/// Facts fixed when the game is built, and battle helpers: response and numeric-type tests, and
+/// walking the casters.
 /// </summary>
 public static class Macro
 {
+    /// <summary>
+    /// The platform this build is made for: a desktop build.
+    /// </summary>
+    public static PlatformInfo.Platform GetPlatformType()
+    {
+        return PlatformInfo.Platform.Standalone;
+    }
+
     public const int OK_RESULT = (int)Response.R_OK;
 
     public static bool IsResponseOK(Response response)
