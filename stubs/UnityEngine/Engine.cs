@@ -250,13 +250,15 @@ namespace UnityEngine
         }
 
         // A shallow copy of the script's own fields; references into the copied tree point to the copies.
+        // Lists and arrays are copied; delegates, dictionaries and sets are not serialized in Unity, so the copy keeps its own.
         static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
         {
             for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-                    f.SetValue(dst, Remap(f.GetValue(src), map));
+                    object v = f.GetValue(src);
+                    if (v is Delegate || v is IDictionary || (v != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(HashSet<>))) continue;
+                    f.SetValue(dst, Remap(v, map));
                 }
         }
 
