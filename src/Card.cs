@@ -16,6 +16,8 @@ public abstract class Card : BattleObject
     // The caster whose deck the card came from; its pile and library take the card back.
     public Caster m_owner;
     private bool m_terminated = false;
+    // The passives working while the card is on the ground, by ability.
+    private Dictionary<CardAbility, CardPassive> m_passives = new Dictionary<CardAbility, CardPassive>();
 
     public Card()
     {
@@ -602,6 +604,15 @@ public abstract class Card : BattleObject
         }
         m_terminated = true;
         OnTerminate();
+    }
+
+    /// <summary>
+    /// Also starts or stops the passives, whose working state the UI shows.
+    /// </summary>
+    public override void InvalidateUIStatus()
+    {
+        CardPassive.Update(this, m_activated ? CalcAbility() : CardAbility.CA_None, m_passives);
+        base.InvalidateUIStatus();
     }
 
     // ---- AI hooks
