@@ -7,5 +7,6 @@ public static class Scenes
     {
         EngineHost.RegisterScene("Init", InitScene.Build);
         EngineHost.RegisterScene("Main", MainScene.Build);
+        EngineHost.RegisterScene("Battle", BattleScene.Build);
     }
 }

@@ -1,9 +1,14 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The root of the Battle and Tutorial scenes.
+/// The root of the Battle and Tutorial scenes. It builds the battle of MainGameRoot.s_gameData's
+/// stage and seed, shows each caster's HUD and the cards in hands and on grounds, lets the AI play
+/// the rivals (and the player while auto combat is on), records every use as a step for recovery,
+/// replays MainGameRoot.s_recoverStep, shows the winner and goes back to the Main scene.
 /// </summary>
 public class BattleRoot : MonoBehaviour
 {
@@ -28,5 +33,415 @@ public class BattleRoot : MonoBehaviour
                 string path = MainGameRoot.GetStepBackupPath();
                 if(File.Exists(path))
                         File.Delete(path);
+        }
+
+        // Seconds between the AI's uses, and before leaving a finished battle.
+        public const float AI_STEP_TIME = 0.5f;
+        public const float END_WAIT_TIME = 2f;
+
+        public static BattleHandler s_battleHandler = null;
+        public static BattleRoot This { get; private set; }
+
+        private static Dictionary<Caster, GameObject> s_casterInfo = new Dictionary<Caster, GameObject>();
+        private static Dictionary<Card, Sprite_Card> s_cardScripts = new Dictionary<Card, Sprite_Card>();
+
+        private StepData m_stepData;
+        private Caster m_player;
+        private bool m_autoCombat = false;
+        private bool m_finished = false;
+
+        /// <summary>
+        /// The HUD object of a caster (life, mana, action, library count, SCT anchors).
+        /// </summary>
+        public static GameObject GetCasterInfo(Caster caster)
+        {
+                GameObject go;
+                return s_casterInfo.TryGetValue(caster, out go) ? go : null;
+        }
+
+        /// <summary>
+        /// The view of a card; null when the card is not shown.
+        /// </summary>
+        public static Sprite_Card GetScript(Card card)
+        {
+                Sprite_Card script;
+                return s_cardScripts.TryGetValue(card, out script) ? script : null;
+        }
+
+        /// <summary>
+        /// Builds the battle of a stage as the Battle scene does: a team for each side, each caster
+        /// with its start values and deck (the player's slot with the current character's deck when
+        /// it has one), the seeded RNG, then the first turn.
+        /// </summary>
+        public static BattleHandler BuildBattle(StageData stage, int seed, PlayerData player)
+        {
+                BattleHandler handler = new BattleHandler();
+                handler.m_battleController.SetSeed(seed);
+                Team ally = handler.m_battle.AddTeam(Team.TeamID.TID_Ally);
+                Team enemy = handler.m_battle.AddTeam(Team.TeamID.TID_Enemy);
+
+                CharacterData character = (player != null) ? player.GetCurrentCharacter() : null;
+                foreach(StageCasterData data in stage.m_casters)
+                {
+                        string name = data.m_name;
+                        List<int> deck = data.m_deck;
+                        if(data.m_isPlayer && character != null && character.m_deck.Count > 0)
+                        {
+                                deck = character.m_deck;
+                                if(!string.IsNullOrEmpty(character.Nickname))
+                                        name = character.Nickname;
+                        }
+                        Caster caster = new Caster(name, data.m_life, data.m_mana, data.m_action);
+                        caster.m_autoCombat = !data.m_isPlayer;
+                        (data.m_team == 0 ? ally : enemy).AddCaster(caster);
+                        foreach(int id in deck)
+                        {
+                                Card card = DB_Card.CreateCard(id);
+                                if(card != null)
+                                        caster.AddNewCard(card, caster.m_library);
+                        }
+                }
+                handler.m_battleController.StartBattle();
+                return handler;
+        }
+
+        /// <summary>
+        /// The caster of the player's slot.
+        /// </summary>
+        public static Caster FindPlayer(BattleHandler handler, StageData stage)
+        {
+                List<Caster> casters = new List<Caster>();
+                foreach(Team team in handler.m_battle.m_teams)
+                        casters.AddRange(team.m_casters);
+                int[] teamIndex = new int[2];
+                foreach(StageCasterData data in stage.m_casters)
+                {
+                        Team team = handler.m_battle.m_teams[data.m_team == 0 ? 0 : 1];
+                        Caster caster = team.m_casters[teamIndex[data.m_team == 0 ? 0 : 1]++];
+                        if(data.m_isPlayer)
+                                return caster;
+                }
+                return null;
+        }
+
+        /// <summary>
+        /// Plays one step: the current caster uses the card at that hand index. The step must be
+        /// the current caster's.
+        /// </summary>
+        public static Response ApplyStep(BattleHandler handler, int[] step)
+        {
+                BattleController controller = handler.m_battleController;
+                if(step == null || step.Length < 2 || controller.m_currentCaster == null
+                   || controller.GetCasters().IndexOf(controller.m_currentCaster) != step[0])
+                        return Response.R_UNAVAILABLE;
+                return controller.UseCard(step[1]);
+        }
+
+        void Awake()
+        {
+                This = this;
+                s_casterInfo.Clear();
+                s_cardScripts.Clear();
+        }
+
+        void OnDestroy()
+        {
+                if(This == this)
+                {
+                        This = null;
+                        s_battleHandler = null;
+                }
+        }
+
+        void Start()
+        {
+                GameData gameData = MainGameRoot.s_gameData;
+                StageData stage = null;
+                if(gameData == null || DB_Level.s_stageDataMap == null || !DB_Level.s_stageDataMap.TryGetValue(gameData.m_stageID, out stage))
+                {
+                        Debug.LogError("No stage to battle");
+                        MainGameRoot.LoadScene("Main");
+                        return;
+                }
+                m_autoCombat = false;
+
+                s_battleHandler = BuildBattle(stage, gameData.m_seed, MainGameRoot.s_playerData);
+                m_player = FindPlayer(s_battleHandler, stage);
+                BuildViews();
+                RegisterObservers();
+
+                m_stepData = new StepData();
+                m_stepData.m_seed = gameData.m_seed;
+                m_stepData.m_stageID = gameData.m_stageID;
+                m_stepData.m_gameData = gameData;
+
+                // Recovery: the recorded steps are played again from the same seed.
+                if(MainGameRoot.s_recoverStep != null)
+                {
+                        Debug.Log("Recovering " + MainGameRoot.s_recoverStep.Count + " steps");
+                        foreach(int[] step in MainGameRoot.s_recoverStep)
+                        {
+                                if(ApplyStep(s_battleHandler, step) == Response.R_UNAVAILABLE)
+                                        break;
+                                m_stepData.m_steps.Add(step);
+                        }
+                        MainGameRoot.s_recoverStep = null;
+                }
+                SaveSteps();
+                RefreshAll();
+                if(s_battleHandler.m_battleController.m_currentCaster != null)
+                        Debug.Log("Round " + s_battleHandler.m_battleController.m_round + ": " + s_battleHandler.m_battleController.m_currentCaster.m_name + "'s turn");
+
+                Transform auto = transform.root.Find("AutoButton");
+                if(auto != null)
+                        UIEventListener.Get(auto.gameObject).onClick = OnAutoClicked;
+
+                StartCoroutine(RunBattle());
+        }
+
+        private void OnAutoClicked(GameObject go)
+        {
+                if(MainGameRoot.s_lockAutoCombat)
+                {
+                        Debug.Log("Auto combat is locked in this stage");
+                        return;
+                }
+                m_autoCombat = !m_autoCombat;
+                Debug.Log("Auto combat " + (m_autoCombat ? "on" : "off"));
+        }
+
+        /// <summary>
+        /// Is the current caster played by the AI.
+        /// </summary>
+        private bool IsAITurn()
+        {
+                Caster current = s_battleHandler.m_battleController.m_currentCaster;
+                if(current == null)
+                        return false;
+                if(current == m_player)
+                        return m_autoCombat && !MainGameRoot.s_lockAutoCombat;
+                return current.m_autoCombat;
+        }
+
+        private IEnumerator RunBattle()
+        {
+                BattleController controller = s_battleHandler.m_battleController;
+                while(!controller.m_ended)
+                {
+                        if(IsAITurn())
+                        {
+                                yield return new WaitForSeconds(AI_STEP_TIME);
+                                Caster current = controller.m_currentCaster;
+                                int index = current.m_aiWatcher.ChooseCard();
+                                DoStep(new int[] { controller.GetCasters().IndexOf(current), Math.Max(index, 0) });
+                        }
+                        else
+                        {
+                                yield return null;
+                        }
+                }
+                yield return StartCoroutine(EndBattle());
+        }
+
+        /// <summary>
+        /// The player uses a card of the hand on the player's turn.
+        /// </summary>
+        public void PlayerUse(Card card)
+        {
+                BattleController controller = s_battleHandler.m_battleController;
+                if(controller.m_ended || controller.m_currentCaster != m_player || IsAITurn())
+                        return;
+                int index = new List<Card>(m_player.m_hand.m_cards).IndexOf(card);
+                if(index < 0)
+                        return;
+                DoStep(new int[] { controller.GetCasters().IndexOf(m_player), index });
+        }
+
+        private void DoStep(int[] step)
+        {
+                // Only steps that were played are recorded.
+                if(ApplyStep(s_battleHandler, step) != Response.R_UNAVAILABLE)
+                {
+                        m_stepData.m_steps.Add(step);
+                        SaveSteps();
+                }
+                RefreshAll();
+        }
+
+        private void SaveSteps()
+        {
+                if(!m_finished)
+                        IOExtensions.SaveJsonData(MainGameRoot.GetStepBackupPath(), m_stepData);
+        }
+
+        private IEnumerator EndBattle()
+        {
+                m_finished = true;
+                ClearBattleSteps();
+                BattleController controller = s_battleHandler.m_battleController;
+                bool won = controller.m_winner != null && m_player != null && controller.m_winner == m_player.m_team;
+                SetLabel(transform.root, "Result", won ? "Victory" : "Defeat");
+                if(won && MainGameRoot.s_playerData != null && !MainGameRoot.s_playerData.m_completedStages.Contains(m_stepData.m_stageID))
+                        MainGameRoot.s_playerData.m_completedStages.Add(m_stepData.m_stageID);
+                yield return new WaitForSeconds(END_WAIT_TIME);
+                MainGameRoot.s_gameData = null;
+                MainGameRoot.LoadScene("Main");
+        }
+
+        // ---- views
+
+        private void BuildViews()
+        {
+                Transform infoRoot = GameObject.Find("CasterInfo").transform;
+                Transform board = GameObject.Find("Board").transform;
+                GameObject hudPrefab = Resources.Load("Prefabs/Battle/CasterInfo") as GameObject;
+                int allies = 0, enemies = 0;
+                foreach(Caster caster in s_battleHandler.m_battleController.GetCasters())
+                {
+                        string name = (caster == m_player) ? "Icon_Player"
+                                : (caster.m_team.m_teamID == Team.TeamID.TID_Ally) ? "Icon_Ally" + (allies++) : "Icon_Enemy" + (enemies++);
+                        GameObject hud = Instantiate(hudPrefab, infoRoot);
+                        hud.name = name;
+                        s_casterInfo[caster] = hud;
+                        SetLabel(hud.transform, "Name", caster.m_name);
+
+                        GameObject area = new GameObject(name);
+                        area.transform.SetParent(board, false);
+                        new GameObject("Hand").transform.SetParent(area.transform, false);
+                        new GameObject("Ground").transform.SetParent(area.transform, false);
+                }
+        }
+
+        private void RegisterObservers()
+        {
+                s_battleHandler.m_onInvalidateUI = OnInvalidate;
+                s_battleHandler.RegisterSilentEvent(BattleEventType.BE_AfterChangePlace, this, OnCardMoved);
+                s_battleHandler.RegisterSilentEvent(BattleEventType.BE_PostPlay, this, OnCardUsed);
+                s_battleHandler.RegisterSilentEvent(BattleEventType.BE_PostDead, this, OnCasterDead);
+                s_battleHandler.RegisterSilentEvent(BattleEventType.BE_PostBeginTurn, this, OnTurnBegun);
+        }
+
+        private void OnInvalidate(BattleObject battleObject)
+        {
+                Caster caster = battleObject as Caster;
+                Card card = battleObject as Card;
+                if(caster != null)
+                        RefreshCaster(caster);
+                else if(card != null && GetScript(card) != null)
+                        GetScript(card).Refresh();
+        }
+
+        private void OnCardMoved(BattleObject invoker, BattleEventDesc eventDesc, Response response, object data)
+        {
+                BattleEventDesc_PlaceChange desc = (BattleEventDesc_PlaceChange)eventDesc;
+                Card card = invoker as Card;
+                if(card == null)
+                        return;
+                Place place = card.GetPlace();
+                RefreshPlace(desc.m_origPlace);
+                if(place != null && place != desc.m_origPlace)
+                        RefreshPlace(place);
+                RefreshCaster(desc.m_origPlace.GetCaster());
+                if(place != null)
+                        RefreshCaster(place.GetCaster());
+        }
+
+        private void OnCardUsed(BattleObject invoker, BattleEventDesc eventDesc, Response response, object data)
+        {
+                BattleEventDesc_CardUsing desc = (BattleEventDesc_CardUsing)eventDesc;
+                Caster caster = invoker as Caster;
+                Debug.Log(caster.m_name + (desc.m_isCast ? " casts " : " cycles ") + desc.m_usedCard.GetProperty().m_name
+                          + (Macro.IsResponseOK(response) ? "" : " (failed)"));
+        }
+
+        private void OnCasterDead(BattleObject invoker, BattleEventDesc eventDesc, Response response, object data)
+        {
+                Debug.Log(((Caster)invoker).m_name + " is defeated");
+        }
+
+        private void OnTurnBegun(BattleObject invoker, BattleEventDesc eventDesc, Response response, object data)
+        {
+                Debug.Log("Round " + s_battleHandler.m_battleController.m_round + ": " + ((Caster)invoker).m_name + "'s turn");
+        }
+
+        private void RefreshAll()
+        {
+                foreach(Caster caster in s_battleHandler.m_battleController.GetCasters())
+                {
+                        RefreshCaster(caster);
+                        RefreshPlace(caster.m_hand);
+                        RefreshPlace(caster.m_ground);
+                }
+        }
+
+        private void RefreshCaster(Caster caster)
+        {
+                GameObject hud = GetCasterInfo(caster);
+                if(hud == null)
+                        return;
+                SetLabel(hud.transform, "Life/Text", Utils.RoundToInt(caster.m_life).ToString());
+                SetLabel(hud.transform, "Mana/Text", Utils.RoundToInt(caster.m_mana).ToString());
+                SetLabel(hud.transform, "Action/Text", Utils.RoundToInt(caster.m_action).ToString());
+                SetLabel(hud.transform, "Count", caster.m_library.m_cards.Count.ToString());
+                SetLabel(hud.transform, "Icon_Pile/Count", caster.m_pile.m_cards.Count.ToString());
+                SetLabel(hud.transform, "Icon_Nether/Count", caster.m_nether.m_cards.Count.ToString());
+                SetLabel(hud.transform, "Status", caster.m_dead ? "Dead"
+                        : caster.CheckHasStatus(CasterStatus.CS_FREEZE) ? "Frozen " + caster.GetCasterStatusRemainTurns(CasterStatus.CS_FREEZE) : "");
+        }
+
+        /// <summary>
+        /// Shows the cards of a hand or ground, named Card0, Card1... in order; the rivals' hands stay
+        /// hidden, and cards elsewhere have no view.
+        /// </summary>
+        private void RefreshPlace(Place place)
+        {
+                Caster caster = place.GetCaster();
+                GameObject hud = GetCasterInfo(caster);
+                if(hud == null)
+                        return;
+                bool shown = place.m_placeID == BattlePlace.BP_Ground || (place.m_placeID == BattlePlace.BP_Hand && caster == m_player);
+                Transform area = GameObject.Find("Board").transform.Find(hud.name + "/" + (place.m_placeID == BattlePlace.BP_Hand ? "Hand" : "Ground"));
+
+                if(area == null)
+                        return;
+                GameObject cardPrefab = Resources.Load("Prefabs/Battle/Card") as GameObject;
+                int index = 0;
+                foreach(Card card in place.m_cards)
+                {
+                        if(!shown)
+                                break;
+                        Sprite_Card script = GetScript(card);
+                        if(script == null)
+                        {
+                                GameObject go = Instantiate(cardPrefab, area);
+                                script = go.GetComponent<Sprite_Card>();
+                                s_cardScripts[card] = script;
+                        }
+                        else if(script.transform.parent != area)
+                        {
+                                script.transform.SetParent(area, false);
+                        }
+                        script.gameObject.name = "Card" + (index++);
+                        script.SetCard(card);
+                }
+                // views still under this area whose card is no longer here
+                for(int i = area.childCount - 1; i >= 0; --i)
+                {
+                        Sprite_Card script = area.GetChild(i).GetComponent<Sprite_Card>();
+                        if(script != null && (!shown || script.m_card.GetPlace() != place))
+                        {
+                                s_cardScripts.Remove(script.m_card);
+                                script.transform.SetParent(null, false);
+                                Destroy(script.gameObject);
+                        }
+                }
+        }
+
+        private static void SetLabel(Transform parent, string path, string text)
+        {
+                Transform t = parent.Find(path);
+                UILabel label = (t != null) ? t.GetComponent<UILabel>() : null;
+                if(label != null)
+                        label.text = text;
         }
 }

@@ -191,7 +191,7 @@ public abstract class Card : BattleObject
         else
         {
             caster.LoseActionBy(this, caster.CalcActionCost());
-            response = Response.R_UNAVAILABLE;
+            response = Response.R_FAILED;
             ToNetherDirectly(caster);
         }
 

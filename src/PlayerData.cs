@@ -13,6 +13,9 @@ public class PlayerData
         public PlatformInfo m_platformInfo;
         // The ids of the stages the player has won.
         public List<int> m_completedStages = new List<int>();
+        // The player's characters and the one that goes into battle.
+        public List<CharacterData> m_characters = new List<CharacterData>();
+        public short m_currentCharacterID;
 
         [JsonIgnore]
         public uint PlayerID { get { return m_playerID; } }
@@ -47,5 +50,16 @@ public class PlayerData
                 m_platformInfo.m_notification = notification;
                 m_platformInfo.m_language = language;
                 return true;
+        }
+
+        /// <summary>
+        /// The character that goes into battle; null when the player has none.
+        /// </summary>
+        public CharacterData GetCurrentCharacter()
+        {
+                foreach(CharacterData character in m_characters)
+                        if(character.ID == m_currentCharacterID)
+                                return character;
+                return null;
         }
 }

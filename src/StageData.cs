@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Newtonsoft.Json;
 
 public class StageData
@@ -14,6 +15,10 @@ public class StageData
 
     public int m_id;
     public EnemyType m_enemyType;
+    // The casters of the stage's battle, the player's slot among them.
+    public List<StageCasterData> m_casters = new List<StageCasterData>();
+    // The class of the story dialog or lesson the stage plays in its battle scene, if any.
+    public string m_scriptName = "";
 
     /// <summary>
     /// The chapter this stage belongs to; set by BuildRelation, not read from the JSON.

@@ -1,0 +1,119 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Battle input ("Input Manager" object): a click on a card zooms it and shows its description, a
+/// second click on a zoomed hand card uses it (cast or cycle), a click on the mask puts it back.
+/// Clicks during the zoom transition are ignored.
+/// </summary>
+public class InputManager : MonoBehaviour
+{
+    public static float TransitionTime = 0.3f;
+
+    private static InputManager s_this = null;
+
+    private GameObject m_mask;
+    private GameObject m_frame;
+    private Sprite_Card m_zoomed = null;
+    private bool m_inTransition = false;
+
+    void Awake()
+    {
+        s_this = this;
+        m_mask = transform.Find("Mask").gameObject;
+        m_frame = transform.Find("Frame").gameObject;
+        UIEventListener.Get(transform.Find("Mask/Button").gameObject).onClick = OnMaskClicked;
+        m_mask.SetActive(false);
+        m_frame.SetActive(false);
+    }
+
+    void OnDestroy()
+    {
+        if (s_this == this)
+        {
+            s_this = null;
+        }
+    }
+
+    public static Sprite_Card GetZoomed()
+    {
+        return (s_this != null) ? s_this.m_zoomed : null;
+    }
+
+    public static void OnCardClicked(Sprite_Card card)
+    {
+        if (s_this == null || s_this.m_inTransition)
+        {
+            return;
+        }
+        if (s_this.m_zoomed == card)
+        {
+            s_this.UseZoomed();
+        }
+        else
+        {
+            s_this.Zoom(card);
+        }
+    }
+
+    private void Zoom(Sprite_Card card)
+    {
+        Unzoom();
+        m_zoomed = card;
+        card.transform.localScale = new Vector3(2f, 2f, 1f);
+        m_mask.SetActive(true);
+        m_frame.SetActive(true);
+        SetFrameText("Frame/Title", card.m_card.GetProperty().m_name);
+        SetFrameText("Frame/Explanation", card.m_card.GetProperty().m_description);
+        StartCoroutine(Transition());
+    }
+
+    private void Unzoom()
+    {
+        if (m_zoomed != null)
+        {
+            m_zoomed.transform.localScale = Vector3.one;
+        }
+        m_zoomed = null;
+        m_mask.SetActive(false);
+        m_frame.SetActive(false);
+    }
+
+    private void UseZoomed()
+    {
+        Card card = m_zoomed.m_card;
+        Unzoom();
+        StartCoroutine(Transition());
+        BattleRoot root = BattleRoot.This;
+        if (root != null)
+        {
+            root.PlayerUse(card);
+        }
+    }
+
+    private void OnMaskClicked(GameObject go)
+    {
+        if (!m_inTransition)
+        {
+            Unzoom();
+            StartCoroutine(Transition());
+        }
+    }
+
+    private IEnumerator Transition()
+    {
+        m_inTransition = true;
+        yield return new WaitForSeconds(TransitionTime);
+        m_inTransition = false;
+    }
+
+    private void SetFrameText(string path, string text)
+    {
+        Transform t = transform.Find(path);
+        UILabel label = (t != null) ? t.GetComponent<UILabel>() : null;
+        if (label != null)
+        {
+            label.text = text;
+        }
+    }
+}
