@@ -353,7 +353,7 @@ public abstract class Director_Base : MonoBehaviour
 		});
 	}
 
-	protected virtual void AddWaitForSecondsInstruction(float seconds, bool block)
+	protected virtual void AddWaitForSecondsInstruction(float seconds, bool block = true)
 	{
 		this.m_instruction.Enqueue(new Director_Base.WaitForSecondsInstruction()
 		{

@@ -1,0 +1,53 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Keeps the screen guides of the Main scene. It starts, one at a time and in the order of
+/// PlayerData.Flags, every guide whose flag the player has not set yet; the next one starts when
+/// the last has ended (a guide destroys itself at its end). Each guide object is a child of this
+/// one, so it is a grandchild of "UI Root" as the guides expect.
+/// </summary>
+public class DirectorRoot : MonoBehaviour
+{
+	private const string FlagPrefix = "PF_Director_";
+
+	/// <summary>
+	/// Sets the player's flag; with save it is also kept by the server, so the guide does not run
+	/// again on the next entry into the Main scene.
+	/// </summary>
+	public static void CompleteDirector(PlayerData.Flags flag, bool save = true)
+	{
+		PlayerData playerData = MainGameRoot.s_playerData;
+		playerData.SetFlag(flag);
+		if (save && !ServerFactory.GetServer().RequestSetFlag(playerData.PlayerGuid, flag))
+		{
+			Debug.Log(string.Concat("The server did not keep ", flag.ToString(), ": ", ServerFactory.GetServer().m_lastReqestMessage.ToString()));
+		}
+	}
+
+	private void Start()
+	{
+		base.StartCoroutine(this.PlayDirectors());
+	}
+
+	private IEnumerator PlayDirectors()
+	{
+		foreach (PlayerData.Flags flag in Enum.GetValues(typeof(PlayerData.Flags)))
+		{
+			string name = flag.ToString();
+			if (MainGameRoot.s_playerData == null || !name.StartsWith(DirectorRoot.FlagPrefix) || MainGameRoot.s_playerData.HasFlag(flag))
+			{
+				continue;
+			}
+			GameObject guide = new GameObject("Guide");
+			guide.transform.SetParent(base.transform, false);
+			Debug.Log(string.Concat("Guide: ", name.Substring(DirectorRoot.FlagPrefix.Length)));
+			guide.AddComponent(Type.GetType(string.Concat("Director_", name.Substring(DirectorRoot.FlagPrefix.Length))));
+			while (guide != null)
+			{
+				yield return null;
+			}
+		}
+	}
+}
