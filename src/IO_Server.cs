@@ -30,4 +30,7 @@ public abstract class IO_Server
 
         // True when the server confirms the purchase as paid.
         public abstract bool SendPurchaseBackUp(Guid guid, string receipt);
+
+        // Keeps one of the player's flags (PlayerData.Flags) on the account.
+        public abstract bool RequestSetFlag(Guid guid, PlayerData.Flags flag);
 }

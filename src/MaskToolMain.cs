@@ -59,6 +59,11 @@ public class MaskToolMain : MonoBehaviour
 	private UILabel m_line;
 
 	/// <summary>
+	/// The controls inside the current hole, whose clicks move the guide on.
+	/// </summary>
+	private List<GameObject> m_hooked = new List<GameObject>();
+
+	/// <summary>
 	/// Builds the overlay as a child of the guide, at its origin with scale 1, so hole centres in
 	/// the guide's space are the mask's own.
 	/// </summary>
@@ -97,7 +102,12 @@ public class MaskToolMain : MonoBehaviour
 		this.ShowHole(center, width, height, text, textPos);
 		this.m_state = State.Hole;
 		this.m_onFinish = onFinish;
-		Debug.Log(string.Concat("Guide: click inside the hole (", this.DescribeHole(), ")"));
+		string inside = this.DescribeHole();
+		foreach (GameObject go in this.m_hooked)
+		{
+			UIEventListener.Get(go).onClick += new UIEventListener.VoidDelegate(this.OnHoleClick);
+		}
+		Debug.Log(string.Concat("Guide: click inside the hole (", inside, ")"));
 	}
 
 	/// <summary>
@@ -109,6 +119,7 @@ public class MaskToolMain : MonoBehaviour
 		this.m_state = State.HoleWaiting;
 		this.m_onFinish = onFinish;
 		Debug.Log(string.Concat("Guide: look at ", this.DescribeHole(), "; tap the mask (", this.GetPath(), ") to go on"));
+		this.m_hooked.Clear();
 	}
 
 	/// <summary>
@@ -156,25 +167,14 @@ public class MaskToolMain : MonoBehaviour
 	}
 
 	/// <summary>
-	/// True when the mask lets a click on this object through to it: there is no mask, or the
-	/// object lies inside the hole. A click inside a hole also moves the guide on, once the control
-	/// has handled it.
+	/// A click on a control inside the hole: the control has it as usual, and the guide goes on in
+	/// the next frame, once the control has done its part.
 	/// </summary>
-	public bool LetsThrough(GameObject go)
+	private void OnHoleClick(GameObject go)
 	{
-		if (this.m_state == State.Empty || go == base.gameObject)
-		{
-			return true;
-		}
-		if (this.m_state == State.Hole && this.Contains(go, false))
-		{
-			VoidDelegate onFinish = this.m_onFinish;
-			this.SetupEmpty();
-			base.StartCoroutine(this.FinishAfterClick(onFinish));
-			return true;
-		}
-		Debug.Log("Guide: the mask holds this click back");
-		return false;
+		VoidDelegate onFinish = this.m_onFinish;
+		this.SetupEmpty();
+		base.StartCoroutine(this.FinishAfterClick(onFinish));
 	}
 
 	private IEnumerator FinishAfterClick(VoidDelegate onFinish)
@@ -194,6 +194,11 @@ public class MaskToolMain : MonoBehaviour
 			this.SetupEmpty();
 			onFinish();
 		}
+		else if (this.m_state == State.Hole && this.m_hooked.Count == 0)
+		{
+			// A hole over nothing would hold the guide for ever; a tap on the mask passes it.
+			this.OnHoleClick(base.gameObject);
+		}
 		else if (this.m_state == State.Hole)
 		{
 			Debug.Log("Guide: the mask holds this click back; click inside the hole");
@@ -202,6 +207,14 @@ public class MaskToolMain : MonoBehaviour
 
 	private void HideAll()
 	{
+		foreach (GameObject go in this.m_hooked)
+		{
+			if (go != null)
+			{
+				UIEventListener.Get(go).onClick -= new UIEventListener.VoidDelegate(this.OnHoleClick);
+			}
+		}
+		this.m_hooked.Clear();
 		this.m_hole.gameObject.SetActive(false);
 		this.m_conversation.SetActive(false);
 	}
@@ -257,11 +270,12 @@ public class MaskToolMain : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Names the controls that lie wholly inside the hole (the outermost ones), so the player
-	/// reading the screen as text knows what is uncovered.
+	/// Finds the widgets that lie wholly inside the hole (into m_hooked) and names the outermost
+	/// ones, so the player reading the screen as text knows what is uncovered.
 	/// </summary>
 	private string DescribeHole()
 	{
+		this.m_hooked.Clear();
 		List<string> names = new List<string>();
 		GameObject root = GameObject.Find("UI Root");
 		if (root != null)
@@ -279,9 +293,14 @@ public class MaskToolMain : MonoBehaviour
 			{
 				continue;
 			}
-			if (child.GetComponent<UIWidget>() != null && this.Contains(child.gameObject, true))
+			if (child.GetComponent<UIWidget>() != null && this.Contains(child.gameObject))
 			{
-				names.Add(MaskToolMain.GetPath(child));
+				this.m_hooked.Add(child.gameObject);
+				if (names != null)
+				{
+					names.Add(MaskToolMain.GetPath(child));
+				}
+				this.CollectInside(child, null);
 			}
 			else
 			{
@@ -291,10 +310,10 @@ public class MaskToolMain : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Whether the object is inside the hole: its whole box when wholly is set, else its centre.
-	/// The box is measured in the mask's space, from the widget's pivot as the guide measures it.
+	/// Whether the object's box lies wholly inside the hole, measured in the mask's space from the
+	/// widget's pivot as the guide measures its targets.
 	/// </summary>
-	private bool Contains(GameObject go, bool wholly)
+	private bool Contains(GameObject go)
 	{
 		Vector3 position = base.transform.InverseTransformPoint(go.transform.position);
 		Vector3 scale = Vector3.Scale(go.transform.lossyScale, new Vector3(1f / base.transform.lossyScale.x, 1f / base.transform.lossyScale.y, 1f));
@@ -339,11 +358,6 @@ public class MaskToolMain : MonoBehaviour
 					break;
 				}
 			}
-		}
-		if (!wholly)
-		{
-			halfWidth = 0f;
-			halfHeight = 0f;
 		}
 		// Half a pixel of slack absorbs the rounding of the hole's size.
 		return System.Math.Abs(position.x - this.m_center.x) + halfWidth <= (float)this.m_width * 0.5f + 0.5f && System.Math.Abs(position.y - this.m_center.y) + halfHeight <= (float)this.m_height * 0.5f + 0.5f;

@@ -48,4 +48,43 @@ public class PlayerData
                 m_platformInfo.m_language = language;
                 return true;
         }
+
+        /// <summary>
+        /// What the player has been through. The screen guides (PF_Director_*) are offered in
+        /// this order, each until its flag is set.
+        /// </summary>
+        public enum Flags
+        {
+                PF_Tutorial_Basic_Complete,
+                PF_Director_Start,
+                PF_Director_Talent,
+                PF_Director_Deck,
+                PF_Director_Draw,
+                PF_Director_Jewelry,
+                PF_Director_DrawJewelry,
+                PF_Director_Boss,
+                PF_Director_Loot,
+                PF_Director_Arena,
+                PF_Director_Reinforce,
+                PF_Director_Character,
+                PF_Director_Chat,
+                PF_Director_Collection,
+                PF_Director_Advance,
+                PF_Director_Wheel,
+                PF_Director_Dead1,
+                PF_Director_Dead2
+        }
+
+        public List<Flags> m_flags = new List<Flags>();
+
+        public bool HasFlag(Flags flag)
+        {
+                return m_flags.Contains(flag);
+        }
+
+        public void SetFlag(Flags flag)
+        {
+                if(!HasFlag(flag))
+                        m_flags.Add(flag);
+        }
 }

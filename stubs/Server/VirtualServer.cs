@@ -213,4 +213,18 @@ public class VirtualServer : IO_Server
                         return null;
                 return playerData;
         }
+
+        public override bool RequestSetFlag(Guid guid, PlayerData.Flags flag)
+        {
+                PlayerData playerData = LoadAccount(guid);
+                if(playerData == null)
+                {
+                        Answer(ServerReturnType.SRT_DataExamFalse);
+                        return false;
+                }
+                playerData.SetFlag(flag);
+                IOExtensions.SaveJsonData(GetAccountPath(guid), playerData);
+                Answer(ServerReturnType.SRT_Succeed);
+                return true;
+        }
 }
