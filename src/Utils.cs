@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Math helpers in the manner of Mathf, and the list shuffle driven by a given generator.
@@ -60,10 +61,18 @@ public static class Utils
     }
 
     /// <summary>
+    /// A uniform vector, for example a scale.
+    /// </summary>
+    public static Vector3 ToVector3(float value)
+    {
+        return new Vector3(value, value, value);
+    }
+
+    /// <summary>
     /// Fisher-Yates shuffle in place. The same generator state gives the same order, so a seeded
     /// battle replays alike.
     /// </summary>
-    public static void Shuffle<T>(this IList<T> list, Random rng)
+    public static void Shuffle<T>(this IList<T> list, System.Random rng)
     {
         for (int i = list.Count - 1; i > 0; i--)
         {
