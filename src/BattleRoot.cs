@@ -49,6 +49,7 @@ public class BattleRoot : MonoBehaviour
         private Caster m_player;
         private bool m_autoCombat = false;
         private bool m_finished = false;
+        private float m_nextAITime = 0;
 
         /// <summary>
         /// The HUD object of a caster (life, mana, action, library count, SCT anchors).
@@ -196,7 +197,6 @@ public class BattleRoot : MonoBehaviour
                 if(auto != null)
                         UIEventListener.Get(auto.gameObject).onClick = OnAutoClicked;
 
-                StartCoroutine(RunBattle());
         }
 
         private void OnAutoClicked(GameObject go)
@@ -223,24 +223,32 @@ public class BattleRoot : MonoBehaviour
                 return current.m_autoCombat;
         }
 
-        private IEnumerator RunBattle()
+        /// <summary>
+        /// The AI plays its casters' turns, one use every AI_STEP_TIME; the player's turn waits for
+        /// input. A finished battle shows its result.
+        /// </summary>
+        void Update()
         {
+                if(s_battleHandler == null || m_finished)
+                        return;
                 BattleController controller = s_battleHandler.m_battleController;
-                while(!controller.m_ended)
+                if(controller.m_ended)
                 {
-                        if(IsAITurn())
-                        {
-                                yield return new WaitForSeconds(AI_STEP_TIME);
-                                Caster current = controller.m_currentCaster;
-                                int index = current.m_aiWatcher.ChooseCard();
-                                DoStep(new int[] { controller.GetCasters().IndexOf(current), Math.Max(index, 0) });
-                        }
-                        else
-                        {
-                                yield return null;
-                        }
+                        StartCoroutine(EndBattle());
+                        return;
                 }
-                yield return StartCoroutine(EndBattle());
+                if(!IsAITurn())
+                {
+                        m_nextAITime = Time.time + AI_STEP_TIME;
+                        return;
+                }
+                if(Time.time >= m_nextAITime)
+                {
+                        m_nextAITime = Time.time + AI_STEP_TIME;
+                        Caster current = controller.m_currentCaster;
+                        int index = current.m_aiWatcher.ChooseCard();
+                        DoStep(new int[] { controller.GetCasters().IndexOf(current), Math.Max(index, 0) });
+                }
         }
 
         /// <summary>
