@@ -15,7 +15,7 @@ public static class BattleScene
             MainGameRoot.s_gameData = new GameData { m_stageID = stageID, m_seed = seed };
             EngineHost.Print("[host] battle of stage " + stageID + ", seed " + seed);
         }
-        if (DB_Level.s_stageDataMap == null) DB_Level.InitializeDB();
+        if (DB_Level.s_stageDataMap == null || DB_Level.s_stageDataMap.Count == 0) DB_Level.InitializeDB();
         if (DB_Card.s_cardMap == null) DB_Card.InitializeDB();
 
         GameObject root = new GameObject("Battle");

@@ -6,6 +6,9 @@ using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
+// Battles, scenes and data tables live in game-wide statics, so test classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class BattleTests : IDisposable
 {
     const int ShockLight = 1, UnknownSorcery = 3, Goblin = 51;
@@ -18,6 +21,8 @@ public class BattleTests : IDisposable
         m_dir = Path.Combine(Path.GetTempPath(), "battle-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(m_dir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
+        DB_Level.InitializeDB();
+        DB_Card.InitializeDB();
     }
 
     public void Dispose()
