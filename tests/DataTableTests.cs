@@ -59,7 +59,10 @@ public class DataTableTests : IDisposable
     {
         DB_Level.InitializeDB();
 
-        Assert.Equal(6, DB_Level.s_stageDataMap.Count);
+        int stages = 0;
+        foreach (ChapterData chapter in DB_Level.s_chapterDataMap.Values)
+            stages += chapter.m_stageList.Count;
+        Assert.Equal(stages, DB_Level.s_stageDataMap.Count);
         Assert.Equal(4, DB_Level.s_chapterDataMap.Count);
         StageData boss = DB_Level.s_stageDataMap[103];
         Assert.Equal(StageData.EnemyType.Boss, boss.m_enemyType);
