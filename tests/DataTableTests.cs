@@ -9,7 +9,8 @@ public class DataTableTests : IDisposable
 
     public DataTableTests() { Directory.CreateDirectory(m_dir); }
 
-    public void Dispose() { Directory.Delete(m_dir, true); }
+    // The bundled level table is loaded again, as other tests' battles read it.
+    public void Dispose() { Directory.Delete(m_dir, true); DB_Level.InitializeDB(); }
 
     private string WriteFile(string name, string text)
     {
