@@ -8,6 +8,9 @@ public static class MainScene
 
     public static void Build()
     {
+        MainPrefabs.RegisterAll();
+        StartGame();
+
         GameObject root = new GameObject("UI Root");
         Transform panel = Add(root.transform, "MainPanel").transform;
         foreach (string page in Pages) Add(panel, page, typeof(UIWidget)).SetActive(page == "I_Level");
@@ -19,6 +22,34 @@ public static class MainScene
         Add(root.transform, "PlayerInfo/Energy/Text", typeof(UILabel));
 
         options.gameObject.AddComponent<Sprite_MainMenu>();
+        panel.Find("I_Level").gameObject.AddComponent<Sprite_Level>();
+        panel.Find("IV_DrawCard").gameObject.AddComponent<Sprite_DrawCard>();
+    }
+
+    // Started at Main with no Init before it: the bundled tables, and the account saved on this
+    // device, or a new one made on the server stand-in (one character, some gold and stones).
+    static void StartGame()
+    {
+        if (DB_Level.s_levelData == null)
+        {
+            DB_Level.InitializeDB();
+            DB_Jewelry.InitializeDB();
+            DB_Goods.InitializeDB();
+        }
+        if (MainGameRoot.s_playerData != null) return;
+
+        IDPair id = IOExtensions.LoadJsonData<IDPair>(MainGameRoot.GetPlayerDataPath());
+        PlayerData player = id.m_playerID > 0 ? ServerFactory.GetServer().RequestOldPlayerData(id.m_guid, true) : null;
+        if (player == null)
+        {
+            player = new PlayerData { m_playerID = 1, m_guid = Guid.NewGuid(), m_gold = 5000, m_stone = 40, m_currentCharacterID = 1 };
+            player.m_characterIDData[1] = new CharacterIDData { ID = 1 };
+            player.m_characters.Add(new CharacterData { ID = 1, Nickname = "Player" });
+            player.m_pvpData.m_score = 1000;
+            IOExtensions.SaveJsonData(VirtualServer.GetAccountPath(player.PlayerGuid), player);
+            IOExtensions.SaveJsonData(MainGameRoot.GetPlayerDataPath(), new IDPair { m_playerID = player.PlayerID, m_version = MainGameRoot.s_version, m_guid = player.PlayerGuid });
+        }
+        MainGameRoot.SetPlayerData(player);
     }
 
     // Makes the object at a '/' path under parent (and any missing objects on the way); the last one gets the components.

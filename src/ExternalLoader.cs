@@ -12,6 +12,12 @@ public class ExternalLoader
                 PNG
         }
 
+        // A pack picture: a PNG of the size its art has.
+        public static Sprite LoadSprite(string folder, string name)
+        {
+                return LoadSprite(folder, name, 0, 0, ImageType.PNG);
+        }
+
         public static Sprite LoadSprite(string folder, string name, int width, int height, ImageType type)
         {
                 Sprite sprite = new Sprite();

@@ -1,11 +1,10 @@
-using System.Collections.Generic;
-
 /// <summary>
-/// A fixed (non-player) caster of a stage: which character, its level and its deck.
+/// A fixed (non-player) caster of a stage, as a formation slot shows it.
 /// </summary>
 public class FixData {
-	public short m_characterID;
-	public short m_level = 1;
-	public string m_nickname = "";
-	public List<int> m_deck = new List<int>();
+	public StageCasterData m_caster;
+
+	public FixData(StageCasterData caster) {
+		m_caster = caster;
+	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Hilbert;
 
 /// <summary>
@@ -30,4 +31,25 @@ public abstract class IO_Server
 
         // True when the server confirms the purchase as paid.
         public abstract bool SendPurchaseBackUp(Guid guid, string receipt);
+
+        // The player's arena rank (0 when unranked) and the fraction of ranked players at or
+        // above it.
+        public abstract KeyValuePair<int, float> RequestArenaRanking(Guid guid, uint playerID);
+
+        public abstract bool RegisterArenaDefender(Guid guid, short characterTID);
+
+        // Equips the medal of this jewelry key in the arena; 0 unequips.
+        public abstract bool EquipMedal(Guid guid, int jewelryKey);
+
+        // The attackers of the player's defences, oldest first.
+        public abstract List<CharacterPackData> RequestArenaDefenseData(Guid guid);
+
+        // The defenders ranked from..from+count-1 (from 1).
+        public abstract List<CharacterPackData> RequestArenaRankingList(Guid guid, int from, int count);
+
+        // Buys a card pack of DB_Bag: the card ids drawn, or null when refused.
+        public abstract List<int> DrawCards(Guid guid, int bagID);
+
+        // Buys a gem pack of DB_Bag: the jewelry keys drawn, or null when refused.
+        public abstract List<int> DrawJewelry(Guid guid, int bagID);
 }

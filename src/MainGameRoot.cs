@@ -48,6 +48,29 @@ public class MainGameRoot
         }
 
         /// <summary>
+        /// The answer to a request the server refused for no reason the screen can tell.
+        /// </summary>
+        public static void ServerAccessDeny()
+        {
+                MessageDialog.ShowNoOptBegin("The server refused the request.\nPlease try again later.", null);
+        }
+
+        /// <summary>
+        /// Shakes the whole UI side to side by strength, swinging count times over duration.
+        /// </summary>
+        public static void ShakeCamera(float strength, float count, float duration, VoidDelegate onFinish = null)
+        {
+                GameObject root = GameObject.Find("UI Root");
+                if(root == null || count <= 0f)
+                {
+                        if(onFinish != null)
+                                onFinish();
+                        return;
+                }
+                Shaker.Begin(root, root.transform.localPosition, 1f, 0f, duration / count, strength, true, duration, onFinish);
+        }
+
+        /// <summary>
         /// The saved account id (IDPair).
         /// </summary>
         public static string GetPlayerDataPath()

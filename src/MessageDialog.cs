@@ -13,6 +13,17 @@ public class MessageDialog : MonoBehaviour
         ObjectDelegate m_onCloseData;
         object m_data;
 
+        public static void Show(string text)
+        {
+                Create(text, false);
+        }
+
+        public static void ShowNoOpt(string text, VoidDelegate onClose)
+        {
+                MessageDialog dialog = Create(text, false);
+                dialog.m_onClose = onClose;
+        }
+
         public static void ShowBegin(string text, BoolDelegate onAnswer)
         {
                 MessageDialog dialog = Create(text, true);

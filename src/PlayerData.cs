@@ -16,6 +16,15 @@ public class PlayerData
         // The player's characters and the one that goes into battle.
         public List<CharacterData> m_characters = new List<CharacterData>();
         public short m_currentCharacterID;
+        public int m_gold;
+        public int m_stone;
+        // card id -> how many the player owns
+        public Dictionary<int, int> m_cardCollection = new Dictionary<int, int>();
+        public JewelryData m_jewelryCollection = new JewelryData();
+        // The growth of each character the player has unlocked, by character id.
+        public Dictionary<short, CharacterIDData> m_characterIDData = new Dictionary<short, CharacterIDData>();
+        public List<CharacterPackData> m_friendList = new List<CharacterPackData>();
+        public PvPData m_pvpData = new PvPData();
 
         [JsonIgnore]
         public uint PlayerID { get { return m_playerID; } }
@@ -29,6 +38,55 @@ public class PlayerData
 
         [JsonIgnore]
         public PlatformInfo PlatformInfo { get { return m_platformInfo; } }
+
+        [JsonIgnore]
+        public JewelryData JewelryCollection { get { return m_jewelryCollection; } }
+
+        [JsonIgnore]
+        public Dictionary<short, CharacterIDData> CharacterIDData { get { return m_characterIDData; } }
+
+        [JsonIgnore]
+        public List<CharacterData> CharacterDataList { get { return m_characters; } }
+
+        [JsonIgnore]
+        public CharacterData CurrentCharacter { get { return GetCurrentCharacter(); } }
+
+        [JsonIgnore]
+        public CharacterIDData CurrentCharacterIDData { get { return GetCharacterIDData(m_currentCharacterID); } }
+
+        // The arena defender.
+        [JsonIgnore]
+        public CharacterData FightingCharacterData { get { return m_characters.Find(c => c.TID == m_pvpData.FightCharTID); } }
+
+        [JsonIgnore]
+        public CharacterIDData FightingCharacterIDData { get { return GetCharacterIDData(m_pvpData.FightCharTID); } }
+
+        [JsonIgnore]
+        public List<CharacterPackData> FriendList { get { return m_friendList; } }
+
+        CharacterIDData GetCharacterIDData(short id)
+        {
+                CharacterIDData data;
+                m_characterIDData.TryGetValue(id, out data);
+                return data;
+        }
+
+        public void SetDefender(short tid)
+        {
+                m_pvpData.FightCharTID = tid;
+        }
+
+        public int GetCardCount(int cardID)
+        {
+                int count;
+                m_cardCollection.TryGetValue(cardID, out count);
+                return count;
+        }
+
+        public void AddCard(int cardID)
+        {
+                m_cardCollection[cardID] = GetCardCount(cardID) + 1;
+        }
 
         /// <summary>
         /// Returns true when the platform info changed, so that it must be sent to the server.

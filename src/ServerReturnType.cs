@@ -12,5 +12,7 @@ public enum ServerReturnType
         // The server does not hold what was asked for.
         SRT_NotFound,
         // A purchase was not paid.
-        SRT_Unpaid
+        SRT_Unpaid,
+        // The account has not enough gold or power stones for what it asked.
+        SRT_NotEnoughCurrency
 }

@@ -198,6 +198,212 @@ public class VirtualServer : IO_Server
                 return false;
         }
 
+        System.Random m_rng = new System.Random();
+
+        // The accounts that have registered an arena defender, best score first (ties by id).
+        List<PlayerData> LoadRankedAccounts()
+        {
+                List<PlayerData> ranked = new List<PlayerData>();
+                string folder = Path.GetDirectoryName(GetAccountPath(Guid.Empty));
+                if(Directory.Exists(folder))
+                        foreach(string file in Directory.GetFiles(folder, "*.json"))
+                        {
+                                PlayerData account = LoadAccount(new Guid(Path.GetFileNameWithoutExtension(file)));
+                                if(account != null && account.m_pvpData.FightCharTID != 0 && account.FightingCharacterData != null)
+                                        ranked.Add(account);
+                        }
+                ranked.Sort((a, b) => a.m_pvpData.m_score != b.m_pvpData.m_score ? b.m_pvpData.m_score.CompareTo(a.m_pvpData.m_score) : a.PlayerID.CompareTo(b.PlayerID));
+                return ranked;
+        }
+
+        // What other players see of an account in the arena: its defender.
+        static CharacterPackData BuildArenaPack(PlayerData account)
+        {
+                CharacterPackData pack = new CharacterPackData();
+                pack.m_playerID = account.PlayerID;
+                pack.m_charData = account.FightingCharacterData;
+                pack.m_idData = account.FightingCharacterIDData ?? new CharacterIDData { ID = pack.m_charData.ID };
+                pack.m_playerName = pack.m_charData.Nickname;
+                pack.m_score = account.m_pvpData.m_score;
+                pack.m_equippedJewelry = account.m_pvpData.EquippedJewelry;
+                return pack;
+        }
+
+        // The account of a request, or null (and the reason) when the server rests or does not know it.
+        PlayerData LoadRequestAccount(Guid guid)
+        {
+                if(LoadSettings().m_rest)
+                {
+                        Answer(ServerReturnType.SRT_Resting);
+                        return null;
+                }
+                PlayerData account = LoadAccount(guid);
+                Answer(account != null ? ServerReturnType.SRT_Succeed : ServerReturnType.SRT_DataExamFalse);
+                return account;
+        }
+
+        public override KeyValuePair<int, float> RequestArenaRanking(Guid guid, uint playerID)
+        {
+                if(LoadRequestAccount(guid) == null)
+                        return new KeyValuePair<int, float>(0, 0f);
+                List<PlayerData> ranked = LoadRankedAccounts();
+                int rank = ranked.FindIndex(a => a.PlayerID == playerID) + 1;
+                return new KeyValuePair<int, float>(rank, rank > 0 ? (float)rank / ranked.Count : 0f);
+        }
+
+        public override bool RegisterArenaDefender(Guid guid, short characterTID)
+        {
+                PlayerData account = LoadRequestAccount(guid);
+                if(account == null)
+                        return false;
+                CharacterData character = account.m_characters.Find(c => c.TID == characterTID);
+                if(character == null || character.m_invalidDeck)
+                {
+                        Answer(ServerReturnType.SRT_NotFound);
+                        return false;
+                }
+                account.SetDefender(characterTID);
+                IOExtensions.SaveJsonData(GetAccountPath(guid), account);
+                return true;
+        }
+
+        public override bool EquipMedal(Guid guid, int jewelryKey)
+        {
+                PlayerData account = LoadRequestAccount(guid);
+                if(account == null)
+                        return false;
+                if(jewelryKey != 0)
+                {
+                        JewelryField field;
+                        if(!account.JewelryCollection.m_jewelryMap.ContainsKey(jewelryKey)
+                           || !DB_Jewelry.JewelryMap.TryGetValue(JewelryData.GetIDFromKey(jewelryKey), out field)
+                           || field.m_equipSlot != PassiveSlot.PS_Medal)
+                        {
+                                Answer(ServerReturnType.SRT_NotFound);
+                                return false;
+                        }
+                }
+                account.m_pvpData.EquippedJewelry = jewelryKey;
+                IOExtensions.SaveJsonData(GetAccountPath(guid), account);
+                return true;
+        }
+
+        /// <summary>
+        /// The account's defence record (in its file) with each attacker's arena pack; an
+        /// attacker whose account is gone is left out.
+        /// </summary>
+        public override List<CharacterPackData> RequestArenaDefenseData(Guid guid)
+        {
+                PlayerData account = LoadRequestAccount(guid);
+                if(account == null)
+                        return null;
+                Dictionary<uint, PlayerData> ranked = new Dictionary<uint, PlayerData>();
+                foreach(PlayerData other in LoadRankedAccounts())
+                        ranked[other.PlayerID] = other;
+                List<CharacterPackData> list = new List<CharacterPackData>();
+                foreach(PvPData.DefenseData defense in account.m_pvpData.DefenseList)
+                {
+                        PlayerData attacker;
+                        if(!ranked.TryGetValue(defense.m_attackerID, out attacker))
+                                continue;
+                        CharacterPackData pack = BuildArenaPack(attacker);
+                        pack.m_defenseData = defense;
+                        list.Add(pack);
+                }
+                return list;
+        }
+
+        public override List<CharacterPackData> RequestArenaRankingList(Guid guid, int from, int count)
+        {
+                if(LoadRequestAccount(guid) == null)
+                        return null;
+                List<PlayerData> ranked = LoadRankedAccounts();
+                List<CharacterPackData> list = new List<CharacterPackData>();
+                for(int i = Math.Max(from, 1) - 1; i < ranked.Count && list.Count < count; i++)
+                        list.Add(BuildArenaPack(ranked[i]));
+                return list;
+        }
+
+        /// <summary>
+        /// Charges the pack's price and stores what is drawn. A pack priced in real money is not
+        /// paid here; an account short of gold or stones is refused.
+        /// </summary>
+        PlayerData ChargeBag(Guid guid, BagField bag)
+        {
+                if(bag == null)
+                {
+                        Answer(ServerReturnType.SRT_NotFound);
+                        return null;
+                }
+                PlayerData account = LoadRequestAccount(guid);
+                if(account == null)
+                        return null;
+                if(bag.m_priceMoney > 0f)
+                {
+                        Answer(ServerReturnType.SRT_Unpaid);
+                        return null;
+                }
+                if(account.m_gold < bag.m_cost.m_gold || account.m_stone < bag.m_cost.m_stone)
+                {
+                        Answer(ServerReturnType.SRT_NotEnoughCurrency);
+                        return null;
+                }
+                account.m_gold -= bag.m_cost.m_gold;
+                account.m_stone -= bag.m_cost.m_stone;
+                return account;
+        }
+
+        /// <summary>
+        /// Each card first picks a rarity by the pack's weights, then a card of that rarity from
+        /// the pack's pool (any card of the pool when it has none of that rarity).
+        /// </summary>
+        public override List<int> DrawCards(Guid guid, int bagID)
+        {
+                BagField bag = DB_Bag.GetCardBag(bagID);
+                PlayerData account = ChargeBag(guid, bag);
+                if(account == null)
+                        return null;
+                List<int> drawn = new List<int>();
+                int total = 0;
+                foreach(int weight in bag.m_rarityWeight)
+                        total += weight;
+                for(int i = 0; i < bag.m_count && bag.m_pool.Count > 0; i++)
+                {
+                        int roll = total > 0 ? m_rng.Next(total) : 0;
+                        int rarity = 0;
+                        while(rarity < bag.m_rarityWeight.Count - 1 && roll >= bag.m_rarityWeight[rarity])
+                                roll -= bag.m_rarityWeight[rarity++];
+                        List<int> candidates = bag.m_pool.FindAll(id => DB_Card.GetPropertyFieldByID(id) != null && (int)DB_Card.GetPropertyFieldByID(id).m_rarity == rarity);
+                        if(candidates.Count == 0)
+                                candidates = bag.m_pool;
+                        int card = candidates[m_rng.Next(candidates.Count)];
+                        account.AddCard(card);
+                        drawn.Add(card);
+                }
+                IOExtensions.SaveJsonData(GetAccountPath(guid), account);
+                return drawn;
+        }
+
+        public override List<int> DrawJewelry(Guid guid, int bagID)
+        {
+                JewelryBagField bag = DB_Bag.GetJewelryBag(bagID);
+                PlayerData account = ChargeBag(guid, bag);
+                if(account == null)
+                        return null;
+                List<int> drawn = new List<int>();
+                for(int i = 0; i < bag.m_count; i++)
+                {
+                        JewelryField field = DB_Jewelry.CardDrawer.Draw(m_rng);
+                        if(field == null)
+                                break;
+                        int key = JewelryData.GetKeyFromIDLevel(field.m_id, 1);
+                        account.JewelryCollection.AddJewelry(key);
+                        drawn.Add(key);
+                }
+                IOExtensions.SaveJsonData(GetAccountPath(guid), account);
+                return drawn;
+        }
+
         PlayerData LoadAccount(Guid guid)
         {
                 PlayerData playerData;

@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A stage's row in a chapter; a click opens the stage screen.
+/// </summary>
+public class Sprite_StageNode : MonoBehaviour {
+	DataNodeStage m_node;
+	Action<DataNodeStage> m_onClicked;
+
+	public void SetInfo(DataNodeStage node, Action<DataNodeStage> onClicked) {
+		m_node = node;
+		m_onClicked = onClicked;
+		StageData l_stage = node.m_stageData;
+		transform.Find("Title").GetComponent<UILabel>().text = "Stage " + l_stage.m_id + (l_stage.m_enemyType != StageData.EnemyType.Normal ? " (" + l_stage.m_enemyType + ")" : "");
+	}
+
+	void OnClick() {
+		if(m_onClicked != null)
+			m_onClicked(m_node);
+	}
+}
