@@ -30,13 +30,10 @@ public static class MainScene
     // device, or a new one made on the server stand-in (one character, some gold and stones).
     static void StartGame()
     {
-        if (DB_Level.s_levelData == null)
-        {
-            DB_Level.InitializeDB();
-            DB_Jewelry.InitializeDB();
-            DB_Goods.InitializeDB();
-        }
         if (MainGameRoot.s_playerData != null) return;
+        DB_Level.InitializeDB();
+        DB_Jewelry.InitializeDB();
+        DB_Goods.InitializeDB();
 
         IDPair id = IOExtensions.LoadJsonData<IDPair>(MainGameRoot.GetPlayerDataPath());
         PlayerData player = id.m_playerID > 0 ? ServerFactory.GetServer().RequestOldPlayerData(id.m_guid, true) : null;

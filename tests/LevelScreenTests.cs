@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // The level page (MainPanel/I_Level): campaign → chapter → stage screen, and the arena.
@@ -54,7 +52,7 @@ public class LevelScreenTests : MainSceneTest
 
         Click(Level + "Stage(Clone)/Confirm");
         Assert.Equal(103, MainGameRoot.s_gameData.m_stageID);
-        Assert.Equal("Battle", SceneManager.GetActiveScene().name);
+        Assert.Contains("[scene] Battle", Screen);
     }
 
     [Fact]
