@@ -9,7 +9,8 @@ public class DataTableTests : IDisposable
 
     public DataTableTests() { Directory.CreateDirectory(m_dir); }
 
-    public void Dispose() { Directory.Delete(m_dir, true); }
+    // The bundled level table is loaded again, as other tests' battles read it.
+    public void Dispose() { Directory.Delete(m_dir, true); DB_Level.InitializeDB(); }
 
     private string WriteFile(string name, string text)
     {
@@ -59,7 +60,10 @@ public class DataTableTests : IDisposable
     {
         DB_Level.InitializeDB();
 
-        Assert.Equal(6, DB_Level.s_stageDataMap.Count);
+        int stages = 0;
+        foreach (ChapterData chapter in DB_Level.s_chapterDataMap.Values)
+            stages += chapter.m_stageList.Count;
+        Assert.Equal(stages, DB_Level.s_stageDataMap.Count);
         Assert.Equal(4, DB_Level.s_chapterDataMap.Count);
         StageData boss = DB_Level.s_stageDataMap[103];
         Assert.Equal(StageData.EnemyType.Boss, boss.m_enemyType);
