@@ -29,4 +29,14 @@ public class JewelryData {
 		m_jewelryMap.TryGetValue(key, out l_count);
 		m_jewelryMap[key] = l_count + 1;
 	}
+
+	public void AddJewelryList(List<int> keys) {
+		foreach(int l_key in keys)
+			AddJewelry(l_key);
+	}
+
+	// makes this collection a copy of another
+	public void CloneFrom(JewelryData other) {
+		m_jewelryMap = new Dictionary<int, int>(other.m_jewelryMap);
+	}
 }

@@ -266,26 +266,41 @@ public class MaskToolMain : MonoBehaviour
 			}
 		}
 		this.m_hint.transform.localPosition = new Vector3(x, y, 0f);
+		if (this.m_hint.text == text)
+		{
+			// The same hint again: the label does not change, so it is told once more.
+			Debug.Log(string.Concat("Guide: ", text));
+		}
 		this.m_hint.text = text;
 	}
 
 	/// <summary>
-	/// Finds the widgets that lie wholly inside the hole (into m_hooked) and names the outermost
-	/// ones, so the player reading the screen as text knows what is uncovered.
+	/// Finds the widgets that lie wholly inside the hole (into m_hooked) and names what the player
+	/// sees uncovered: the controls that take clicks (those with a collider), else the outermost
+	/// widgets.
 	/// </summary>
 	private string DescribeHole()
 	{
 		this.m_hooked.Clear();
-		List<string> names = new List<string>();
+		List<string> outermost = new List<string>();
 		GameObject root = GameObject.Find("UI Root");
 		if (root != null)
 		{
-			this.CollectInside(root.transform, names);
+			this.CollectInside(root.transform, outermost);
 		}
+		List<string> controls = new List<string>();
+		foreach (GameObject go in this.m_hooked)
+		{
+			if (go.GetComponent<Collider2D>() != null)
+			{
+				controls.Add(MaskToolMain.GetPath(go.transform));
+			}
+		}
+		List<string> names = (controls.Count > 0 ? controls : outermost);
 		return (names.Count > 0 ? string.Join(", ", names) : "nothing");
 	}
 
-	private void CollectInside(Transform parent, List<string> names)
+	private void CollectInside(Transform parent, List<string> outermost)
 	{
 		foreach (Transform child in parent)
 		{
@@ -293,19 +308,16 @@ public class MaskToolMain : MonoBehaviour
 			{
 				continue;
 			}
-			if (child.GetComponent<UIWidget>() != null && this.Contains(child.gameObject))
+			bool inside = child.GetComponent<UIWidget>() != null && this.Contains(child.gameObject);
+			if (inside)
 			{
 				this.m_hooked.Add(child.gameObject);
-				if (names != null)
+				if (outermost != null)
 				{
-					names.Add(MaskToolMain.GetPath(child));
+					outermost.Add(MaskToolMain.GetPath(child));
 				}
-				this.CollectInside(child, null);
 			}
-			else
-			{
-				this.CollectInside(child, names);
-			}
+			this.CollectInside(child, (inside ? null : outermost));
 		}
 	}
 

@@ -122,6 +122,28 @@ public class PlayerData
         }
 
         /// <summary>
+        /// Makes a character of DB_Character the player's, at level 1 with its default name.
+        /// </summary>
+        public void UnlockCharacter(short id)
+        {
+                if(m_characterIDData.ContainsKey(id))
+                        return;
+                m_characterIDData[id] = new CharacterIDData { ID = id };
+                m_characters.Add(new CharacterData { ID = id, Nickname = DB_Character.CharacterMap[id].m_name });
+        }
+
+        /// <summary>
+        /// The character that goes into battle from now on; false when the player does not own it.
+        /// </summary>
+        public bool SwitchCharacter(short id)
+        {
+                if(!m_characterIDData.ContainsKey(id))
+                        return false;
+                m_currentCharacterID = id;
+                return true;
+        }
+
+        /// <summary>
         /// What the player has been through. The screen guides (PF_Director_*) are offered in
         /// this order, each until its flag is set.
         /// </summary>

@@ -1,0 +1,133 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The screen guides in the Main scene as the host builds it, for a saved account whose flags
+// leave the guides under test to run, each test with a fresh save folder.
+public class GuideTests : IDisposable
+{
+    const string Mask = "DirectorRoot/Guide/Mask";
+    readonly string m_dir;
+    readonly StringWriter m_screen = new StringWriter();
+    Guid m_guid;
+
+    public GuideTests()
+    {
+        m_dir = Path.Combine(Path.GetTempPath(), "guides-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(m_dir);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
+        EngineHost.Reset();
+        Scenes.RegisterAll();
+        EngineHost.Output = m_screen;
+        MainGameRoot.SetPlayerData(null);
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+        EngineHost.Output = Console.Out;
+        MainGameRoot.SetPlayerData(null);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
+        Directory.Delete(m_dir, true);
+    }
+
+    string Screen { get { return m_screen.ToString(); } }
+
+    // An account on this device and on the server with every guide done but the ones named.
+    void EnterMain(params PlayerData.Flags[] toRun)
+    {
+        m_guid = Guid.NewGuid();
+        PlayerData account = new PlayerData { m_playerID = 3, m_guid = m_guid, m_currentCharacterID = 1 };
+        account.m_characterIDData[1] = new CharacterIDData { ID = 1 };
+        account.m_characters.Add(new CharacterData { ID = 1, Nickname = "Hero" });
+        foreach (PlayerData.Flags flag in Enum.GetValues(typeof(PlayerData.Flags)))
+            if (Array.IndexOf(toRun, flag) < 0) account.SetFlag(flag);
+        IOExtensions.SaveJsonData(VirtualServer.GetAccountPath(m_guid), account);
+        IOExtensions.SaveJsonData(MainGameRoot.GetPlayerDataPath(), new IDPair { m_playerID = 3, m_version = MainGameRoot.s_version, m_guid = m_guid });
+        EngineHost.LoadScene("Main");
+        EngineHost.RunUntilIdle(60f);
+    }
+
+    void Click(string path)
+    {
+        Assert.True(EngineHost.Click(path), path + " is not there:\n" + Screen);
+        EngineHost.RunUntilIdle(60f);
+    }
+
+    bool SavedFlag(PlayerData.Flags flag)
+    {
+        return IOExtensions.LoadJsonData<PlayerData>(VirtualServer.GetAccountPath(m_guid)).HasFlag(flag);
+    }
+
+    bool GuideOn { get { return EngineHost.FindActive(Mask) != null; } }
+
+    [Fact]
+    public void ChatGuideTalksAndLeadsThroughItsHoles()
+    {
+        EnterMain(PlayerData.Flags.PF_Director_Chat);
+        Assert.Contains("Guide: Chat", Screen);
+        Assert.Contains("[sprite] UI Root/DirectorRoot/Guide/Mask/Conversation/Portrait: Inka", Screen);
+        Assert.Contains("Conversation/Text: Hey, I am Inka.", Screen);
+        Click(Mask);
+        Click(Mask);
+        Assert.Contains("Guide: click inside the hole (UI Root/MainOptions/Option05)", Screen);
+
+        // The mask holds a tap back while a hole waits for its control.
+        Click(Mask);
+        Assert.Contains("the mask holds this click back", Screen);
+        Click("MainOptions/Option05");
+        Assert.Contains("Guide: click inside the hole (UI Root/MainPanel/V_Social/Options/Scroll/Chat)", Screen);
+        Click("MainPanel/V_Social/Options/Scroll/Chat");
+        Assert.Contains("Chat: the barracks' chatroom is open", Screen);
+        Assert.Contains("Here it is! Say hi to everyone!", Screen);
+        Click(Mask);
+        Assert.False(GuideOn);
+        Assert.True(SavedFlag(PlayerData.Flags.PF_Director_Chat));
+    }
+
+    [Fact]
+    public void ReinforceGuideScrollsTheSocialOptionsAndRegistersABackup()
+    {
+        EnterMain(PlayerData.Flags.PF_Director_Reinforce);
+        Click(Mask);
+        Click(Mask);
+        Click("MainOptions/Option05");
+
+        // The custom step scrolls the options so that Reinforce shows, then points at it.
+        Transform scroll = EngineHost.FindActive("MainPanel/V_Social/Options/Scroll").transform;
+        Assert.Equal(new Vector2(0f, -130f), scroll.GetComponent<UIPanel>().clipOffset);
+        Assert.Equal(new Vector3(0f, 161f, 0f), scroll.localPosition);
+        Assert.Contains("Guide: click inside the hole (UI Root/MainPanel/V_Social/Options/Scroll/Reinforce)", Screen);
+        Click("MainPanel/V_Social/Options/Scroll/Reinforce");
+        Click("MainPanel/V_Social/E_Reinforce/Frame");
+        Click("MainPanel/V_Social/AllySelector(Clone)/Background/Panel/Grid/CharacterNode(Clone)");
+        Assert.Contains("Reinforce: Hero registered as backup", Screen);
+        Click(Mask);
+        Assert.False(GuideOn);
+    }
+
+    [Fact]
+    public void DirectorRootPlaysTheGuidesInFlagOrderAndNotAgain()
+    {
+        EnterMain(PlayerData.Flags.PF_Director_Dead2, PlayerData.Flags.PF_Director_Dead1);
+        Assert.Contains("Guide: Dead1", Screen);
+        Assert.DoesNotContain("Guide: Dead2", Screen);
+        // The flag is kept by the server as soon as the guide starts.
+        Assert.True(SavedFlag(PlayerData.Flags.PF_Director_Dead1));
+        Assert.False(SavedFlag(PlayerData.Flags.PF_Director_Dead2));
+        for (int i = 0; i < 4; i++)
+            Click(Mask);
+        Assert.Contains("Guide: Dead2", Screen);
+        Assert.Contains("Hey, running into troubles again?", Screen);
+        Assert.True(SavedFlag(PlayerData.Flags.PF_Director_Dead2));
+
+        // A second entry into Main, with the account as the server keeps it, runs no guide.
+        MainGameRoot.SetPlayerData(null);
+        m_screen.GetStringBuilder().Clear();
+        EngineHost.LoadScene("Main");
+        EngineHost.RunUntilIdle(60f);
+        Assert.Contains("[scene] Main", Screen);
+        Assert.DoesNotContain("Guide: ", Screen);
+    }
+}
