@@ -33,6 +33,7 @@ public static class BattleScene
         input.AddComponent<InputManager>();
 
         root.AddComponent<BattleRoot>();
+        OverlayScene.Build();
     }
 
     public static void RegisterPrefabs()

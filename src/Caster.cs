@@ -211,6 +211,11 @@ public class Caster : BattleObject
     private void ModMana(BattleObject source, float amount)
     {
         float newMana = Utils.Max(m_mana + amount, 0f);
+        // Nothing changed, nothing to tell.
+        if (newMana == m_mana)
+        {
+            return;
+        }
         BattleEventDesc_ManaChange desc = new BattleEventDesc_ManaChange(m_mana, newMana - m_mana, source);
         m_mana = newMana;
         GetHandler().TriggerEvent(BattleEventType.BE_OnManaChange, this, desc);
@@ -230,6 +235,11 @@ public class Caster : BattleObject
     private void ModAction(BattleObject source, float amount)
     {
         float newAction = Utils.Max(m_action + amount, 0f);
+        // Nothing changed, nothing to tell.
+        if (newAction == m_action)
+        {
+            return;
+        }
         BattleEventDesc_ActionChange desc = new BattleEventDesc_ActionChange(m_action, newAction - m_action, source);
         m_action = newAction;
         GetHandler().TriggerEvent(BattleEventType.BE_OnActionChange, this, desc);

@@ -33,12 +33,12 @@ public class BattleTests : IDisposable
         Directory.Delete(m_dir, true);
     }
 
-    static StageCasterData Slot(bool player, int team, float life, float mana, params int[] deck)
+    internal static StageCasterData Slot(bool player, int team, float life, float mana, params int[] deck)
     {
         return new StageCasterData { m_isPlayer = player, m_team = team, m_name = player ? "Player" : "Rival" + team, m_life = life, m_mana = mana, m_action = 300, m_deck = deck.ToList() };
     }
 
-    static StageData Stage(params StageCasterData[] casters)
+    internal static StageData Stage(params StageCasterData[] casters)
     {
         StageData stage = new StageData { m_id = 9 };
         stage.m_casters.AddRange(casters);
