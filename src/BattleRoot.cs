@@ -50,6 +50,8 @@ public class BattleRoot : MonoBehaviour
         private bool m_autoCombat = false;
         private bool m_finished = false;
         private float m_nextAITime = 0;
+        // Lessons and story scripts hold the battle (no use, no end) until they give it back.
+        private int m_holdCount = 0;
 
         /// <summary>
         /// The HUD object of a caster (life, mana, action, library count, SCT anchors).
@@ -158,6 +160,7 @@ public class BattleRoot : MonoBehaviour
         {
                 GameData gameData = MainGameRoot.s_gameData;
                 StageData stage = null;
+                m_holdCount = 0;
                 if(gameData == null || DB_Level.s_stageDataMap == null || !DB_Level.s_stageDataMap.TryGetValue(gameData.m_stageID, out stage))
                 {
                         Debug.LogError("No stage to battle");
@@ -193,6 +196,11 @@ public class BattleRoot : MonoBehaviour
                 if(s_battleHandler.m_battleController.m_currentCaster != null)
                         Debug.Log("Round " + s_battleHandler.m_battleController.m_round + ": " + s_battleHandler.m_battleController.m_currentCaster.m_name + "'s turn");
 
+                // The stage's story dialog or lesson runs on this object.
+                Type script = string.IsNullOrEmpty(stage.m_scriptName) ? null : Type.GetType(stage.m_scriptName);
+                if(script != null && typeof(MonoBehaviour).IsAssignableFrom(script))
+                        gameObject.AddComponent(script);
+
                 Transform auto = transform.root.Find("AutoButton");
                 if(auto != null)
                         UIEventListener.Get(auto.gameObject).onClick = OnAutoClicked;
@@ -208,6 +216,22 @@ public class BattleRoot : MonoBehaviour
                 }
                 m_autoCombat = !m_autoCombat;
                 Debug.Log("Auto combat " + (m_autoCombat ? "on" : "off"));
+        }
+
+        public void HoldBattle()
+        {
+                ++m_holdCount;
+        }
+
+        public void GiveBackBattle()
+        {
+                if(m_holdCount > 0)
+                        --m_holdCount;
+        }
+
+        public bool IsHeld()
+        {
+                return m_holdCount > 0;
         }
 
         /// <summary>
@@ -229,7 +253,7 @@ public class BattleRoot : MonoBehaviour
         /// </summary>
         void Update()
         {
-                if(s_battleHandler == null || m_finished)
+                if(s_battleHandler == null || m_finished || IsHeld())
                         return;
                 BattleController controller = s_battleHandler.m_battleController;
                 if(controller.m_ended)
@@ -257,7 +281,7 @@ public class BattleRoot : MonoBehaviour
         public void PlayerUse(Card card)
         {
                 BattleController controller = s_battleHandler.m_battleController;
-                if(controller.m_ended || controller.m_currentCaster != m_player || IsAITurn())
+                if(controller.m_ended || controller.m_currentCaster != m_player || IsAITurn() || IsHeld())
                         return;
                 int index = new List<Card>(m_player.m_hand.m_cards).IndexOf(card);
                 if(index < 0)
