@@ -351,6 +351,7 @@ public class BattleRoot : MonoBehaviour
                 s_battleHandler.RegisterSilentEvent(BattleEventType.BE_PostPlay, this, OnCardUsed);
                 s_battleHandler.RegisterSilentEvent(BattleEventType.BE_PostDead, this, OnCasterDead);
                 s_battleHandler.RegisterSilentEvent(BattleEventType.BE_PostBeginTurn, this, OnTurnBegun);
+                s_battleHandler.RegisterSilentEvent(BattleEventType.BE_Card_PostAttack, this, OnCardAttacked);
         }
 
         private void OnInvalidate(BattleObject battleObject)
@@ -384,6 +385,13 @@ public class BattleRoot : MonoBehaviour
                 Caster caster = invoker as Caster;
                 Debug.Log(caster.m_name + (desc.m_isCast ? " casts " : " cycles ") + desc.m_usedCard.GetProperty().m_name
                           + (Macro.IsResponseOK(response) ? "" : " (failed)"));
+        }
+
+        private void OnCardAttacked(BattleObject invoker, BattleEventDesc eventDesc, Response response, object data)
+        {
+                Card card = (Card)invoker;
+                if(card.GetProperty().m_type != CardType.CT_Sorcery)
+                        Debug.Log(card.GetCaster().m_name + "'s " + card.GetProperty().m_name + " attacks");
         }
 
         private void OnCasterDead(BattleObject invoker, BattleEventDesc eventDesc, Response response, object data)
