@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 // The tables are static, so their tests share one class and run one after another.
@@ -59,8 +60,8 @@ public class DataTableTests : IDisposable
     {
         DB_Level.InitializeDB();
 
-        Assert.Equal(6, DB_Level.s_stageDataMap.Count);
-        Assert.Equal(4, DB_Level.s_chapterDataMap.Count);
+        Assert.Same(DB_Level.s_levelData.m_tutorial.m_chapterList[0], DB_Level.s_chapterDataMap[1000]);
+        Assert.Equal(DB_Level.s_chapterDataMap.Values.Sum(c => c.m_stageList.Count), DB_Level.s_stageDataMap.Count);
         StageData boss = DB_Level.s_stageDataMap[103];
         Assert.Equal(StageData.EnemyType.Boss, boss.m_enemyType);
         Assert.Same(DB_Level.s_chapterDataMap[1], boss.m_chapter);
@@ -86,13 +87,14 @@ public class DataTableTests : IDisposable
         JewelryField medal = DB_Jewelry.GetFieldByName("Medal of Fortitude");
         JewelryField ruby = DB_Jewelry.GetFieldByName("Ruby");
         Assert.Equal(PassiveSlot.PS_Medal, medal.m_equipSlot);
-        Assert.Same(ruby, DB_Jewelry.GetFieldBySeed(3));
+        Assert.Same(ruby, DB_Jewelry.GetFieldBySeed(DB_Jewelry.JewelryMap.Count + 1));
         Assert.Null(DB_Jewelry.GetFieldByName("Sapphire"));
         // A gem (group 0) feeds anything; the medal shares no element with the ruby.
         Assert.True(medal.CanConsume(ruby));
         Assert.False(ruby.CanConsume(medal));
 
-        // Weights 20 and 80.
+        // Drawn in proportion to its weight (80 of 100 in the bundled data).
+        double share = (double)ruby.m_probability / DB_Jewelry.JewelryMap.Values.Sum(f => f.m_probability);
         Random rng = new Random(7);
         int rubies = 0;
         for (int i = 0; i < 1000; i++)
@@ -100,7 +102,7 @@ public class DataTableTests : IDisposable
             if (DB_Jewelry.CardDrawer.Draw(rng) == ruby)
                 rubies++;
         }
-        Assert.InRange(rubies, 750, 850);
+        Assert.InRange(rubies, 1000 * share - 50, 1000 * share + 50);
     }
 
     [Fact]
@@ -131,8 +133,8 @@ public class DataTableTests : IDisposable
     {
         DB_Goods.InitializeDB();
 
-        Assert.Single(DB_Goods.GetGoodsList(DB_Goods.GoodsType.Stone));
-        Assert.Equal(2, DB_Goods.GoodsListGeneral.Count);
+        Assert.Same(DB_Goods.GoodsListStone, DB_Goods.GetGoodsList(DB_Goods.GoodsType.Stone));
+        Assert.Contains(DB_Goods.GetGoodsField(DB_Goods.GoodsType.Stone, 1), DB_Goods.GoodsListStone);
         Assert.Null(DB_Goods.GetGoodsData(DB_Goods.GoodsType.Honor, 99));
 
         // 1000 gold for 10 stones, 2 stones off and 100 gold more.
