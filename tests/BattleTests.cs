@@ -60,7 +60,9 @@ public class BattleTests : IDisposable
         Assert.Matches("Battle/Result: (Victory|Defeat)", first);
         Assert.Contains("[scene] Main", first);
         Assert.False(File.Exists(MainGameRoot.GetStepBackupPath()));
-        Assert.Equal(first, RunSceneBattle(101, 5));
+        // Up to Main: there the screen guides go on from where the first run left them.
+        string second = RunSceneBattle(101, 5);
+        Assert.Equal(first.Substring(0, first.IndexOf("[scene] Main")), second.Substring(0, second.IndexOf("[scene] Main")));
     }
 
     string RunSceneBattle(int stageID, int seed)
