@@ -59,8 +59,8 @@ public class DataTableTests : IDisposable
     {
         DB_Level.InitializeDB();
 
-        Assert.Equal(6, DB_Level.s_stageDataMap.Count);
-        Assert.Equal(4, DB_Level.s_chapterDataMap.Count);
+        Assert.Equal(9, DB_Level.s_stageDataMap.Count);
+        Assert.Equal(5, DB_Level.s_chapterDataMap.Count);
         StageData boss = DB_Level.s_stageDataMap[103];
         Assert.Equal(StageData.EnemyType.Boss, boss.m_enemyType);
         Assert.Same(DB_Level.s_chapterDataMap[1], boss.m_chapter);
