@@ -6,5 +6,6 @@ public static class Scenes
     public static void RegisterAll()
     {
         EngineHost.RegisterScene("Init", InitScene.Build);
+        InitScene.RegisterPrefabs();
     }
 }
