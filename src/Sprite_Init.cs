@@ -869,6 +869,7 @@ public class Sprite_Init : MonoBehaviour
                         MainGameRoot.s_playerSettings.m_dontShowFlash = toggle;     
                         if(toggle)
                                 MainGameRoot.s_playerSettings.m_nextTimeToShow = TimeUtility.FindNextDay(DateTime.UtcNow);
+                        MainGameRoot.s_playerSettings.Invalidate();
                 }
                                 
         }
