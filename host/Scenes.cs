@@ -7,5 +7,6 @@ public static class Scenes
     {
         EngineHost.RegisterScene("Init", InitScene.Build);
         InitScene.RegisterPrefabs();
+        EngineHost.RegisterScene("Main", MainScene.Build);
     }
 }
