@@ -135,12 +135,14 @@ public class StartupTests : IDisposable
         Click("UI Root/LoginScreen/Begin");
 
         Assert.Contains("There is an incomplete battle", Screen);
-        Click("MessageDialog(Clone)/Yes");
+        Assert.True(EngineHost.Click("MessageDialog(Clone)/Yes"));
 
-        Assert.Equal("Battle", SceneManager.GetActiveScene().name);
+        // The battle takes these over when its scene starts.
         Assert.Equal(stageID, MainGameRoot.s_gameData.m_stageID);
         Assert.Equal(new[] { 1, 2 }, MainGameRoot.s_recoverStep[0]);
         Assert.True(MainGameRoot.s_lockAutoCombat);
+        EngineHost.Step();
+        Assert.Equal("Battle", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
