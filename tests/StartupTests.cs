@@ -5,9 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The engine, the tables and the save folder (GAME_DATA_DIR) are process-wide: tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 // Start-up through Sprite_Init in the Init scene as the host builds it, on the server stand-in,
 // each test with a fresh save folder.
 public class StartupTests : IDisposable
