@@ -435,6 +435,9 @@ public class BattleRoot : MonoBehaviour
         /// </summary>
         private void RefreshPlace(Place place)
         {
+                // Only hands and grounds have an area; the other places have no views.
+                if(place.m_placeID != BattlePlace.BP_Hand && place.m_placeID != BattlePlace.BP_Ground)
+                        return;
                 Caster caster = place.GetCaster();
                 GameObject hud = GetCasterInfo(caster);
                 if(hud == null)
