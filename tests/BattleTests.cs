@@ -72,6 +72,7 @@ public class BattleTests : IDisposable
         EngineHost.Output = screen;
         Scenes.RegisterAll();
         MainGameRoot.s_lockAutoCombat = false;
+        MainGameRoot.SetPlayerData(null);
         MainGameRoot.s_gameData = new GameData { m_stageID = stageID, m_seed = seed };
         EngineHost.LoadScene("Battle");
         EngineHost.RunUntilIdle(5);
