@@ -122,6 +122,10 @@ public static class DB_VersionManager
                         LoadTable("LevelData", DB_Level.InitializeDB, DB_Level.InitializeDB);
                         LoadTable("PassiveData", DB_Passive.InitializeDB, DB_Passive.InitializeDB);
                         LoadTable("ActivityData", DB_Activity.InitializeDB, DB_Activity.InitializeDB);
+                        // These are only ever bundled.
+                        DB_Card.InitializeDB();
+                        DB_Character.InitializeDB();
+                        DB_Bag.InitializeDB();
                         DB_Explanation.InitializeDB();
                 }
                 catch(JsonException)
@@ -186,6 +190,8 @@ public static class DB_VersionManager
                 DB_Level.UninitializeDB();
                 DB_Passive.UninitializeDB();
                 DB_Activity.UninitializeDB();
+                DB_Character.UninitializeDB();
+                DB_Bag.UninitializeDB();
                 DB_Explanation.UninitializeDB();
         }
 }
