@@ -238,7 +238,7 @@ public static class MainPrefabs
     static GameObject CardDrawer()
     {
         GameObject go = WithLabel(Root("CardDrawer"), "Wallet/Gold", "Wallet/Stone");
-        foreach (string b in new[] { "Tab/Card", "Tab/Jewelry", "Result/Confirm" }) MainScene.Button(go.transform, b);
+        foreach (string b in new[] { "Tab/Card", "Tab/Jewelry", "Result/OpenAll", "Result/Confirm" }) MainScene.Button(go.transform, b);
         W(go.transform, "Draw");
         W(go.transform, "Result/Grid", typeof(UIGrid));
         go.AddComponent<Sprite_Drawer>();
@@ -247,7 +247,7 @@ public static class MainPrefabs
 
     static GameObject Bag()
     {
-        GameObject go = Root("Bag");
+        GameObject go = WithLabel(Root("Bag"), "Name");
         MainScene.Add(MainScene.Add(go.transform, "Button", typeof(UIWidget), typeof(LongPressListener), typeof(BoxCollider2D)).transform, "Price", typeof(UILabel));
         W(go.transform, "Image", typeof(UI2DSprite), typeof(LongPressListener), typeof(BoxCollider2D));
         MainScene.Add(W(go.transform, "Discount").transform, "Price", typeof(UILabel));

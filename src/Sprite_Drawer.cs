@@ -4,19 +4,21 @@ using UnityEngine;
 /// <summary>
 /// The draw page's content (the CardDrawer prefab). Tab/Card and Tab/Jewelry list the card packs
 /// or the gem packs under Draw; a click on a pack buys it through the server, and the pieces
-/// drawn lie face down under Result/Grid until each is clicked. When all are open, Result/Confirm
-/// ends the draw and the owner builds a fresh drawer.
+/// drawn lie face down under Result/Grid until each is clicked (or Result/OpenAll turns them all).
+/// When all are open, Result/Confirm ends the draw and the owner builds a fresh drawer.
 /// </summary>
 public class Sprite_Drawer : MonoBehaviour {
 	VoidDelegate m_onDrawn;
 	List<int> m_freeItems;
 	VoidDelegate m_onFreeOpened;
 	int m_closedCount;
+	List<Sprite_CardAnchor> m_anchors = new List<Sprite_CardAnchor>();
 
 	void Awake() {
 		transform.Find("Tab/Card").GetComponent<UIEventListener>().onClick += OnCardTabClicked;
 		transform.Find("Tab/Jewelry").GetComponent<UIEventListener>().onClick += OnJewelryTabClicked;
 		transform.Find("Result/Confirm").GetComponent<UIEventListener>().onClick += OnConfirmClicked;
+		transform.Find("Result/OpenAll").GetComponent<UIEventListener>().onClick += OnOpenAllClicked;
 		transform.Find("Result").gameObject.SetActive(false);
 	}
 
@@ -47,7 +49,7 @@ public class Sprite_Drawer : MonoBehaviour {
 		Transform l_draw = transform.Find("Draw");
 		List<BagField> l_bags = DB_Bag.Bags.m_cardBags;
 		for(int i = 0;i < l_bags.Count;i++)
-			Sprite_CardBag.CreateObject(l_draw, l_bags[i], new Vector3(i * 240f, 0f), OnBagClicked).name = l_bags[i].m_spriteName;
+			Name(Sprite_CardBag.CreateObject(l_draw, l_bags[i], new Vector3(i * 240f, 0f), OnBagClicked), l_bags[i]);
 	}
 
 	void ShowJewelryBags() {
@@ -55,7 +57,13 @@ public class Sprite_Drawer : MonoBehaviour {
 		Transform l_draw = transform.Find("Draw");
 		List<JewelryBagField> l_bags = DB_Bag.Bags.m_jewelryBags;
 		for(int i = 0;i < l_bags.Count;i++)
-			Sprite_CardBag.CreateObject(l_draw, l_bags[i], new Vector3(i * 240f, 0f), OnBagClicked).name = l_bags[i].m_spriteName;
+			Name(Sprite_CardBag.CreateObject(l_draw, l_bags[i], new Vector3(i * 240f, 0f), OnBagClicked), l_bags[i]);
+	}
+
+	// A pack's tile is named after its picture (Draw/Golden, Draw/Silver, ...) and shows its name.
+	static void Name(Sprite_CardBag bag, BagField field) {
+		bag.name = field.m_spriteName;
+		bag.transform.Find("Name").GetComponent<UILabel>().text = field.m_bagName;
 	}
 
 	void OnCardTabClicked(GameObject go) {
@@ -114,12 +122,15 @@ public class Sprite_Drawer : MonoBehaviour {
 		GameObject l_prefab = Resources.Load<GameObject>("Prefabs/Main/Draw/CardAnchor");
 		Transform l_grid = l_result.transform.Find("Grid");
 		m_closedCount = drawn.Count;
-		foreach(int l_id in drawn) {
+		m_anchors.Clear();
+		for(int i = 0;i < drawn.Count;i++) {
 			Sprite_CardAnchor l_anchor = UITools.AddGameObject(l_prefab, l_grid).GetComponent<Sprite_CardAnchor>();
+			l_anchor.name = "Anchor" + i;
 			if(jewelry)
-				l_anchor.SetJewelryID(l_id, OnAnchorOpened);
+				l_anchor.SetJewelryID(drawn[i], OnAnchorOpened);
 			else
-				l_anchor.SetCardID(l_id, OnAnchorOpened);
+				l_anchor.SetCardID(drawn[i], OnAnchorOpened);
+			m_anchors.Add(l_anchor);
 		}
 		l_grid.GetComponent<UIGrid>().Reposition();
 	}
@@ -133,6 +144,13 @@ public class Sprite_Drawer : MonoBehaviour {
 			m_onFreeOpened = null;
 			l_onOpened();
 		}
+	}
+
+	// Turns every piece still face down.
+	void OnOpenAllClicked(GameObject go) {
+		foreach(Sprite_CardAnchor l_anchor in m_anchors)
+			if(!l_anchor.m_opened)
+				l_anchor.ForceClick();
 	}
 
 	void OnConfirmClicked(GameObject go) {
