@@ -1,0 +1,222 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+public class SorceryTests
+{
+    const int Goblin = 51, Earthquake = 103, Nourish = 107, Burn = 114, ShadowBolt = 119, CallOfThunder = 125,
+        CurseOfWeakness = 128, DarkHeal = 129, Freeze = 133, FrostBolt = 134, FrostShock = 135;
+
+    BattleHandler m_handler;
+    BattleController m_controller;
+    Caster m_player, m_rival;
+
+    // A battle built as BattleRoot builds it: the player (first to play) against one rival, both
+    // with 1000 life and the given mana and decks.
+    void Start(float mana, int[] playerDeck, int[] rivalDeck)
+    {
+        m_handler = BattleRoot.BuildBattle(BattleTests.Stage(BattleTests.Slot(true, 0, 1000, mana, playerDeck), BattleTests.Slot(false, 1, 1000, mana, rivalDeck)), 1, null);
+        m_controller = m_handler.m_battleController;
+        m_player = m_controller.m_currentCaster;
+        m_rival = m_controller.GetTarget(m_player);
+    }
+
+    static int[] Deck(params int[] ids)
+    {
+        return Enumerable.Range(0, 20).Select(i => ids[i % ids.Length]).ToArray();
+    }
+
+    // The caster's card of that id, brought from the library to the given place if needed.
+    static Card Take(Caster caster, int id, Place place)
+    {
+        IEnumerable<Card> cards = (place == caster.m_hand) ? caster.m_hand.m_cards.Concat(caster.m_library.m_cards) : caster.m_library.m_cards;
+        Card card = cards.First(c => c.GetProperty().m_id == id);
+        if (card.GetPlace() != place)
+            card.PlaceTo(place);
+        return card;
+    }
+
+    static Response Use(Caster caster, int id)
+    {
+        return Take(caster, id, caster.m_hand).Use();
+    }
+
+    // damage: Burn costs its caster 60 life and deals its attack to the target
+    [Fact]
+    public void DamageSorceryHitsTheTargetAndPaysItsLife()
+    {
+        Start(300, Deck(Burn), Deck(Goblin));
+        Assert.Equal(Response.R_OK, Use(m_player, Burn));
+        Assert.Equal(940, m_player.m_life);
+        Assert.Equal(800, m_rival.m_life);
+    }
+
+    // error path: a vetoed attack deals nothing, but the cast and its life cost still happen
+    [Fact]
+    public void VetoedAttackDealsNoDamage()
+    {
+        Start(300, Deck(Burn), Deck(Goblin));
+        m_handler.RegisterEvent(BattleEventType.BE_Card_PreAttack, m_rival, (invoker, desc, data) => Response.R_FAILED | Response.R_INTERRUPTTED);
+        Assert.Equal(Response.R_OK, Use(m_player, Burn));
+        Assert.Equal(940, m_player.m_life);
+        Assert.Equal(1000, m_rival.m_life);
+        Assert.Single(m_player.m_pile.m_cards);
+    }
+
+    // heal: Dark Heal heals the most wounded ally 240 when cast, 100 when cycled, never above the
+    // initial life
+    [Fact]
+    public void HealCastAndCycle()
+    {
+        Start(100, Deck(DarkHeal), Deck(Goblin));
+        m_player.LoseLifeBy(null, 400);
+        Use(m_player, DarkHeal);
+        Assert.Equal(840, m_player.m_life);
+        Assert.Equal(0, m_player.m_mana);
+        Use(m_player, DarkHeal);
+        Assert.Equal(940, m_player.m_life);
+        Assert.Equal(100, m_player.m_mana);
+        Use(m_player, DarkHeal);
+        Assert.Equal(1000, m_player.m_life);
+    }
+
+    // status: Freeze freezes the target; Frost Bolt then hits 100 harder and thaws it
+    [Fact]
+    public void FreezeThenFrostBoltThaws()
+    {
+        Start(300, Deck(Freeze, FrostBolt), Deck(Goblin));
+        Card bolt = Take(m_player, FrostBolt, m_player.m_hand);
+        Assert.Equal(80, bolt.CalcAttack());
+        Use(m_player, Freeze);
+        Assert.Equal(2, m_rival.GetCasterStatusRemainTurns(CasterStatus.CS_FREEZE));
+        Assert.Equal(180, bolt.CalcAttack());
+        bolt.Use();
+        Assert.Equal(820, m_rival.m_life);
+        Assert.False(m_rival.CheckHasStatus(CasterStatus.CS_FREEZE));
+    }
+
+    // seal: Frost Shock seals the target's permanents for one turn of its caster: the sealed
+    // creature does not attack, and attacks again once the seal is gone
+    [Fact]
+    public void SealLastsOneTurn()
+    {
+        Start(300, Deck(FrostShock), Deck(Goblin));
+        Card goblin = Take(m_rival, Goblin, m_rival.m_ground);
+        Use(m_player, FrostShock);
+        Assert.False(goblin.IsAvailable());
+        Assert.Equal(0, goblin.CalcAttack());
+        Assert.Equal(940, m_rival.m_life);
+
+        m_controller.NextTurn();
+        Assert.Equal(1000, m_player.m_life);
+        m_controller.NextTurn();
+        Assert.True(goblin.IsAvailable());
+        m_controller.NextTurn();
+        Assert.Equal(950, m_player.m_life);
+    }
+
+    // destroy, and the Resilient error path: Call of Thunder destroys up to two permanents of the
+    // target's team but passes over the one Nourish made Resilient
+    [Fact]
+    public void DestroySkipsResilientPermanents()
+    {
+        Start(300, Deck(Nourish, Goblin), Deck(CallOfThunder));
+        Card first = Take(m_player, Goblin, m_player.m_ground);
+        Card second = Take(m_player, Goblin, m_player.m_ground);
+        Use(m_player, Nourish);
+        Assert.Equal(CardAbility.CA_Resilience, first.CalcAbility() & CardAbility.CA_Resilience);
+        Assert.Equal(200, first.GetCurrentLife());
+        Assert.Equal(80, first.CalcAttack());
+
+        m_controller.NextTurn();
+        Assert.Same(m_rival, m_controller.m_currentCaster);
+        Use(m_rival, CallOfThunder);
+        Assert.Equal(new[] { first }, m_player.m_ground.m_cards);
+        Assert.Contains(second, m_player.m_pile.m_cards);
+    }
+
+    // draw/mill: Earthquake destroys two permanents of the target and mills two library cards
+    [Fact]
+    public void EarthquakeDestroysAndMills()
+    {
+        Start(300, Deck(Earthquake), Deck(Goblin));
+        for (int i = 0; i < 3; ++i)
+            Take(m_rival, Goblin, m_rival.m_ground);
+        int library = m_rival.m_library.m_cards.Count;
+        Use(m_player, Earthquake);
+        Assert.Single(m_rival.m_ground.m_cards);
+        Assert.Equal(library - 2, m_rival.m_library.m_cards.Count);
+        Assert.Equal(4, m_rival.m_pile.m_cards.Count);
+        Assert.Equal(5, m_rival.m_hand.m_cards.Count);
+    }
+
+    // error path: a target that must draw from an empty library loses, and the battle ends
+    [Fact]
+    public void MillingAnEmptyLibraryDefeatsTheTarget()
+    {
+        Start(300, Deck(Earthquake), Deck(Goblin));
+        foreach (Card card in m_rival.m_library.m_cards.ToList())
+            card.PlacePile();
+        Use(m_player, Earthquake);
+        Assert.True(m_rival.m_dead);
+        Assert.True(m_controller.m_ended);
+        Assert.Same(m_player.m_team, m_controller.m_winner);
+    }
+
+    // effect with a turn limit: Curse of Weakness adds 20 to the target's action cost for three
+    // of its caster's turns
+    [Fact]
+    public void WeaknessEndsAfterThreeTurns()
+    {
+        Start(300, Deck(CurseOfWeakness), Deck(Goblin));
+        Use(m_player, CurseOfWeakness);
+        for (int turn = 0; turn < 3; ++turn)
+        {
+            Assert.Equal(120, m_rival.CalcActionCost());
+            m_controller.NextTurn();
+            m_controller.NextTurn();
+        }
+        Assert.Equal(100, m_rival.CalcActionCost());
+    }
+
+    // cycle effect: each cycled Shadow Bolt adds a stack of Shadow Eroding to the target, which
+    // moves that much life from it to its own target at the start of its turns
+    [Fact]
+    public void CycledShadowBoltsErodeTheTarget()
+    {
+        Start(0, Deck(ShadowBolt), Deck(Goblin));
+        m_player.LoseLifeBy(null, 100);
+        Use(m_player, ShadowBolt);
+        Assert.Equal(100, m_player.m_mana);
+        m_player.LoseManaBy(null, 100);
+        Use(m_player, ShadowBolt);
+        Assert.Equal(2, m_rival.GetAttachment<ShadowErodingEffect>().GetStack());
+        Assert.Equal(1000, m_rival.m_life);
+
+        m_controller.NextTurn();
+        Assert.Equal(998, m_rival.m_life);
+        Assert.Equal(902, m_player.m_life);
+    }
+
+    // the sorcery stages, both sides played by the AI, run to their end
+    [Fact]
+    public void SorceryStagesRunToTheirEndByTheAI()
+    {
+        DB_Level.InitializeDB();
+        foreach (int stageID in new[] { 301, 302, 303 })
+        {
+            BattleHandler handler = BattleRoot.BuildBattle(DB_Level.s_stageDataMap[stageID], 3, null);
+            BattleController controller = handler.m_battleController;
+            HashSet<Card> used = new HashSet<Card>();
+            for (int guard = 0; guard < 500 && !controller.m_ended; ++guard)
+            {
+                Caster current = controller.m_currentCaster;
+                int index = System.Math.Max(current.m_aiWatcher.ChooseCard(), 0);
+                used.Add(current.m_hand.m_cards.ElementAt(index));
+                controller.UseCard(index);
+            }
+            Assert.True(controller.m_ended);
+            Assert.True(used.Count > 20);
+        }
+    }
+}
