@@ -191,6 +191,24 @@ public class StartupTests : IDisposable
     }
 
     [Fact]
+    public void AGameServerOffThisMachineCannotBeReached()
+    {
+        VirtualServer.ServerSettings settings = ServerSettings();
+        settings.m_gameServers[10001].ip = "192.0.2.1";
+        Save(settings);
+
+        EngineHost.LoadScene("Init");
+        Run();
+        Assert.Contains("Fail to connect to server.", Screen);
+        Assert.Equal(ServerReturnType.SRT_TimeOut, ServerFactory.GetServer().m_lastReqestMessage);
+
+        settings.m_gameServers[10001].ip = "127.0.0.1";
+        Save(settings);
+        Click("MessageDialog(Clone)/OK");
+        Assert.Contains("Downloading resources (10/10)", Screen);
+    }
+
+    [Fact]
     public void AnUnknownAccountAsksToStartOverAsANewPlayer()
     {
         Guid guid = SaveAccount();

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using UnityEngine;
 using Hilbert;
 
@@ -100,11 +101,25 @@ public class VirtualServer : IO_Server
         }
 
         /// <summary>
+        /// This server runs on this machine: a connector pointed elsewhere never gets an answer.
+        /// </summary>
+        bool Reachable()
+        {
+                IPAddress address;
+                if(m_connectorIP == "localhost" || (IPAddress.TryParse(m_connectorIP, out address) && IPAddress.IsLoopback(address)))
+                        return true;
+                Answer(ServerReturnType.SRT_TimeOut);
+                return false;
+        }
+
+        /// <summary>
         /// The client's own version is the app version (MainGameRoot.s_version), which a
         /// connection hands over with every request.
         /// </summary>
         public override ReturnCheckVersion RequestVersionComparison(int dataVersion, int picVersion)
         {
+                if(!Reachable())
+                        return null;
                 ServerSettings settings = LoadSettings();
                 int clientVersion = MainGameRoot.s_version;
 
@@ -159,6 +174,8 @@ public class VirtualServer : IO_Server
         /// </summary>
         public override PlayerData RequestOldPlayerData(Guid guid, bool login)
         {
+                if(!Reachable())
+                        return null;
                 if(LoadSettings().m_rest)
                 {
                         Answer(ServerReturnType.SRT_Resting);
