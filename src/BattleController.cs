@@ -235,6 +235,13 @@ public class BattleController
             m_ended = true;
             m_winner = alive;
             m_handler.TriggerEvent(BattleEventType.BE_EndBattle, alive, null);
+            // every card leaves the battle
+            List<Card> cards = null;
+            m_handler.m_battle.GetDescendantOfType<Card>(ref cards);
+            foreach (Card card in cards)
+            {
+                card.Terminate();
+            }
         }
     }
 

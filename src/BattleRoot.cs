@@ -21,7 +21,7 @@ public class BattleRoot : MonoBehaviour
                 public int m_seed = -1;
                 public int m_stageID;
                 public GameData m_gameData;
-                // One recorded player action each, in the order they were made.
+                // One recorded use each (caster index, hand index), in the order they were made.
                 public List<int[]> m_steps = new List<int[]>();
         }
 
