@@ -27,7 +27,9 @@ public class BattleTests : IDisposable
 
     public void Dispose()
     {
+        EngineHost.Reset();
         EngineHost.Output = Console.Out;
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
         MainGameRoot.s_gameData = null;
         MainGameRoot.s_recoverStep = null;
         Directory.Delete(m_dir, true);
@@ -242,10 +244,10 @@ public class BattleTests : IDisposable
         Assert.Same(player.m_team, controller.m_winner);
     }
 
-    // The player's clicks are recorded as steps; the Init scene's resume sets them as the steps to
-    // recover, and the Battle scene replays them from the same seed to the same state.
+    // The player's clicks are recorded as steps; at the next start the Init scene offers the
+    // unfinished battle, and the Battle scene replays its steps from the same seed to the same state.
     [Fact]
-    public void RecoveredBattleReplaysItsSteps()
+    public void InitResumesAnUnfinishedBattleByReplayingItsSteps()
     {
         EngineHost.Reset();
         EngineHost.Output = m_screen;
@@ -263,13 +265,22 @@ public class BattleTests : IDisposable
         Assert.Equal(2, saved.m_steps.Count);
         Assert.Equal(11, saved.m_seed);
 
+        // a saved account, so that start-up goes on to the recovery question
+        Guid guid = Guid.NewGuid();
+        IOExtensions.SaveJsonData(MainGameRoot.GetPlayerDataPath(), new IDPair { m_playerID = 7, m_version = MainGameRoot.s_version, m_guid = guid });
+        IOExtensions.SaveJsonData(VirtualServer.GetAccountPath(guid), new PlayerData { m_playerID = 7, m_guid = guid });
         EngineHost.Reset();
         EngineHost.Output = m_screen;
         Scenes.RegisterAll();
-        MainGameRoot.s_gameData = saved.m_gameData;
-        MainGameRoot.s_recoverStep = saved.m_steps;
-        EngineHost.LoadScene("Battle");
+        MainGameRoot.s_gameData = null;
+        EngineHost.LoadScene("Init");
+        EngineHost.RunUntilIdle(60);
+        Assert.True(EngineHost.Click("UI Root/LoginScreen/Begin"));
+        EngineHost.RunUntilIdle(60);
+        Assert.True(EngineHost.Click("MessageDialog(Clone)/Yes"));
         EngineHost.RunUntilIdle(1);
+
+        Assert.Contains("Recovering 2 steps", m_screen.ToString());
         Assert.Equal(before, State(BattleRoot.s_battleHandler));
         Assert.Null(MainGameRoot.s_recoverStep);
         Assert.Empty(EngineHost.Exceptions);
