@@ -177,4 +177,19 @@ public class LevelScreenTests : MainSceneTest
             Settings.SEASON_WARNING_TIME = warning;
         }
     }
+
+    [Fact]
+    public void ArenaStoreShowsTheHonorLeftAndTheHonorGoods()
+    {
+        m_account.m_pvpData.m_honor = 250;
+        OpenArena();
+        Click(Level + "Rank(Clone)/ArenaStore");
+        Assert.Null(Find(Level + "Rank(Clone)"));
+        Assert.Contains("Store(Clone)/HonorLeft/Text: 250", Screen);
+        Assert.Contains("Store(Clone)/ScrollView/Grid/Goods(Clone)/Name: Medal of Fortitude x1", Screen);
+        Assert.Contains("Store(Clone)/ScrollView/Grid/Goods(Clone)/Price: [honor]100", Screen);
+
+        Click(Level + "Store(Clone)/LeaveButton");
+        Assert.NotNull(Find(Level + "Rank(Clone)"));
+    }
 }
