@@ -6,7 +6,7 @@ using Xunit;
 // them (the player's turn comes first; the rival is the player's target).
 public class PermanentTests
 {
-    const int ShockLight = 1, Goblin = 51, EarthShield = 72, Inspiration = 73, IceWall = 77, Spike = 86, FestivalOfWater = 89;
+    const int ShockLight = 1, Goblin = 51, EarthShield = 72, Inspiration = 73, IceWall = 77, Quicksand = 85, Spike = 86, FestivalOfWater = 89;
 
     BattleHandler m_handler;
     Caster m_player, m_rival;
@@ -150,6 +150,26 @@ public class PermanentTests
         m_player.m_hand.m_cards.First.Value.Use();
         Assert.Equal(440, m_rival.m_life);
         Assert.Equal(240, shield.GetCurrentLife());
+    }
+
+    // Quicksand: a card entering its target's ground destroys the target's permanents and a summoned
+    // Sand Golem takes each one's place; a summoned card that leaves the ground leaves the game.
+    [Fact]
+    public void SummonedCardLeavesTheGameWhenItLeavesTheGround()
+    {
+        Build(Repeat(EarthShield, 20), Repeat(Quicksand, 20));
+        Card quicksand = RivalUses(Quicksand);
+        Card shield = m_player.m_hand.m_cards.First.Value;
+        shield.Use();
+        Assert.Same(m_player.m_pile, shield.GetPlace());
+        Assert.Same(m_rival.m_pile, quicksand.GetPlace());
+        Card golem = m_player.m_ground.m_cards.Single();
+        Assert.True(golem.IsSummoned());
+
+        golem.DestroyDirectly(m_rival);
+        Assert.Null(golem.GetPlace());
+        Assert.Empty(m_player.m_ground.m_cards);
+        Assert.Single(m_player.m_pile.m_cards);
     }
 
     // A trap is not set off by an Uncounterable card.
