@@ -123,6 +123,8 @@ public static class DB_VersionManager
                         LoadTable("PassiveData", DB_Passive.InitializeDB, DB_Passive.InitializeDB);
                         LoadTable("ActivityData", DB_Activity.InitializeDB, DB_Activity.InitializeDB);
                         DB_Explanation.InitializeDB();
+                        DB_Effect.InitializeDB();
+                        DB_EffectData.InitializeDB();
                 }
                 catch(JsonException)
                 {

@@ -1,24 +1,48 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// Ignites permanents: at the beginning of every caster's turn each card it is on takes 50 damage
-/// (DB_EffectData), until the effect ends.
+/// Ignite, on a permanent: at the start of every caster's turn it deals 50 damage to that
+/// permanent. It goes out when the permanent leaves the ground.
 /// </summary>
 public class IgniteEffect : Effect
 {
-    public const float DAMAGE = 50f;
-
     public IgniteEffect(BattleObject source) : base(source)
     {
-        SetTurnPass(BattleEventType.BE_OnBeginTurn, null);
     }
 
-    protected override void TurnPassImpl()
+    protected override void EffectOnImpl(BattleObject attachedTarget)
     {
-        foreach (BattleObject target in m_targets.ToArray())
+        // One listener burns every permanent the effect holds.
+        GetHandler().RegisterEvent(BattleEventType.BE_OnBeginTurn, this, Burn);
+    }
+
+    protected override void EffectOffImpl(BattleObject attachedTarget)
+    {
+        if (m_targets.Count == 1)
         {
-            if (target is Card)
+            GetHandler().UnregisterEvent(BattleEventType.BE_OnBeginTurn, this);
+        }
+    }
+
+    private Response Burn(BattleObject invoker, BattleEventDesc eventDesc, object data)
+    {
+        foreach (BattleObject target in new List<BattleObject>(m_targets))
+        {
+            Card card = target as Card;
+            if (card != null && OnGround(card))
             {
-                target.ModLifeBy(this, -DAMAGE, NumericType.NT_Damage);
+                card.ModLifeBy(this, -50f, NumericType.NT_Damage);
+            }
+            if (card == null || !OnGround(card))
+            {
+                DetachFromTarget(target);
             }
         }
+        return Response.R_OK;
+    }
+
+    private static bool OnGround(Card card)
+    {
+        return card.GetPlace() != null && card.GetPlace().m_placeID == BattlePlace.BP_Ground;
     }
 }

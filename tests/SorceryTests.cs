@@ -198,6 +198,56 @@ public class SorceryTests
         Assert.Equal(902, m_player.m_life);
     }
 
+    // the effect tables load from their plain data, and every effect row names an Effect class
+    [Fact]
+    public void EffectTablesKeyTheEffectClasses()
+    {
+        DB_Effect.InitializeDB();
+        DB_EffectData.InitializeDB();
+        Assert.Equal(EffectTarget.ETT_Target, DB_Effect.GetEffectDesc(Burn, EffectType.ET_ToAttack).m_targetType);
+        Assert.Null(DB_Effect.GetEffectDesc(DarkHeal, EffectType.ET_ToAttack));
+        foreach (string name in DB_EffectData.EffectNameData.Keys.Where(n => n != CasterStatus.CS_FREEZE.ToString()))
+            Assert.True(typeof(Effect).IsAssignableFrom(typeof(Effect).Assembly.GetType(name)), name);
+    }
+
+    // the next-spell effects change the caster's next cast and end with it
+    [Fact]
+    public void NextSpellEffectsEndWithTheNextCast()
+    {
+        Start(300, Deck(Burn), Deck(Goblin));
+        Card burn = Take(m_player, Burn, m_player.m_hand);
+        new LowerManaEffect(burn, 50).SetTarget(m_player);
+        new RevengeEffect(burn, 40).SetTarget(m_player);
+        Assert.Equal(50, burn.CalcCost());
+        burn.Use();
+        Assert.Equal(250, m_player.m_mana);
+        Assert.Equal(760, m_rival.m_life);
+        Card next = Take(m_player, Burn, m_player.m_hand);
+        Assert.Equal(100, next.CalcCost());
+        Assert.Equal(200, next.CalcAttack());
+        Assert.Null(m_player.GetAttachment<LowerManaEffect>());
+    }
+
+    // a shield stack stops one spell's damage; Ignite burns a permanent at every turn start
+    [Fact]
+    public void ShieldStopsOneSpellAndIgniteBurnsEachTurn()
+    {
+        Start(300, Deck(Burn), Deck(Goblin));
+        ShieldEffect shield = new ShieldEffect(m_player);
+        shield.SetTarget(m_rival);
+        shield.AddStack(1);
+        Card goblin = Take(m_rival, Goblin, m_rival.m_ground);
+        new IgniteEffect(m_player).SetTarget(goblin);
+        Use(m_player, Burn);
+        Assert.Equal(1000, m_rival.m_life);
+        Use(m_player, Burn);
+        Assert.Equal(800, m_rival.m_life);
+
+        // the rival's turn: burnt 50, and its attack costs the creature 50 more
+        m_controller.NextTurn();
+        Assert.Equal(50, goblin.GetCurrentLife());
+    }
+
     // the sorcery stages, both sides played by the AI, run to their end
     [Fact]
     public void SorceryStagesRunToTheirEndByTheAI()
