@@ -27,6 +27,7 @@ public static class BattleScene
         MainScene.Button(root.transform, "AutoButton");
 
         GameObject input = new GameObject("Input Manager");
+        MainScene.Button(input.transform, "Mask").GetComponent<UIWidget>().width = 3000;
         MainScene.Button(input.transform, "Mask/Button");
         MainScene.Add(input.transform, "Frame/Title", typeof(UILabel));
         MainScene.Add(input.transform, "Frame/Explanation", typeof(UILabel));

@@ -8,5 +8,6 @@ public static class Scenes
         EngineHost.RegisterScene("Init", InitScene.Build);
         EngineHost.RegisterScene("Main", MainScene.Build);
         EngineHost.RegisterScene("Battle", BattleScene.Build);
+        EngineHost.RegisterScene("Tutorial", TutorialScene.Build);
     }
 }

@@ -19,6 +19,8 @@ public class BattleController
     public Caster m_currentCaster { get; private set; }
     public bool m_started { get; private set; }
     public bool m_ended { get; private set; }
+    // Off for a stage that deals its decks in their fixed order.
+    public bool m_shuffle = true;
     public Team m_winner { get; private set; }
 
     // Called when a caster shows cards to the players.
@@ -112,7 +114,10 @@ public class BattleController
         }
         foreach (Caster caster in m_order)
         {
-            caster.m_library.Shuffle();
+            if (m_shuffle)
+            {
+                caster.m_library.Shuffle();
+            }
         }
         foreach (Caster caster in m_order)
         {

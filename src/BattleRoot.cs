@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The root of the Battle and Tutorial scenes. It builds the battle of MainGameRoot.s_gameData's
@@ -78,6 +79,7 @@ public class BattleRoot : MonoBehaviour
         {
                 BattleHandler handler = new BattleHandler();
                 handler.m_battleController.SetSeed(seed);
+                handler.m_battleController.m_shuffle = !stage.m_fixedDeal;
                 Team ally = handler.m_battle.AddTeam(Team.TeamID.TID_Ally);
                 Team enemy = handler.m_battle.AddTeam(Team.TeamID.TID_Enemy);
 
@@ -86,7 +88,7 @@ public class BattleRoot : MonoBehaviour
                 {
                         string name = data.m_name;
                         List<int> deck = data.m_deck;
-                        if(data.m_isPlayer && character != null && character.m_deck.Count > 0)
+                        if(data.m_isPlayer && character != null && character.m_deck.Count > 0 && !stage.m_fixedDeal)
                         {
                                 deck = character.m_deck;
                                 if(!string.IsNullOrEmpty(character.Nickname))
@@ -157,6 +159,12 @@ public class BattleRoot : MonoBehaviour
         void Start()
         {
                 GameData gameData = MainGameRoot.s_gameData;
+                // The Tutorial scene plays the first lesson the player has not completed.
+                if(gameData == null && SceneManager.GetActiveScene().name == "Tutorial")
+                {
+                        gameData = MainGameRoot.s_gameData = Tutorial_Base.GetNextLesson(MainGameRoot.s_playerData);
+                        MainGameRoot.s_lockAutoCombat = true;
+                }
                 StageData stage = null;
                 if(gameData == null || DB_Level.s_stageDataMap == null || !DB_Level.s_stageDataMap.TryGetValue(gameData.m_stageID, out stage))
                 {
@@ -192,6 +200,11 @@ public class BattleRoot : MonoBehaviour
                 RefreshAll();
                 if(s_battleHandler.m_battleController.m_currentCaster != null)
                         Debug.Log("Round " + s_battleHandler.m_battleController.m_round + ": " + s_battleHandler.m_battleController.m_currentCaster.m_name + "'s turn");
+
+                // A lesson stage names its lesson, which runs over this battle.
+                Type script = string.IsNullOrEmpty(stage.m_scriptName) ? null : Type.GetType(stage.m_scriptName);
+                if(script != null && typeof(Tutorial_Base).IsAssignableFrom(script))
+                        gameObject.AddComponent(script);
 
                 Transform auto = transform.root.Find("AutoButton");
                 if(auto != null)
@@ -231,6 +244,11 @@ public class BattleRoot : MonoBehaviour
         {
                 if(s_battleHandler == null || m_finished)
                         return;
+                if(Tutorial_Base.Holds())
+                {
+                        m_nextAITime = Time.time + AI_STEP_TIME;
+                        return;
+                }
                 BattleController controller = s_battleHandler.m_battleController;
                 if(controller.m_ended)
                 {
@@ -293,7 +311,7 @@ public class BattleRoot : MonoBehaviour
                         MainGameRoot.s_playerData.m_completedStages.Add(m_stepData.m_stageID);
                 yield return new WaitForSeconds(END_WAIT_TIME);
                 MainGameRoot.s_gameData = null;
-                MainGameRoot.LoadScene("Main");
+                MainGameRoot.LoadScene(GetComponent<Tutorial_Base>() != null ? Tutorial_Base.FinishLesson(m_stepData.m_stageID, won) : "Main");
         }
 
         // ---- views

@@ -55,4 +55,7 @@ public abstract class IO_Server
 
         // Keeps one of the player's flags (PlayerData.Flags) on the account.
         public abstract bool RequestSetFlag(Guid guid, PlayerData.Flags flag);
+
+        // Makes an account of a new player's data; the answer has the id and guid it was given.
+        public abstract PlayerData RequestCreatePlayer(PlayerData playerData);
 }

@@ -2,8 +2,9 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Battle input ("Input Manager" object): a click on a card zooms it and shows its description, a
-/// second click on a zoomed hand card uses it (cast or cycle), a click on the mask puts it back.
+/// Battle input ("Input Manager" object): a click on a card zooms it, a second click on a zoomed
+/// hand card uses it (cast or cycle), the mask's button shows its description, a click on the mask
+/// puts it back.
 /// Clicks during the zoom transition are ignored.
 /// </summary>
 public class InputManager : MonoBehaviour
@@ -22,7 +23,8 @@ public class InputManager : MonoBehaviour
         s_this = this;
         m_mask = transform.Find("Mask").gameObject;
         m_frame = transform.Find("Frame").gameObject;
-        UIEventListener.Get(transform.Find("Mask/Button").gameObject).onClick = OnMaskClicked;
+        UIEventListener.Get(m_mask).onClick = OnMaskClicked;
+        UIEventListener.Get(transform.Find("Mask/Button").gameObject).onClick = OnExplanationClicked;
         m_mask.SetActive(false);
         m_frame.SetActive(false);
     }
@@ -62,7 +64,6 @@ public class InputManager : MonoBehaviour
         m_zoomed = card;
         card.transform.localScale = new Vector3(2f, 2f, 1f);
         m_mask.SetActive(true);
-        m_frame.SetActive(true);
         SetFrameText("Frame/Title", card.m_card.GetProperty().m_name);
         SetFrameText("Frame/Explanation", card.m_card.GetProperty().m_description);
         StartCoroutine(Transition());
@@ -97,6 +98,17 @@ public class InputManager : MonoBehaviour
         {
             Unzoom();
             StartCoroutine(Transition());
+        }
+    }
+
+    /// <summary>
+    /// The button on the zoomed card shows its description.
+    /// </summary>
+    private void OnExplanationClicked(GameObject go)
+    {
+        if (m_zoomed != null)
+        {
+            m_frame.SetActive(true);
         }
     }
 

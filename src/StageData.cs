@@ -19,6 +19,8 @@ public class StageData
     public List<StageCasterData> m_casters = new List<StageCasterData>();
     // The class of the story dialog or lesson the stage plays in its battle scene, if any.
     public string m_scriptName = "";
+    // The decks are dealt in their order, not shuffled (a lesson points at cards by hand index).
+    public bool m_fixedDeal = false;
 
     /// <summary>
     /// The chapter this stage belongs to; set by BuildRelation, not read from the JSON.

@@ -8,9 +8,13 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
+    static UIWidget() { EngineHost.TouchRouter = UICamera.Raycast; }
+
     public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
     public Pivot pivot = Pivot.Center;
+    // Drawn over widgets of a lower depth.
+    public int depth;
     public int width = 100;
     public int height = 100;
     public Color color = Color.white;

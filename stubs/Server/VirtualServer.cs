@@ -433,4 +433,22 @@ public class VirtualServer : IO_Server
                 Answer(ServerReturnType.SRT_Succeed);
                 return true;
         }
+
+        /// <summary>
+        /// A new account: a fresh guid and the next free id, kept in the accounts folder.
+        /// </summary>
+        public override PlayerData RequestCreatePlayer(PlayerData playerData)
+        {
+                if(LoadSettings().m_rest)
+                {
+                        Answer(ServerReturnType.SRT_Resting);
+                        return null;
+                }
+                string folder = Path.GetDirectoryName(GetAccountPath(Guid.Empty));
+                playerData.m_guid = Guid.NewGuid();
+                playerData.m_playerID = (uint)(Directory.Exists(folder) ? Directory.GetFiles(folder, "*.json").Length : 0) + 1;
+                IOExtensions.SaveJsonData(GetAccountPath(playerData.m_guid), playerData);
+                Answer(ServerReturnType.SRT_Succeed);
+                return playerData;
+        }
 }

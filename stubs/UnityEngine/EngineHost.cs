@@ -19,6 +19,9 @@ namespace UnityEngine
         // Extra "still busy" tests for RunUntilIdle (NGUI's tweens register here); kept across Reset.
         public static readonly List<Func<bool>> BusyChecks = new List<Func<bool>>();
 
+        // What a touch on an object hits first (NGUI's raycast sets it): a collider drawn over it may take the touch.
+        public static Func<GameObject, GameObject> TouchRouter;
+
         public static void Print(string line)
         {
             s_printed++;
@@ -74,7 +77,7 @@ namespace UnityEngine
             Collider2D col = go.GetComponent<Collider2D>();
             if (col != null && !col.enabled) { Print("[click] " + path + ": disabled"); return false; }
             Print("[click] " + path);
-            go.SendMessage("OnClick", null);
+            (TouchRouter != null ? TouchRouter(go) : go).SendMessage("OnClick", null);
             return true;
         }
 

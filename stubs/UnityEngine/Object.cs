@@ -1,4 +1,5 @@
 // Stand-in for Unity's UnityEngine.Object: the base of every engine object, with Unity's "destroyed equals null" rule.
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -55,6 +56,17 @@ namespace UnityEngine
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.m_keepOnLoad = true;
+        }
+
+        // The active components of that type in the scene.
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject root in Engine.s_roots.ToArray())
+                foreach (GameObject go in Engine.Subtree(root))
+                    foreach (Component c in go.m_components)
+                        if (c is T t && !c.m_destroyed && go.activeInHierarchy) found.Add(t);
+            return found.ToArray();
         }
 
         public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
