@@ -27,6 +27,7 @@ public static class MainPrefabs
         EngineHost.RegisterPrefab("Prefabs/Main/Common/Tooltips", () => WithLabel(Root("Tooltips", typeof(Tooltips)), "Label"));
         EngineHost.RegisterPrefab("Prefabs/Main/Common/Loading", () => Root("Loading", typeof(Loading), typeof(BoxCollider2D)));
         EngineHost.RegisterPrefab("Prefabs/Main/Common/Hints", Hints);
+        EngineHost.RegisterPrefab("Prefabs/Main/Setting/Menu", () => { GameObject go = Root("Menu"); MainScene.Button(go.transform, "ScrollView/Table/Tutorial"); return go; });
         EngineHost.RegisterPrefab("Prefabs/Main/Common/CardDetail", CardDetail);
         EngineHost.RegisterPrefab("Prefabs/Main/Common/PassiveDetail", () => WithLabel(Root("PassiveDetail", typeof(PassiveDetail), typeof(BoxCollider2D)), "Name", "Rarity", "Description"));
         EngineHost.RegisterPrefab("Prefabs/Main/Common/CharacterDetail", () => WithLabel(Root("CharacterDetail", typeof(CharacterDetail), typeof(BoxCollider2D)), "General/Name", "General/Level", "General/Medal"));

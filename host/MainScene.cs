@@ -24,6 +24,7 @@ public static class MainScene
         options.gameObject.AddComponent<Sprite_MainMenu>();
         panel.Find("I_Level").gameObject.AddComponent<Sprite_Level>();
         panel.Find("IV_DrawCard").gameObject.AddComponent<Sprite_DrawCard>();
+        panel.Find("VI_Setting").gameObject.AddComponent<Sprite_Setting>();
     }
 
     // Started at Main with no Init before it: the bundled tables, and the account saved on this

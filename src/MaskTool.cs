@@ -217,12 +217,29 @@ public class MaskTool : MonoBehaviour
 		m_speaker.SetActive(false);
 	}
 
-	private static string Describe(HoleArea area)
+	private string Describe(HoleArea area)
 	{
 		List<string> names = new List<string>(area.m_names);
 		if(area.m_isRect)
-			names.Add("the area " + area.m_width + "x" + area.m_height + " at (" + area.m_center.x + ", " + area.m_center.y + ")");
+			names.Add("the area " + area.m_width + "x" + area.m_height + " at (" + area.m_center.x + ", " + area.m_center.y + ")" + DescribeRect());
 		return names.Count > 0 ? string.Join(" + ", names.ToArray()) : "nothing";
+	}
+
+	/// <summary>
+	/// The controls a touch in the rectangle can reach, the first few of them.
+	/// </summary>
+	private string DescribeRect()
+	{
+		List<string> names = new List<string>();
+		foreach(Collider2D control in FindObjectsOfType<Collider2D>())
+		{
+			if(control.enabled && control.gameObject != gameObject && IsInside(control.gameObject))
+				names.Add(GetPath(control.transform));
+		}
+		int count = names.Count;
+		if(count > 3)
+			names.RemoveRange(3, count - 3);
+		return count > 0 ? ": " + string.Join(", ", names.ToArray()) + (count > 3 ? ", ..." : "") : "";
 	}
 
 	public static string GetPath(Transform t)

@@ -435,7 +435,8 @@ public class VirtualServer : IO_Server
         }
 
         /// <summary>
-        /// A new account: a fresh guid and the next free id, kept in the accounts folder.
+        /// A new account: a fresh guid and the next free id, kept in the accounts folder. A player
+        /// without a character starts with the first one.
         /// </summary>
         public override PlayerData RequestCreatePlayer(PlayerData playerData)
         {
@@ -443,6 +444,12 @@ public class VirtualServer : IO_Server
                 {
                         Answer(ServerReturnType.SRT_Resting);
                         return null;
+                }
+                if(playerData.m_characters.Count == 0)
+                {
+                        playerData.m_currentCharacterID = 1;
+                        playerData.m_characterIDData[1] = new CharacterIDData { ID = 1 };
+                        playerData.m_characters.Add(new CharacterData { ID = 1, Nickname = "Player" });
                 }
                 string folder = Path.GetDirectoryName(GetAccountPath(Guid.Empty));
                 playerData.m_guid = Guid.NewGuid();

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// The settings page (MainPanel/VI_Setting): its menu of entries. "Tutorial" plays the battle
+/// lessons again from the first one the player has not completed.
+/// </summary>
+public class Sprite_Setting : MonoBehaviour
+{
+	private GameObject m_menu;
+
+	void Start()
+	{
+		m_menu = Instantiate(Resources.Load("Prefabs/Main/Setting/Menu") as GameObject, transform);
+		Transform tutorial = m_menu.transform.Find("ScrollView/Table/Tutorial");
+		if(tutorial != null)
+			UIEventListener.Get(tutorial.gameObject).onClick = OnTutorialClicked;
+	}
+
+	private void OnTutorialClicked(GameObject go)
+	{
+		MainGameRoot.s_gameData = null;
+		MainGameRoot.LoadScene("Tutorial");
+	}
+}
