@@ -6,6 +6,7 @@ public static class Scenes
     public static void RegisterAll()
     {
         EngineHost.RegisterScene("Init", InitScene.Build);
+        InitScene.RegisterPrefabs();
         EngineHost.RegisterScene("Main", MainScene.Build);
         EngineHost.RegisterScene("Battle", BattleScene.Build);
         EngineHost.RegisterScene("Tutorial", TutorialScene.Build);
