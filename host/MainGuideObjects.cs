@@ -23,9 +23,13 @@ public static class MainGuideObjects
         Transform panel = uiRoot.Find("MainPanel");
         BuildCharacterPage(uiRoot, Node(panel, "II_Character"));
         BuildSocialPage(Node(panel, "V_Social"));
-        Transform table = Node(panel, "VI_Setting/Menu(Clone)/ScrollView/Table");
-        OnClick(table, "Tutorial", go => Debug.Log("Trainings: choose a training to take"));
-        OnClick(table, "Collection", go => Debug.Log("Handbook: the spell cards you have learnt"));
+        // The prefabs' buttons that the guides press and the level and setting screens leave unwired.
+        Wire(Prefab("Prefabs/Main/Setting/Menu"), "ScrollView/Table/Collection").m_log = "Handbook: the spell cards you have learnt";
+        GameObject modes = Prefab("Prefabs/Main/Level/Modes");
+        Wire(modes, "Advert").m_log = "Events: the next event";
+        Wire(modes, "Advert/Button").m_hint = "Lucky Wheel: every 12 hours a spin of the wheel gives gold, power stones, cards or equipment.";
+        Wire(modes, "Wheel/Node/Button").m_prefab = "Prefabs/Main/Level/LuckyWheel";
+        Wire(Prefab("Prefabs/Main/Common/Hints"), "Description/Sprite").m_relay = true;
         new GameObject("DirectorRoot", typeof(DirectorRoot)).transform.SetParent(uiRoot, false);
     }
 
@@ -87,6 +91,40 @@ public static class MainGuideObjects
         UIEventListener.Get(t.gameObject).onClick += handler;
         if (t.GetComponent<BoxCollider2D>() == null) t.gameObject.AddComponent<BoxCollider2D>();
         return t;
+    }
+
+    static GameObject Prefab(string path)
+    {
+        return Resources.Load<GameObject>(path);
+    }
+
+    /// <summary>
+    /// A button's editor wiring: it logs, shows a hint, opens a prefab over the screen, or passes
+    /// the click to its prefab's root.
+    /// </summary>
+    class Clicks : MonoBehaviour
+    {
+        public string m_log;
+        public string m_hint;
+        public string m_prefab;
+        public bool m_relay;
+
+        void OnClick()
+        {
+            if (m_log != null) Debug.Log(m_log);
+            if (m_hint != null) HintDialog.Show(m_hint, null);
+            if (m_prefab != null) Open(m_prefab, GameObject.Find("UI Root").transform);
+            Transform top = transform;
+            while (top.parent != null && top.parent.gameObject.name != "UI Root") top = top.parent;
+            if (m_relay) top.gameObject.SendMessage("OnClick", null);
+        }
+    }
+
+    static Clicks Wire(GameObject prefab, string path)
+    {
+        Transform t = Node(prefab.transform, path);
+        if (t.GetComponent<BoxCollider2D>() == null) t.gameObject.AddComponent<BoxCollider2D>();
+        return t.gameObject.AddComponent<Clicks>();
     }
 
     static GameObject Prefab(string name, params string[] buttons)
@@ -269,6 +307,8 @@ public static class MainGuideObjects
 
     static GameObject LuckyWheel()
     {
-        return Prefab("LuckyWheel", "Wheel/Start/Button");
+        GameObject go = new GameObject("LuckyWheel", typeof(UIWidget));
+        Wire(go, "Wheel/Start/Button").m_log = "Lucky Wheel: the wheel spins";
+        return go;
     }
 }
