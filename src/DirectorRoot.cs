@@ -33,10 +33,16 @@ public class DirectorRoot : MonoBehaviour
 
 	private IEnumerator PlayDirectors()
 	{
+		// The guides lead through the player's character and its menus: a player with no
+		// character yet is not guided.
+		if (MainGameRoot.s_playerData == null || MainGameRoot.s_playerData.CurrentCharacter == null)
+		{
+			yield break;
+		}
 		foreach (PlayerData.Flags flag in Enum.GetValues(typeof(PlayerData.Flags)))
 		{
 			string name = flag.ToString();
-			if (MainGameRoot.s_playerData == null || !name.StartsWith(DirectorRoot.FlagPrefix) || MainGameRoot.s_playerData.HasFlag(flag))
+			if (!name.StartsWith(DirectorRoot.FlagPrefix) || MainGameRoot.s_playerData.HasFlag(flag))
 			{
 				continue;
 			}
