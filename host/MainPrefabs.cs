@@ -30,7 +30,6 @@ public static class MainPrefabs
         EngineHost.RegisterPrefab("Prefabs/Main/Common/CardDetail", CardDetail);
         EngineHost.RegisterPrefab("Prefabs/Main/Common/PassiveDetail", () => WithLabel(Root("PassiveDetail", typeof(PassiveDetail), typeof(BoxCollider2D)), "Name", "Rarity", "Description"));
         EngineHost.RegisterPrefab("Prefabs/Main/Common/CharacterDetail", () => WithLabel(Root("CharacterDetail", typeof(CharacterDetail), typeof(BoxCollider2D)), "General/Name", "General/Level", "General/Medal"));
-        EngineHost.RegisterPrefab("Prefabs/Common/MessageDialog", MessageDialog);
         foreach (string effect in new[] { "VsBoss", "VsLeader" })
             EngineHost.RegisterPrefab("Prefabs/Effect/UI/" + effect, () => Root(effect, typeof(UIParticle)));
         foreach (string effect in new[] { "OpenCardWhite", "OpenCardGreen", "OpenCardBlue", "OpenCardOrange" })
@@ -225,13 +224,6 @@ public static class MainPrefabs
     {
         GameObject go = WithLabel(Root("CardDetail", typeof(CardDetail), typeof(BoxCollider2D)), "Name", "Rarity");
         Card("Card").transform.SetParent(go.transform, false);
-        return go;
-    }
-
-    static GameObject MessageDialog()
-    {
-        GameObject go = WithLabel(Root("MessageDialog", typeof(MessageDialog)), "Text");
-        foreach (string b in new[] { "Yes", "No", "OK" }) MainScene.Add(MainScene.Button(go.transform, b).transform, "Label", typeof(UILabel));
         return go;
     }
 
