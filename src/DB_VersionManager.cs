@@ -127,6 +127,8 @@ public static class DB_VersionManager
                         DB_Character.InitializeDB();
                         DB_Bag.InitializeDB();
                         DB_Explanation.InitializeDB();
+                        DB_Effect.InitializeDB();
+                        DB_EffectData.InitializeDB();
                 }
                 catch(JsonException)
                 {
