@@ -32,6 +32,7 @@ public static class BattleScene
         MainScene.Add(input.transform, "Frame/Explanation", typeof(UILabel));
         input.AddComponent<InputManager>();
 
+        DialogView.Build();
         root.AddComponent<BattleRoot>();
         OverlayScene.Build();
     }
