@@ -9,5 +9,6 @@ public static class Scenes
         InitScene.RegisterPrefabs();
         EngineHost.RegisterScene("Main", MainScene.Build);
         EngineHost.RegisterScene("Battle", BattleScene.Build);
+        EngineHost.RegisterScene("Tutorial", TutorialScene.Build);
     }
 }
