@@ -278,6 +278,14 @@ public class AICasterWatcher
                 gainTimes = lifeCycle;
             }
             float extraValue = 0;
+            // a permanent's own Absorb and Block over its life on the ground
+            foreach (CardAbility ability in new CardAbility[] { CardAbility.CA_Absorb, CardAbility.CA_Block })
+            {
+                if (card.GetProperty().m_type != CardType.CT_Sorcery && (card.CalcAbility() & ability) != 0)
+                {
+                    extraValue += ai.GetJoinAbilityGainValue(card, ability, ai.GetLifeCycle(card, 3));
+                }
+            }
             card.OnGainValueCalculate(ref gainAttack, ref gainLife, ref extraValue, ref gainTimes, ref lifeCycle);
             gainValue += ai.ManaLifeTransfer(ai.GetLifeInfluence(gainAttack * gainTimes, false), m_manaLifeTransferRate) + extraValue;
             if (card.GetProperty().m_type == CardType.CT_Trap || card.GetProperty().m_type == CardType.CT_Ritual)

@@ -132,11 +132,17 @@ public class AI_Parameter
 
     /// <summary>
     /// Value of a card gaining an ability for some turns: a Block takes the enemies' creature
-    /// attacks, others count as an effect.
+    /// attacks, an Absorb half of the damage aimed at its caster (up to its life), others count
+    /// as an effect.
     /// </summary>
     public float GetJoinAbilityGainValue(Card card, CardAbility ability, int turns)
     {
         Caster caster = card.GetCaster();
+        if (ability == CardAbility.CA_Absorb && caster != null)
+        {
+            float absorbed = Utils.Min(caster.m_aiWatcher.GetResistDamage(turns) * 0.5f, card.CalcMaxLife());
+            return ManaLifeTransfer(GetLifeInfluence(absorbed), caster.m_aiWatcher.m_manaLifeTransferRate);
+        }
         if (ability == CardAbility.CA_Block && caster != null)
         {
             float creatureAttack = 0;
