@@ -336,6 +336,11 @@ public class BattleRoot : MonoBehaviour
                         hud.name = name;
                         s_casterInfo[caster] = hud;
                         SetLabel(hud.transform, "Name", caster.m_name);
+                        Caster owner = caster;
+                        UIEventListener.Get(hud.transform.Find("Icon_Pile").gameObject).onClick =
+                                go => InputManager.ShowCards(owner.m_name + "'s graveyard", new List<Card>(owner.m_pile.m_cards));
+                        UIEventListener.Get(hud.transform.Find("Icon_Nether").gameObject).onClick =
+                                go => InputManager.ShowCards(owner.m_name + "'s nether", new List<Card>(owner.m_nether.m_cards));
 
                         GameObject area = new GameObject(name);
                         area.transform.SetParent(board, false);
@@ -347,6 +352,7 @@ public class BattleRoot : MonoBehaviour
         private void RegisterObservers()
         {
                 s_battleHandler.m_onInvalidateUI = OnInvalidate;
+                s_battleHandler.m_battleController.m_onShowCards = (caster, cards) => InputManager.ShowCards(caster.m_name + " reveals", cards);
                 s_battleHandler.RegisterSilentEvent(BattleEventType.BE_AfterChangePlace, this, OnCardMoved);
                 s_battleHandler.RegisterSilentEvent(BattleEventType.BE_PostPlay, this, OnCardUsed);
                 s_battleHandler.RegisterSilentEvent(BattleEventType.BE_PostDead, this, OnCasterDead);

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -66,6 +67,28 @@ public class InputManager : MonoBehaviour
         SetFrameText("Frame/Title", card.m_card.GetProperty().m_name);
         SetFrameText("Frame/Explanation", card.m_card.GetProperty().m_description);
         StartCoroutine(Transition());
+    }
+
+    /// <summary>
+    /// Shows a list of cards (a pile, the nether, revealed cards) in the frame until the mask is
+    /// clicked.
+    /// </summary>
+    public static void ShowCards(string title, List<Card> cards)
+    {
+        if (s_this == null)
+        {
+            return;
+        }
+        s_this.Unzoom();
+        List<string> names = new List<string>();
+        foreach (Card card in cards)
+        {
+            names.Add(card.GetProperty().m_name);
+        }
+        s_this.m_mask.SetActive(true);
+        s_this.m_frame.SetActive(true);
+        s_this.SetFrameText("Frame/Title", title);
+        s_this.SetFrameText("Frame/Explanation", (names.Count > 0) ? string.Join(", ", names) : "-");
     }
 
     private void Unzoom()
