@@ -147,6 +147,11 @@ public class MaskTool : MonoBehaviour
 			Finish();
 			UICamera.Notify(touched, "OnClick", null);
 		}
+		else if(m_state == State.Hole && touched == gameObject && IsFullScreen(m_area))
+		{
+			// A hole over the whole screen: a touch on the empty space goes on.
+			Finish();
+		}
 		else if(m_state == State.Hole && m_area.m_targets.Count == 0 && !m_area.m_isRect)
 		{
 			// A hole over nothing shown would hold the lesson for ever: a tap passes it.
@@ -204,6 +209,11 @@ public class MaskTool : MonoBehaviour
 			&& System.Math.Abs(position.y - m_area.m_center.y) < halfHeight + m_area.m_height * 0.5f;
 	}
 
+	private static bool IsFullScreen(HoleArea area)
+	{
+		return area.m_isRect && area.m_width >= Screen.width && area.m_height >= Screen.height;
+	}
+
 	private void HideHole()
 	{
 		m_hole.SetActive(false);
@@ -220,7 +230,9 @@ public class MaskTool : MonoBehaviour
 	private string Describe(HoleArea area)
 	{
 		List<string> names = new List<string>(area.m_names);
-		if(area.m_isRect)
+		if(IsFullScreen(area))
+			names.Add("anywhere: tap the mask (" + GetPath(transform) + ")");
+		else if(area.m_isRect)
 			names.Add("the area " + area.m_width + "x" + area.m_height + " at (" + area.m_center.x + ", " + area.m_center.y + ")" + DescribeRect());
 		return names.Count > 0 ? string.Join(" + ", names.ToArray()) : "nothing";
 	}

@@ -359,20 +359,21 @@ public abstract class Tutorial_Base : MonoBehaviour
 		else
 		{
 			Place place = caster.GetPlace(target.m_place);
-			if(place == null || target.m_cardIndex >= place.m_cards.Count)
+			Card card = (place != null && target.m_cardIndex < place.m_cards.Count) ? new List<Card>(place.m_cards)[target.m_cardIndex] : null;
+			if(card == null && target.m_place != BattlePlace.BP_Pile && target.m_place != BattlePlace.BP_Nether)
 			{
 				name = caster.m_name + "'s " + target.m_place + " card " + target.m_cardIndex + " (none)";
 				return null;
 			}
-			Card card = new List<Card>(place.m_cards)[target.m_cardIndex];
-			name = card.GetProperty().m_name;
-			Sprite_Card view = BattleRoot.GetScript(card);
-			if(view == null)
-			{
-				name = caster.m_name + "'s " + target.m_place + " card " + target.m_cardIndex + ": " + name;
-				return null;
-			}
-			t = view.transform;
+			name = (card != null) ? card.GetProperty().m_name : null;
+			Sprite_Card view = (card != null) ? BattleRoot.GetScript(card) : null;
+			t = (view != null) ? view.transform : null;
+		}
+		if(t == null && (target.m_place == BattlePlace.BP_Pile || target.m_place == BattlePlace.BP_Nether))
+		{
+			// The cards of the pile and the nether are shown behind their icon.
+			name = caster.m_name + "'s " + target.m_place + " card " + target.m_cardIndex + ": " + (name ?? "none");
+			t = hud.transform.Find(target.m_place == BattlePlace.BP_Pile ? "Icon_Pile" : "Icon_Nether");
 		}
 		if(t != null && !string.IsNullOrEmpty(target.m_childPath))
 			t = t.Find(target.m_childPath);
