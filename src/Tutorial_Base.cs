@@ -69,7 +69,9 @@ public abstract class Tutorial_Base : MonoBehaviour
 			m_mask = (mask != null) ? mask.GetComponent<MaskTool>() : null;
 			if(m_mask == null)
 			{
-				Debug.LogError("No mask for the lesson");
+				// Out of the Tutorial scene (a recovered lesson battle) the battle plays without its lesson.
+				s_this = null;
+				enabled = false;
 				return;
 			}
 			Next();
