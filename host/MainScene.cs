@@ -28,7 +28,7 @@ public static class MainScene
     }
 
     // Started at Main with no Init before it: the bundled tables, and the account saved on this
-    // device, or a new one made on the server stand-in (one character, some gold and stones).
+    // device, or a new one made by the server stand-in (with some gold and stones to draw with).
     static void StartGame()
     {
         if (MainGameRoot.s_playerData != null) return;
@@ -40,11 +40,7 @@ public static class MainScene
         PlayerData player = id.m_playerID > 0 ? ServerFactory.GetServer().RequestOldPlayerData(id.m_guid, true) : null;
         if (player == null)
         {
-            player = new PlayerData { m_playerID = 1, m_guid = Guid.NewGuid(), m_gold = 5000, m_stone = 40, m_currentCharacterID = 1 };
-            player.m_characterIDData[1] = new CharacterIDData { ID = 1 };
-            player.m_characters.Add(new CharacterData { ID = 1, Nickname = "Player" });
-            player.m_pvpData.m_score = 1000;
-            IOExtensions.SaveJsonData(VirtualServer.GetAccountPath(player.PlayerGuid), player);
+            player = ServerFactory.GetServer().RequestCreatePlayer(new PlayerData { m_gold = 5000, m_stone = 40 });
             IOExtensions.SaveJsonData(MainGameRoot.GetPlayerDataPath(), new IDPair { m_playerID = player.PlayerID, m_version = MainGameRoot.s_version, m_guid = player.PlayerGuid });
         }
         MainGameRoot.SetPlayerData(player);

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // The Main scene as the host builds it, on the server stand-in, with a fresh save folder and a
-// saved account of two characters, gold, stones and two pieces of jewelry.
+// saved account of two characters, gold, stones and two pieces of jewelry, that has seen the guides.
 public abstract class MainSceneTest : IDisposable
 {
     protected const int MedalKey = (1 << 16) | 1;
@@ -31,6 +31,8 @@ public abstract class MainSceneTest : IDisposable
         m_account.m_stone = 20;
         m_account.JewelryCollection.AddJewelry(MedalKey);
         m_account.JewelryCollection.AddJewelry((2 << 16) | 1);
+        // Every guide has been seen, so none runs over these screens.
+        foreach (PlayerData.Flags flag in Enum.GetValues(typeof(PlayerData.Flags))) m_account.SetFlag(flag);
         IOExtensions.SaveJsonData(MainGameRoot.GetPlayerDataPath(), new IDPair { m_playerID = 7, m_version = MainGameRoot.s_version, m_guid = m_account.PlayerGuid });
     }
 
