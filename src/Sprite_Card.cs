@@ -25,12 +25,26 @@ public class Sprite_Card : MonoBehaviour
             return;
         }
         PropertyField field = m_card.GetProperty();
+        // A trap in play is shown face down to its caster's enemies (DB_Explanation 10014).
+        GameObject hud = BattleRoot.GetCasterInfo(m_card.GetCaster());
+        if (m_card is Trap && m_card.GetActivated() && hud != null && hud.name.StartsWith("Icon_Enemy"))
+        {
+            foreach (string child in new string[] { "CostText", "AttackText", "ValueText", "LifeText" })
+            {
+                SetText(child, "");
+            }
+            SetText("NameText", "Trap");
+            return;
+        }
         SetText("NameText", field.m_name);
         SetText("CostText", Utils.RoundToInt(m_card.CalcCost()).ToString());
         SetText("AttackText", field.m_attackable ? Utils.RoundToInt(m_card.CalcAttack()).ToString() : "");
         SetText("ValueText", Utils.RoundToInt(m_card.CalcValue()).ToString());
         float life = m_card.GetActivated() ? m_card.GetCurrentLife() : m_card.CalcMaxLife();
         SetText("LifeText", (field.m_type != CardType.CT_Sorcery && life > 0) ? Utils.RoundToInt(life).ToString() : "");
+        // a ritual in play shows its progress toward its goal
+        Ritual ritual = m_card as Ritual;
+        SetText("Condition", (ritual != null && m_card.GetActivated()) ? Utils.RoundToInt(ritual.m_progress) + "/" + Utils.RoundToInt(field.m_goal) : "");
     }
 
     private void SetText(string child, string text)
