@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class DialogTests : IDisposable
+{
+    const string Next = "UI Root/Dialog/Next";
+
+    readonly string m_dir;
+    readonly StringWriter m_screen = new StringWriter();
+    int m_read = 0;
+
+    public DialogTests()
+    {
+        m_dir = Path.Combine(Path.GetTempPath(), "dialog-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(m_dir);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
+        DB_Level.InitializeDB();
+        DB_Card.InitializeDB();
+        EngineHost.Reset();
+        EngineHost.Output = m_screen;
+        Scenes.RegisterAll();
+        MainGameRoot.s_lockAutoCombat = false;
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+        EngineHost.Output = Console.Out;
+        MainGameRoot.s_gameData = null;
+        Directory.Delete(m_dir, true);
+    }
+
+    // The screen printed since the last call.
+    string Screen()
+    {
+        string all = m_screen.ToString();
+        string news = all.Substring(m_read);
+        m_read = all.Length;
+        return news;
+    }
+
+    void Click(string path)
+    {
+        Assert.True(EngineHost.Click(path));
+        EngineHost.RunUntilIdle(600);
+    }
+
+    // The stage's battle scene as the stage screen starts it, with auto combat on from the start:
+    // nothing is played while the dialog holds the battle.
+    void StartStage(int stageID)
+    {
+        MainGameRoot.s_gameData = new GameData { m_stageID = stageID, m_seed = 1 };
+        EngineHost.LoadScene("Battle");
+        EngineHost.RunUntilIdle(5);
+        Click("Battle/AutoButton");
+    }
+
+    // Dialog_04_01: a line, two choices, the chosen branch's battle, its lines after the victory
+    // while the result waits, then the result.
+    [Fact]
+    public void ChoiceLeadsToItsBranchAndTheBattleEndWaitsForTheLinesAfterIt()
+    {
+        StartStage(10401);
+        string before = Screen();
+        Assert.Contains("Dialog/Left/Text: Help!!!!", before);
+        Assert.Contains("Dialog/Options/Option2/Label: It was just a few Nightshades.", before);
+        Assert.DoesNotContain("casts", before);
+
+        Click("UI Root/Dialog/Options/Option2");
+        string battle = Screen();
+        Assert.Contains("The battle begins", battle);
+        Assert.Contains("casts", battle);
+        Assert.Contains("Dialog/Left/Text: Boohooooooo", battle);
+        Assert.DoesNotContain("You are my hero", battle);
+        Assert.DoesNotContain("Result", battle);
+
+        Click(Next);
+        Assert.Contains("Dialog/Right/Text: Alright alright.", Screen());
+        Click(Next);
+        string end = Screen();
+        Assert.Contains("Battle/Result: Victory", end);
+        Assert.Contains("[scene] Main", end);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Dialog_02_01 only talks: its last tap lets the stage's battle begin.
+    [Fact]
+    public void TalkOnlyDialogLetsTheBattleBeginWhenItEnds()
+    {
+        StartStage(10201);
+        Assert.Contains("Dialog/Left/Portrait: Char01", Screen());
+        Click(Next);
+        Click(Next);
+        string talk = Screen();
+        Assert.Contains("Dialog/Left/Portrait: Enemy101", talk);
+        Assert.Contains("Watch my Bikja bite you all", talk);
+        Assert.DoesNotContain("casts", talk);
+
+        Click(Next);
+        string battle = Screen();
+        Assert.Contains("The battle begins", battle);
+        Assert.Contains("casts", battle);
+        Assert.Matches("Battle/Result: (Victory|Defeat)", battle);
+        Assert.False(EngineHost.Click(Next));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // Dialog_03_03: a custom action shakes the camera (the UI Root); the next line waits for it.
+    [Fact]
+    public void CustomActionShakesTheCameraAndTheDialogGoesOnWhenItEnds()
+    {
+        StartStage(10303);
+        Transform uiRoot = GameObject.Find("UI Root").transform;
+        Vector3 origin = uiRoot.localPosition;
+        Assert.True(EngineHost.Click(Next));
+        float start = Time.time;
+        bool moved = false;
+        while (!m_screen.ToString().Contains("No matter how powerful") && Time.time - start < 5f)
+        {
+            EngineHost.Step();
+            moved |= uiRoot.localPosition.x != origin.x;
+        }
+        Assert.True(moved);
+        // the shake's delay and time
+        Assert.True(Time.time - start >= 1f);
+        Assert.Equal(origin.x, uiRoot.localPosition.x);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
