@@ -69,14 +69,6 @@ public class BattleController
         return (target != null) ? target : (m_targets.ContainsKey(caster) ? m_targets[caster] : null);
     }
 
-    public void SetTarget(Caster caster, Caster target)
-    {
-        if (target != null && target.m_team != caster.m_team && !target.m_dead)
-        {
-            m_targets[caster] = target;
-        }
-    }
-
     private Caster FindTarget(Caster caster)
     {
         int start = m_order.IndexOf(caster);

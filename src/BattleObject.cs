@@ -21,11 +21,6 @@ public class BattleObject
         return (m_parent != null) ? m_parent.GetHandler() : null;
     }
 
-    public void SetHandler(BattleHandler handler)
-    {
-        m_handler = handler;
-    }
-
     public virtual Caster GetCaster()
     {
         return (m_parent != null) ? m_parent.GetCaster() : null;
@@ -142,11 +137,6 @@ public class BattleObject
         {
             handler.TriggerEvent(BattleEventType.BE_Object_OnDetached, this, new BattleEventDesc_AttachObject(attachedObject));
         }
-    }
-
-    public List<BattleObject> _GetAttachedObjects()
-    {
-        return m_attachments;
     }
 
     protected virtual void OnAttachToThis(BattleObject attachedObject)

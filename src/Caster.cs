@@ -11,7 +11,6 @@ public class Caster : BattleObject
     public const float ACTION_COST = 100f;
 
     public string m_name = "";
-    public string m_portrait = "";
     public Team m_team;
     public bool m_dead = false;
     // Played by the AI; the player's caster is, too, while auto combat is on.

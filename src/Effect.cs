@@ -32,11 +32,6 @@ public abstract class Effect : BattleObject
         m_host = parent;
     }
 
-    public BattleObject GetSource()
-    {
-        return m_source;
-    }
-
     public override BattleHandler GetHandler()
     {
         if (m_source != null && m_source.GetHandler() != null)
@@ -58,11 +53,6 @@ public abstract class Effect : BattleObject
     {
         Card card = m_host as Card;
         return card == null || card.IsAvailable();
-    }
-
-    public int GetRemainTurns()
-    {
-        return (m_turnLimit < 0) ? -1 : m_turnLimit - m_turnPassed;
     }
 
     /// <summary>
