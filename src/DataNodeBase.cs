@@ -27,10 +27,6 @@ public class DataNodeBase {
 		return child;
 	}
 
-	public GameObject Screen {
-		get { return m_screen; }
-	}
-
 	// Shows this node's screen; false when the screen can't be made.
 	public virtual bool TurnOn() {
 		if(m_screen != null)

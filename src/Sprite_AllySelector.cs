@@ -17,6 +17,8 @@ public class Sprite_AllySelector : MonoBehaviour {
 	ResultDelegate m_onResult;
 	Mode m_mode;
 	bool m_excludeCurrent;
+	List<short> m_excludedIDs;
+	List<uint> m_excludedFriends;
 	Dictionary<GameObject, CharacterPackData> m_friendRows = new Dictionary<GameObject, CharacterPackData>();
 	Dictionary<GameObject, CharacterData> m_ownedRows = new Dictionary<GameObject, CharacterData>();
 
@@ -31,10 +33,13 @@ public class Sprite_AllySelector : MonoBehaviour {
 		m_onResult = onResult;
 	}
 
-	// excludeCurrent leaves out the character the player is playing (it is in the team already).
+	// excludeCurrent leaves out the character the player is playing (it is in the team already);
+	// the lists, when given, leave out those characters and those friends.
 	public void SetMode(Mode mode, bool excludeCurrent, List<short> excludedIDs, List<uint> excludedFriends) {
 		m_mode = mode;
 		m_excludeCurrent = excludeCurrent;
+		m_excludedIDs = excludedIDs;
+		m_excludedFriends = excludedFriends;
 		transform.Find("Friend").gameObject.SetActive(mode != Mode.OwnedOnly);
 		ShowOwned();
 	}
@@ -65,7 +70,7 @@ public class Sprite_AllySelector : MonoBehaviour {
 		ClearRows();
 		PlayerData l_player = MainGameRoot.s_playerData;
 		foreach(CharacterData l_char in l_player.CharacterDataList) {
-			if(m_excludeCurrent && l_char == l_player.CurrentCharacter)
+			if(m_excludeCurrent && l_char == l_player.CurrentCharacter || m_excludedIDs != null && m_excludedIDs.Contains(l_char.ID))
 				continue;
 			m_ownedRows[AddRow(l_char.ID, l_char.Nickname)] = l_char;
 		}
@@ -75,7 +80,8 @@ public class Sprite_AllySelector : MonoBehaviour {
 	void ShowFriends() {
 		ClearRows();
 		foreach(CharacterPackData l_pack in MainGameRoot.s_playerData.FriendList)
-			m_friendRows[AddRow(l_pack.m_charData.ID, l_pack.m_playerName + " (friend)")] = l_pack;
+			if(m_excludedFriends == null || !m_excludedFriends.Contains(l_pack.m_playerID))
+				m_friendRows[AddRow(l_pack.m_charData.ID, l_pack.m_playerName + " (friend)")] = l_pack;
 		transform.Find("Background/Panel/Grid").GetComponent<UIGrid>().Reposition();
 	}
 

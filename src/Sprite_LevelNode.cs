@@ -11,7 +11,8 @@ public abstract class Sprite_LevelNode : MonoBehaviour {
 		Revenge,
 	}
 
-	// True while a screen plays a tween that a click must not interrupt.
+	// True while a screen tweens in or out, when its buttons must wait. The level page's screens
+	// appear and go at once, so none of them sets it.
 	protected bool m_tweening = false;
 
 	public abstract void SetData(DataNodeBase dataNode);

@@ -5,39 +5,34 @@ using UnityEngine;
 /// another player's character, or an empty place.
 /// </summary>
 public class Sprite_Portrait : MonoBehaviour {
+	// the character shown, or null for an empty place
 	public object m_data { get; private set; }
-	public Sprite_Slot m_slot { get; private set; }
-	public int m_slotIndex { get; private set; }
-	public CasterSlotType m_slotType { get; private set; }
-	// a friend's character, or an ally the game plays by itself
+	// an ally the player chose for this stage
 	public bool m_assist { get; private set; }
 
 	public void SetCharacterData(CharacterData data, uint playerID, int slot, CasterSlotType slotType, Sprite_Slot slotScript, bool assist) {
-		Set(data, slot, slotType, slotScript, assist);
+		Set(data, assist);
 		Show(data.ID, data.Nickname);
 	}
 
 	public void SetFixData(FixData data, int slot, CasterSlotType slotType, Sprite_Slot slotScript, bool assist) {
-		Set(data, slot, slotType, slotScript, assist);
+		Set(data, assist);
 		Show(data.m_caster.m_characterID, string.IsNullOrEmpty(data.m_caster.m_name) ? null : data.m_caster.m_name);
 	}
 
 	public void SetPvPData(CharacterPackData data, int slot, CasterSlotType slotType, Sprite_Slot slotScript, bool assist) {
-		Set(data, slot, slotType, slotScript, assist);
+		Set(data, assist);
 		Show(data.m_charData.ID, data.m_playerName + " Lv." + data.m_idData.m_level);
 	}
 
 	public void SetEmptyData(int slot, CasterSlotType slotType, Sprite_Slot slotScript) {
-		Set(null, slot, slotType, slotScript, false);
+		Set(null, false);
 		transform.Find("Icon").GetComponent<UISprite>().spriteName = "Empty";
 		transform.Find("Label/Name").GetComponent<UILabel>().text = "Choose an ally";
 	}
 
-	void Set(object data, int slot, CasterSlotType slotType, Sprite_Slot slotScript, bool assist) {
+	void Set(object data, bool assist) {
 		m_data = data;
-		m_slotIndex = slot;
-		m_slotType = slotType;
-		m_slot = slotScript;
 		m_assist = assist;
 	}
 
