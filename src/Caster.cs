@@ -261,6 +261,14 @@ public class Caster : BattleObject
     public float CalcActionRecovery()
     {
         float gain = CalcModified(ModifierType.MT_Caster_ActionGain, m_actionRecovery);
+        // Acceleration's own hooks are empty: each active one held gives 100 more here.
+        foreach (AccelerationEffect acceleration in GetAttachments<AccelerationEffect>())
+        {
+            if (acceleration.IsActive())
+            {
+                gain += 100f;
+            }
+        }
         if (CheckHasStatus(CasterStatus.CS_FREEZE))
         {
             gain *= 0.5f;

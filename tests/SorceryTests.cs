@@ -248,6 +248,19 @@ public class SorceryTests
         Assert.Equal(50, goblin.GetCurrentLife());
     }
 
+    // Acceleration's hooks are empty; the caster holding it recovers 100 more action (halved
+    // while frozen, as all recovery)
+    [Fact]
+    public void AccelerationRaisesActionRecovery()
+    {
+        Start(300, Deck(Burn), Deck(Goblin));
+        m_player.LoseActionBy(null, 300);
+        m_player.AddStatus(null, CasterStatus.CS_FREEZE, 1);
+        Assert.Equal(150, m_player.CalcActionRecovery());
+        new AccelerationEffect(m_player, null).SetTarget(m_player);
+        Assert.Equal(200, m_player.CalcActionRecovery());
+    }
+
     // the sorcery stages, both sides played by the AI, run to their end
     [Fact]
     public void SorceryStagesRunToTheirEndByTheAI()
