@@ -1,9 +1,11 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Battle input ("Input Manager" object): a click on a card zooms it and shows its description, a
-/// second click on a zoomed hand card uses it (cast or cycle), a click on the mask puts it back.
+/// Battle input ("Input Manager" object): a click on a card zooms it, a second click on a zoomed
+/// hand card uses it (cast or cycle), the mask's button shows its description, a click on the mask
+/// puts it back.
 /// Clicks during the zoom transition are ignored.
 /// </summary>
 public class InputManager : MonoBehaviour
@@ -22,7 +24,8 @@ public class InputManager : MonoBehaviour
         s_this = this;
         m_mask = transform.Find("Mask").gameObject;
         m_frame = transform.Find("Frame").gameObject;
-        UIEventListener.Get(transform.Find("Mask/Button").gameObject).onClick = OnMaskClicked;
+        UIEventListener.Get(m_mask).onClick = OnMaskClicked;
+        UIEventListener.Get(transform.Find("Mask/Button").gameObject).onClick = OnExplanationClicked;
         m_mask.SetActive(false);
         m_frame.SetActive(false);
     }
@@ -62,10 +65,31 @@ public class InputManager : MonoBehaviour
         m_zoomed = card;
         card.transform.localScale = new Vector3(2f, 2f, 1f);
         m_mask.SetActive(true);
-        m_frame.SetActive(true);
         SetFrameText("Frame/Title", card.m_card.GetProperty().m_name);
         SetFrameText("Frame/Explanation", card.m_card.GetProperty().m_description);
         StartCoroutine(Transition());
+    }
+
+    /// <summary>
+    /// Shows a list of cards (a pile, the nether, revealed cards) in the frame until the mask is
+    /// clicked.
+    /// </summary>
+    public static void ShowCards(string title, List<Card> cards)
+    {
+        if (s_this == null)
+        {
+            return;
+        }
+        s_this.Unzoom();
+        List<string> names = new List<string>();
+        foreach (Card card in cards)
+        {
+            names.Add(card.GetProperty().m_name);
+        }
+        s_this.m_mask.SetActive(true);
+        s_this.m_frame.SetActive(true);
+        s_this.SetFrameText("Frame/Title", title);
+        s_this.SetFrameText("Frame/Explanation", (names.Count > 0) ? string.Join(", ", names) : "-");
     }
 
     private void Unzoom()
@@ -97,6 +121,17 @@ public class InputManager : MonoBehaviour
         {
             Unzoom();
             StartCoroutine(Transition());
+        }
+    }
+
+    /// <summary>
+    /// The button on the zoomed card shows its description.
+    /// </summary>
+    private void OnExplanationClicked(GameObject go)
+    {
+        if (m_zoomed != null)
+        {
+            m_frame.SetActive(true);
         }
     }
 
