@@ -4,7 +4,7 @@ using Xunit;
 
 public class SorceryTests
 {
-    const int Goblin = 51, Earthquake = 103, Nourish = 107, Burn = 114, ShadowBolt = 119, CallOfThunder = 125,
+    const int Goblin = 51, Earthquake = 103, Armageddon = 110, Nourish = 107, Burn = 114, ShadowBolt = 119, CallOfThunder = 125,
         CurseOfWeakness = 128, DarkHeal = 129, Freeze = 133, FrostBolt = 134, FrostShock = 135;
 
     BattleHandler m_handler;
@@ -133,6 +133,23 @@ public class SorceryTests
         Use(m_rival, CallOfThunder);
         Assert.Equal(new[] { first }, m_player.m_ground.m_cards);
         Assert.Contains(second, m_player.m_pile.m_cards);
+    }
+
+    // Armageddon seals every permanent first, so even a Resilient one is destroyed; every caster
+    // then takes 10 damage for each permanent destroyed
+    [Fact]
+    public void ArmageddonSealsThenDestroysEverything()
+    {
+        Start(400, Deck(Armageddon, Nourish, Goblin), Deck(Goblin));
+        Card mine = Take(m_player, Goblin, m_player.m_ground);
+        Take(m_rival, Goblin, m_rival.m_ground);
+        Use(m_player, Nourish);
+        Assert.Equal(CardAbility.CA_Resilience, mine.CalcAbility() & CardAbility.CA_Resilience);
+        Use(m_player, Armageddon);
+        Assert.Empty(m_player.m_ground.m_cards);
+        Assert.Empty(m_rival.m_ground.m_cards);
+        Assert.Equal(980, m_player.m_life);
+        Assert.Equal(980, m_rival.m_life);
     }
 
     // draw/mill: Earthquake destroys two permanents of the target and mills two library cards
