@@ -194,7 +194,7 @@ public static class MainGuideObjects
                 left.text = go.name + " Lv" + character.Talent.GetLevel(index);
             });
         }
-        OnClick(talent, "Confirm/OK", go => { Debug.Log("Talents: confirmed"); talent.gameObject.SetActive(false); });
+        OnClick(talent, "Confirm/OK", go => Debug.Log("Talents: confirmed"));
     }
 
     static void ShowName(Transform page)

@@ -107,7 +107,7 @@ public class MaskToolMain : MonoBehaviour
 		{
 			UIEventListener.Get(go).onClick += new UIEventListener.VoidDelegate(this.OnHoleClick);
 		}
-		Debug.Log(string.Concat("Guide: click inside the hole (", inside, ")"));
+		Debug.Log(this.m_hooked.Count > 0 ? string.Concat("Guide: click inside the hole (", inside, ")") : string.Concat("Guide: the hole covers nothing; tap the mask (", this.GetPath(), ") to go on"));
 	}
 
 	/// <summary>

@@ -82,7 +82,7 @@ public class Sprite_JewelryOpt : MonoBehaviour
 		this.m_items.Sort();
 		foreach (int key in this.m_items)
 		{
-			GameObject cell = new GameObject("Item");
+			GameObject cell = new GameObject(string.Concat("Item", this.m_grid.childCount.ToString()));
 			cell.transform.SetParent(this.m_grid, false);
 			UIWidget widget = cell.AddComponent<UIWidget>();
 			widget.width = 100;
@@ -167,6 +167,11 @@ public class Sprite_JewelryOpt : MonoBehaviour
 		{
 			JewelryField field;
 			short upgradeID = (DB_Jewelry.JewelryMap != null && DB_Jewelry.JewelryMap.TryGetValue(id, out field) ? field.m_upgradeID : (short)0);
+			if (upgradeID <= 0 && this.m_onCheatDone != null)
+			{
+				// The guide's upgrade gives the next star, which its pieces are numbered after.
+				upgradeID = (short)(id + 1);
+			}
 			if (upgradeID <= 0)
 			{
 				Debug.Log(string.Concat("Jewelry: ", Sprite_JewelryOpt.GetName(key), " has no upgrade"));
