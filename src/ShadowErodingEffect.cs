@@ -10,11 +10,6 @@ public class ShadowErodingEffect : Effect
     {
     }
 
-    public int GetStack()
-    {
-        return m_stack;
-    }
-
     public void AddStack(int stack)
     {
         m_stack += stack;

@@ -207,7 +207,7 @@ public class SorceryTests
         Assert.Equal(100, m_player.m_mana);
         m_player.LoseManaBy(null, 100);
         Use(m_player, ShadowBolt);
-        Assert.Equal(2, m_rival.GetAttachment<ShadowErodingEffect>().GetStack());
+        Assert.Equal(2, m_rival.GetAttachment<ShadowErodingEffect>().GetInsteadUnits()[0]);
         Assert.Equal(1000, m_rival.m_life);
 
         m_controller.NextTurn();
