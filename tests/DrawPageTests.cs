@@ -87,4 +87,15 @@ public class DrawPageTests : MainSceneTest
         Click(Drawer + "Result/Grid/Anchor0");
         Assert.NotNull(Find("UI Root/PassiveDetail(Clone)"));
     }
+
+    [Fact]
+    public void EachCardIsDrawnFromThePoolPartOfTheRarityTheWeightsPick()
+    {
+        // The copper pack weighs common only, though its pool holds rarer cards too.
+        Save(m_account);
+        for (int i = 0; i < 10; i++)
+            foreach (int id in ServerFactory.GetServer().DrawCards(m_account.PlayerGuid, 3))
+                Assert.Equal(CardRarity.CR_Common, DB_Card.GetPropertyFieldByID(id).m_rarity);
+        Assert.Equal(1000, ServerAccount(m_account.PlayerGuid).m_gold);
+    }
 }
