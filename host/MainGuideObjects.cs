@@ -233,7 +233,9 @@ public static class MainGuideObjects
     static GameObject CharacterDetail()
     {
         GameObject go = Prefab("CharacterDetail", "General/DeckButton", "Unlock/Confirm", "Unlock/Cancel");
-        foreach (string w in new[] { "General/BGL", "General/Deck", "General/Ability/LeftLabel" }) Node(go.transform, w);
+        Label(go.transform, "General/BGL");
+        Label(go.transform, "General/Ability/LeftLabel");
+        Node(go.transform, "General/Deck");
         return go;
     }
 
