@@ -268,6 +268,8 @@ public abstract class Dialog_Base : MonoBehaviour
         Transform bubble = m_view.Find("Right");
         bubble.gameObject.SetActive(true);
         bubble.Find("Portrait").GetComponent<UISprite>().spriteName = node.m_portrait;
+        // the choices take the place of the chooser's line
+        bubble.Find("Text").GetComponent<UILabel>().text = string.Empty;
         for(int i = 0; i < MaxOptions; ++i)
         {
             Transform option = m_view.Find("Options/Option" + (i + 1));
