@@ -29,6 +29,7 @@ public class DialogTests : IDisposable
         EngineHost.Reset();
         EngineHost.Output = Console.Out;
         MainGameRoot.s_gameData = null;
+        DB_Level.InitializeDB();
         Directory.Delete(m_dir, true);
     }
 
@@ -62,6 +63,7 @@ public class DialogTests : IDisposable
     [Fact]
     public void ChoiceLeadsToItsBranchAndTheBattleEndWaitsForTheLinesAfterIt()
     {
+        DB_Level.s_stageDataMap[10401].m_casters[1].m_life = 100;
         StartStage(10401);
         string before = Screen();
         Assert.Contains("Dialog/Left/Text: Help!!!!", before);
@@ -82,6 +84,19 @@ public class DialogTests : IDisposable
         string end = Screen();
         Assert.Contains("Battle/Result: Victory", end);
         Assert.Contains("[scene] Main", end);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // After a defeat the dialog's lines for the victory are left out: it gives the battle back.
+    [Fact]
+    public void DefeatEndsTheDialogAndShowsTheResult()
+    {
+        DB_Level.s_stageDataMap[10401].m_casters[0].m_life = 1;
+        StartStage(10401);
+        Click("UI Root/Dialog/Options/Option1");
+        string end = Screen();
+        Assert.Contains("Battle/Result: Defeat", end);
+        Assert.DoesNotContain("You are my hero", end);
         Assert.Empty(EngineHost.Exceptions);
     }
 
