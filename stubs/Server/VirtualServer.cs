@@ -225,7 +225,8 @@ public class VirtualServer : IO_Server
                 if(Directory.Exists(folder))
                         foreach(string file in Directory.GetFiles(folder, "*.json"))
                         {
-                                PlayerData account = LoadAccount(new Guid(Path.GetFileNameWithoutExtension(file)));
+                                Guid guid;
+                                PlayerData account = Guid.TryParse(Path.GetFileNameWithoutExtension(file), out guid) ? LoadAccount(guid) : null;
                                 if(account != null && account.m_pvpData.FightCharTID != 0 && account.FightingCharacterData != null)
                                         ranked.Add(account);
                         }
