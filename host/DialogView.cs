@@ -16,5 +16,7 @@ public static class DialogView
         for (int i = 1; i <= 3; i++)
             MainScene.Add(MainScene.Button(view, "Options/Option" + i).transform, "Label", typeof(UILabel));
         MainScene.Button(view, "Next");
+        // shown by a stage's dialog only
+        view.gameObject.SetActive(false);
     }
 }
