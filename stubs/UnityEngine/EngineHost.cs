@@ -81,16 +81,32 @@ namespace UnityEngine
             return true;
         }
 
+        // A path part may end in #n to take the n-th child of that name (rows of a list share one name).
         public static GameObject FindActive(string path)
         {
             string p = path.Trim('/');
             int slash = p.IndexOf('/');
             string first = slash < 0 ? p : p.Substring(0, slash), rest = slash < 0 ? "" : p.Substring(slash + 1);
             foreach (GameObject root in Engine.s_roots.ToArray())
-                if (root.name == first && Active(root.transform.Find(rest))) return root.transform.Find(rest).gameObject;
+                if (root.name == first && Active(Walk(root.transform, rest))) return Walk(root.transform, rest).gameObject;
             foreach (GameObject root in Engine.s_roots.ToArray())
-                if (Active(root.transform.Find(p))) return root.transform.Find(p).gameObject;
+                if (Active(Walk(root.transform, p))) return Walk(root.transform, p).gameObject;
             return null;
+        }
+
+        static Transform Walk(Transform t, string path)
+        {
+            foreach (string part in path.Split('/'))
+            {
+                if (t == null || part.Length == 0) continue;
+                int hash = part.LastIndexOf('#'), n;
+                if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out n)) { t = t.Find(part); continue; }
+                string name = part.Substring(0, hash);
+                Transform found = null;
+                foreach (Transform c in t) if (c.gameObject.name == name && n-- == 0) { found = c; break; }
+                t = found;
+            }
+            return t;
         }
 
         static bool Active(Transform t) { return t != null && t.gameObject.activeInHierarchy; }
