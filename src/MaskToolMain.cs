@@ -95,7 +95,7 @@ public class MaskToolMain : MonoBehaviour
 
 	/// <summary>
 	/// The player must click the control inside the hole: that click goes through to the control
-	/// and then onFinish runs. A tap anywhere else is held back by the mask.
+	/// and then onFinish runs. A tap on the mask itself is held back.
 	/// </summary>
 	public void SetupHole(Vector3 center, int width, int height, string text, MaskToolMain.TextPosition textPos, VoidDelegate onFinish)
 	{
