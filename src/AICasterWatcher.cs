@@ -235,17 +235,7 @@ public class AICasterWatcher
         foreach (Card card in new List<Card>(m_caster.m_hand.m_cards))
         {
             int priority;
-            float score;
-            try
-            {
-                score = Evaluate(card, ai, out priority);
-            }
-            catch (System.Exception)
-            {
-                // A card whose scoring fails in this state is not chosen.
-                ++index;
-                continue;
-            }
+            float score = Evaluate(card, ai, out priority);
             if (priority > bestPriority || (priority == bestPriority && score > bestScore))
             {
                 best = index;
