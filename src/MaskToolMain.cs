@@ -38,6 +38,8 @@ public class MaskToolMain : MonoBehaviour
 
 	private const int ScreenSize = 3000;
 
+	private const int Depth = 1000;
+
 	private State m_state;
 
 	private Vector3 m_center;
@@ -49,6 +51,11 @@ public class MaskToolMain : MonoBehaviour
 	private VoidDelegate m_onFinish;
 
 	private UIWidget m_hole;
+
+	/// <summary>
+	/// The full-screen collider drawn above the menus: while it is on, every touch comes to the mask.
+	/// </summary>
+	private Collider2D m_blocker;
 
 	private UILabel m_hint;
 
@@ -76,7 +83,9 @@ public class MaskToolMain : MonoBehaviour
 		UIWidget blocker = mask.AddComponent<UIWidget>();
 		blocker.width = MaskToolMain.ScreenSize;
 		blocker.height = MaskToolMain.ScreenSize;
+		blocker.depth = MaskToolMain.Depth;
 		MaskToolMain tool = mask.AddComponent<MaskToolMain>();
+		tool.m_blocker = mask.AddComponent<BoxCollider2D>();
 		tool.m_hole = MaskToolMain.AddChild(mask.transform, "Hole").AddComponent<UIWidget>();
 		tool.m_hint = MaskToolMain.AddChild(tool.m_hole.transform, "Hint").AddComponent<UILabel>();
 		tool.m_conversation = MaskToolMain.AddChild(mask.transform, "Conversation");
@@ -100,7 +109,7 @@ public class MaskToolMain : MonoBehaviour
 	public void SetupHole(Vector3 center, int width, int height, string text, MaskToolMain.TextPosition textPos, VoidDelegate onFinish)
 	{
 		this.ShowHole(center, width, height, text, textPos);
-		this.m_state = State.Hole;
+		this.SetState(State.Hole);
 		this.m_onFinish = onFinish;
 		string inside = this.DescribeHole();
 		foreach (GameObject go in this.m_hooked)
@@ -116,7 +125,7 @@ public class MaskToolMain : MonoBehaviour
 	public void SetupHoleWaiting(Vector3 center, int width, int height, string text, MaskToolMain.TextPosition textPos, VoidDelegate onFinish)
 	{
 		this.ShowHole(center, width, height, text, textPos);
-		this.m_state = State.HoleWaiting;
+		this.SetState(State.HoleWaiting);
 		this.m_onFinish = onFinish;
 		Debug.Log(string.Concat("Guide: look at ", this.DescribeHole(), "; tap the mask (", this.GetPath(), ") to go on"));
 		this.m_hooked.Clear();
@@ -129,7 +138,7 @@ public class MaskToolMain : MonoBehaviour
 	public void SetupConversation(string portrait, string text, VoidDelegate onFinish)
 	{
 		this.HideAll();
-		this.m_state = State.Blocking;
+		this.SetState(State.Blocking);
 		this.m_conversation.SetActive(true);
 		this.m_portrait.spriteName = portrait;
 		this.m_line.text = text;
@@ -141,7 +150,7 @@ public class MaskToolMain : MonoBehaviour
 	/// </summary>
 	public void SetupWaiting(VoidDelegate onFinish)
 	{
-		this.m_state = State.Waiting;
+		this.SetState(State.Waiting);
 		this.m_onFinish = onFinish;
 		Debug.Log(string.Concat("Guide: tap the mask (", this.GetPath(), ") to go on"));
 	}
@@ -152,7 +161,7 @@ public class MaskToolMain : MonoBehaviour
 	public void SetupHiding(bool block)
 	{
 		this.HideAll();
-		this.m_state = (block ? State.Blocking : State.Empty);
+		this.SetState((block ? State.Blocking : State.Empty));
 		this.m_onFinish = null;
 	}
 
@@ -162,7 +171,7 @@ public class MaskToolMain : MonoBehaviour
 	public void SetupEmpty()
 	{
 		this.HideAll();
-		this.m_state = State.Empty;
+		this.SetState(State.Empty);
 		this.m_onFinish = null;
 	}
 
@@ -199,10 +208,24 @@ public class MaskToolMain : MonoBehaviour
 			// A hole over nothing would hold the guide for ever; a tap on the mask passes it.
 			this.OnHoleClick(base.gameObject);
 		}
+		else if (this.m_state == State.Hole && this.m_hooked.Contains(UICamera.touchedObject))
+		{
+			// A touch on a control inside the hole goes through to it.
+			UICamera.Notify(UICamera.touchedObject, "OnClick", null);
+		}
 		else if (this.m_state == State.Hole)
 		{
 			Debug.Log("Guide: the mask holds this click back; click inside the hole");
 		}
+	}
+
+	/// <summary>
+	/// Every state but Empty holds the touches: the blocker takes them and OnClick sorts them out.
+	/// </summary>
+	private void SetState(State state)
+	{
+		this.m_state = state;
+		this.m_blocker.enabled = state != State.Empty;
 	}
 
 	private void HideAll()

@@ -73,8 +73,8 @@ public class GuideTests : IDisposable
         Click(Mask);
         Assert.Contains("Guide: click inside the hole (UI Root/MainOptions/Option05)", Screen);
 
-        // The mask holds a tap back while a hole waits for its control.
-        Click(Mask);
+        // The mask holds back a click on another control while a hole waits for its own.
+        Click("MainOptions/Option04");
         Assert.Contains("the mask holds this click back", Screen);
         Click("MainOptions/Option05");
         Assert.Contains("Guide: click inside the hole (UI Root/MainPanel/V_Social/Options/Scroll/Chat)", Screen);
