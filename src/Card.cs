@@ -97,7 +97,7 @@ public abstract class Card : BattleObject
 
     public bool IsCyclable()
     {
-        return CalcFlag(ModifierType.MT_Card_IsCyclable, true);
+        return CalcFlag(ModifierType.MT_Card_IsCyclable, m_property.m_cyclable);
     }
 
     /// <summary>

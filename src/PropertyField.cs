@@ -17,6 +17,8 @@ public class PropertyField
     public float m_attack;
     // mana returned by a cycle
     public float m_value;
+    // a card with no cycle mark cannot be cycled (the third lesson's rule)
+    public bool m_cyclable = true;
     // life of a permanent
     public float m_life;
     // ritual goal

@@ -39,7 +39,7 @@ public class Sprite_Card : MonoBehaviour
         SetText("NameText", field.m_name);
         SetText("CostText", Utils.RoundToInt(m_card.CalcCost()).ToString());
         SetText("AttackText", field.m_attackable ? Utils.RoundToInt(m_card.CalcAttack()).ToString() : "");
-        SetText("ValueText", Utils.RoundToInt(m_card.CalcValue()).ToString());
+        SetText("ValueText", field.m_cyclable ? Utils.RoundToInt(m_card.CalcValue()).ToString() : "");
         float life = m_card.GetActivated() ? m_card.GetCurrentLife() : m_card.CalcMaxLife();
         SetText("LifeText", (field.m_type != CardType.CT_Sorcery && life > 0) ? Utils.RoundToInt(life).ToString() : "");
         // a ritual in play shows its progress toward its goal

@@ -157,7 +157,10 @@ public class TutorialTests : IDisposable
         Click("UI Root/MainPanel/VI_Setting/Menu(Clone)/ScrollView/Table/Tutorial");
         Assert.Contains("[scene] Tutorial", Screen());
         Assert.Equal(100004, MainGameRoot.s_gameData.m_stageID);
-        AssertLesson(PlayLesson(), "Duken", 2, "Tutorial");
+        string screen = PlayLesson();
+        AssertLesson(screen, "Duken", 2, "Tutorial");
+        // The card with no cycle mark, used short of mana, is banished: no mana, one card in the nether.
+        Assert.Contains("[label] CasterInfo/Icon_Player/Icon_Nether/Count: 1", screen);
     }
 
     [Fact]
