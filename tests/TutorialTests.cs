@@ -113,7 +113,7 @@ public class TutorialTests : IDisposable
     {
         string screen = PlayLesson();
         AssertLesson(screen, "Mico", 8, "Tutorial");
-        Assert.Contains("Player casts Shock Light", screen);
+        Assert.Contains("Player casts Fire Bolt", screen);
         Assert.Contains("Player cycles Lightning Strike", screen);
         Assert.Contains(100001, MainGameRoot.s_playerData.m_completedStages);
     }
@@ -217,6 +217,6 @@ public class TutorialTests : IDisposable
         Assert.Contains("the mask holds this touch back", screen);
         Assert.Null(InputManager.GetZoomed());
         Click(Card(1));
-        Assert.Equal("Shock Light", InputManager.GetZoomed().m_card.GetProperty().m_name);
+        Assert.Equal("Fire Bolt", InputManager.GetZoomed().m_card.GetProperty().m_name);
     }
 }
