@@ -13,6 +13,11 @@ public class DirectorRoot : MonoBehaviour
 	private const string FlagPrefix = "PF_Director_";
 
 	/// <summary>
+	/// The guide playing now (null, as a destroyed object is, when none plays).
+	/// </summary>
+	public static GameObject s_guide;
+
+	/// <summary>
 	/// Sets the player's flag; with save it is also kept by the server, so the guide does not run
 	/// again on the next entry into the Main scene.
 	/// </summary>
@@ -47,6 +52,7 @@ public class DirectorRoot : MonoBehaviour
 				continue;
 			}
 			GameObject guide = new GameObject("Guide");
+			DirectorRoot.s_guide = guide;
 			guide.transform.SetParent(base.transform, false);
 			Debug.Log(string.Concat("Guide: ", name.Substring(DirectorRoot.FlagPrefix.Length)));
 			guide.AddComponent(Type.GetType(string.Concat("Director_", name.Substring(DirectorRoot.FlagPrefix.Length))));

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -18,6 +19,16 @@ public class Sprite_Setting : MonoBehaviour
 
 	private void OnTutorialClicked(GameObject go)
 	{
+		base.StartCoroutine(LoadTutorial(DirectorRoot.s_guide));
+	}
+
+	/// <summary>
+	/// A guide that leads here says its last lines before the lesson loads.
+	/// </summary>
+	private IEnumerator LoadTutorial(GameObject guide)
+	{
+		while(guide != null)
+			yield return null;
 		MainGameRoot.s_gameData = null;
 		MainGameRoot.LoadScene("Tutorial");
 	}

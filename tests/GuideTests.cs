@@ -107,6 +107,25 @@ public class GuideTests : IDisposable
         Assert.False(GuideOn);
     }
 
+    // The guide's hole on the settings menu's Tutorial entry: the guide says its last lines, then
+    // the lesson loads.
+    [Fact]
+    public void AdvanceGuideEndsBeforeTheLessonLoads()
+    {
+        EnterMain(PlayerData.Flags.PF_Director_Advance);
+        Click(Mask);
+        Click(Mask);
+        Click("MainOptions/Option06");
+        Click("MainPanel/VI_Setting/Menu(Clone)/ScrollView/Table/Tutorial");
+        Assert.Contains("Here it is. Sign up whenever you want", Screen);
+        Assert.DoesNotContain("[scene] Tutorial", Screen);
+        Click(Mask);
+        Assert.Contains("advanced trainings are optional", Screen);
+        Assert.DoesNotContain("[scene] Tutorial", Screen);
+        Click(Mask);
+        Assert.Contains("[scene] Tutorial", Screen);
+    }
+
     [Fact]
     public void DirectorRootPlaysTheGuidesInFlagOrderAndNotAgain()
     {
