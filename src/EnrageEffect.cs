@@ -1,30 +1,9 @@
 /// <summary>
 /// Enrage: the attack of every card of the caster holding it rises by the given percent.
 /// </summary>
-public class EnrageEffect : Effect
+public class EnrageEffect : CasterPercentEffect
 {
-    private Modifier_AddPercentage m_modifier;
-
-    public EnrageEffect(BattleObject source, float percent) : base(source)
+    public EnrageEffect(BattleObject source, float percent) : base(source, ModifierType.MT_Card_CalcAttack, percent)
     {
-        m_modifier = new Modifier_AddPercentage(ModifierType.MT_Card_CalcAttack, this, percent / 100f);
-    }
-
-    protected override void EffectOnImpl(BattleObject attachedTarget)
-    {
-        if (attachedTarget is Caster)
-        {
-            m_modifier.SetTarget(attachedTarget);
-        }
-    }
-
-    protected override void EffectOffImpl(BattleObject attachedTarget)
-    {
-        m_modifier.DetachFromTarget(attachedTarget);
-    }
-
-    public override object[] GetInsteadUnits()
-    {
-        return new object[] { m_modifier.Percentage * 100f };
     }
 }
