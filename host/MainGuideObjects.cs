@@ -199,7 +199,7 @@ public static class MainGuideObjects
 
     static void ShowName(Transform page)
     {
-        Label(page, "A_Character/FixPart/Name/Level").text = "Lv" + Player.CurrentCharacterIDData.m_level;
+        Label(page, "A_Character/FixPart/Name/Level").text = "Lv" + Player.CurrentCharacterIDData.m_level + " (" + Player.CurrentCharacterIDData.m_exp + " exp)";
         Label(page, "A_Character/FixPart/Name/Nickname").text = Player.CurrentCharacter.Nickname;
     }
 

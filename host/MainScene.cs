@@ -34,6 +34,7 @@ public static class MainScene
     {
         if (MainGameRoot.s_playerData != null) return;
         DB_Level.InitializeDB();
+        DB_Curve.InitializeDB();
         DB_Jewelry.InitializeDB();
         DB_Goods.InitializeDB();
 

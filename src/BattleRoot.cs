@@ -75,9 +75,10 @@ public class BattleRoot : MonoBehaviour
         /// <summary>
         /// Builds the battle of a stage as the Battle scene does: a team for each side, each caster
         /// with its start values and deck (the player's slot with the current character's deck when
-        /// it has one), the seeded RNG, then the first turn.
+        /// it has one), the ally chosen for the player's team after the stage's own casters, the
+        /// arena opponent in the rivals' slots, the seeded RNG, then the first turn.
         /// </summary>
-        public static BattleHandler BuildBattle(StageData stage, int seed, PlayerData player)
+        public static BattleHandler BuildBattle(StageData stage, int seed, PlayerData player, CharacterData allyCharacter = null, CharacterPackData opponent = null)
         {
                 BattleHandler handler = new BattleHandler();
                 handler.m_battleController.SetSeed(seed);
@@ -88,26 +89,39 @@ public class BattleRoot : MonoBehaviour
                 CharacterData character = (player != null) ? player.GetCurrentCharacter() : null;
                 foreach(StageCasterData data in stage.m_casters)
                 {
-                        string name = data.m_name;
-                        List<int> deck = data.m_deck;
-                        if(data.m_isPlayer && character != null && character.m_deck.Count > 0 && !stage.m_fixedDeal)
-                        {
-                                deck = character.m_deck;
-                                if(!string.IsNullOrEmpty(character.Nickname))
-                                        name = character.Nickname;
-                        }
-                        Caster caster = new Caster(name, data.m_life, data.m_mana, data.m_action);
-                        caster.m_autoCombat = !data.m_isPlayer;
-                        (data.m_team == 0 ? ally : enemy).AddCaster(caster);
-                        foreach(int id in deck)
-                        {
-                                Card card = DB_Card.CreateCard(id);
-                                if(card != null)
-                                        caster.AddNewCard(card, caster.m_library);
-                        }
+                        if(data.m_team != 0 && opponent != null)
+                                AddCaster(enemy, data, opponent.m_playerName, opponent.m_charData, true, stage.m_fixedDeal);
+                        else
+                                AddCaster(data.m_team == 0 ? ally : enemy, data, data.m_name, data.m_isPlayer ? character : null, !data.m_isPlayer, stage.m_fixedDeal);
                 }
+                // The ally starts as the player's slot does, and the AI plays it.
+                StageCasterData playerSlot = stage.m_casters.Find(data => data.m_isPlayer);
+                if(allyCharacter != null && playerSlot != null)
+                        AddCaster(ally, playerSlot, allyCharacter.Nickname, allyCharacter, true, stage.m_fixedDeal);
                 handler.m_battleController.StartBattle();
                 return handler;
+        }
+
+        // A caster of a stage slot; a character with a deck brings its deck and name, unless the
+        // stage deals its own decks.
+        private static void AddCaster(Team team, StageCasterData data, string name, CharacterData character, bool auto, bool fixedDeal)
+        {
+                List<int> deck = data.m_deck;
+                if(character != null && character.m_deck.Count > 0 && !fixedDeal)
+                {
+                        deck = character.m_deck;
+                        if(!string.IsNullOrEmpty(character.Nickname))
+                                name = character.Nickname;
+                }
+                Caster caster = new Caster(name, data.m_life, data.m_mana, data.m_action);
+                caster.m_autoCombat = auto;
+                team.AddCaster(caster);
+                foreach(int id in deck)
+                {
+                        Card card = DB_Card.CreateCard(id);
+                        if(card != null)
+                                caster.AddNewCard(card, caster.m_library);
+                }
         }
 
         /// <summary>
@@ -158,7 +172,7 @@ public class BattleRoot : MonoBehaviour
                 }
         }
 
-        void Start()
+        IEnumerator Start()
         {
                 GameData gameData = MainGameRoot.s_gameData;
                 // The Tutorial scene plays the first lesson the player has not completed.
@@ -173,11 +187,11 @@ public class BattleRoot : MonoBehaviour
                 {
                         Debug.LogError("No stage to battle");
                         MainGameRoot.LoadScene("Main");
-                        return;
+                        yield break;
                 }
                 m_autoCombat = false;
 
-                s_battleHandler = BuildBattle(stage, gameData.m_seed, MainGameRoot.s_playerData);
+                s_battleHandler = BuildBattle(stage, gameData.m_seed, MainGameRoot.s_playerData, gameData.m_ally, gameData.m_opponent);
                 m_player = FindPlayer(s_battleHandler, stage);
                 BuildViews();
                 RegisterObservers();
@@ -187,7 +201,11 @@ public class BattleRoot : MonoBehaviour
                 m_stepData.m_stageID = gameData.m_stageID;
                 m_stepData.m_gameData = gameData;
 
-                // Recovery: the recorded steps are played again from the same seed.
+                // Recovery: the recorded steps are played again from the same seed, a frame later,
+                // once the overlays have registered for the battle's events in their own Start.
+                HoldBattle();
+                yield return null;
+                GiveBackBattle();
                 if(MainGameRoot.s_recoverStep != null)
                 {
                         Debug.Log("Recovering " + MainGameRoot.s_recoverStep.Count + " steps");
@@ -328,9 +346,37 @@ public class BattleRoot : MonoBehaviour
                 SetLabel(transform.root, "Result", won ? "Victory" : "Defeat");
                 if(won && MainGameRoot.s_playerData != null && !MainGameRoot.s_playerData.m_completedStages.Contains(m_stepData.m_stageID))
                         MainGameRoot.s_playerData.m_completedStages.Add(m_stepData.m_stageID);
+                if(won && MainGameRoot.s_playerData != null && MainGameRoot.s_playerGuid != Guid.Empty)
+                        KeepWin(MainGameRoot.s_playerData, m_stepData.m_gameData);
                 yield return new WaitForSeconds(END_WAIT_TIME);
                 MainGameRoot.s_gameData = null;
                 MainGameRoot.LoadScene(GetComponent<Tutorial_Base>() != null ? Tutorial_Base.FinishLesson(m_stepData.m_stageID, won) : "Main");
+        }
+
+        /// <summary>
+        /// Sends the win to the server, which keeps it with the run's rewards for the player's own
+        /// characters in the battle; the local copy follows the server's account.
+        /// </summary>
+        private static void KeepWin(PlayerData player, GameData gameData)
+        {
+                List<short> characters = new List<short>();
+                if(player.CurrentCharacter != null)
+                        characters.Add(player.m_currentCharacterID);
+                if(gameData.m_ally != null && !gameData.m_allyFriend)
+                        characters.Add(gameData.m_ally.ID);
+                PlayerData account = ServerFactory.GetServer().RequestStageWin(player.PlayerGuid, gameData.m_stageID, characters);
+                if(account == null)
+                {
+                        Debug.Log("The server did not keep the win: " + ServerFactory.GetServer().m_lastReqestMessage);
+                        return;
+                }
+                Debug.Log("Reward: " + (account.m_gold - player.m_gold) + " gold");
+                foreach(short id in characters)
+                        Debug.Log(player.CharacterDataList.Find(c => c.ID == id).Nickname + ": Lv" + account.CharacterIDData[id].m_level + ", " + account.CharacterIDData[id].m_exp + " exp");
+                player.m_completedStages = account.m_completedStages;
+                player.m_gold = account.m_gold;
+                player.m_energy = account.m_energy;
+                player.m_characterIDData = account.m_characterIDData;
         }
 
         // ---- views

@@ -19,13 +19,13 @@ public class CharacterData {
 	// the points put into each talent
 	public TalentData Talent = new TalentData();
 
-	// the talent points not yet put into a talent: one for each level above the first
+	// the talent points not yet put into a talent: those gained at each level above the first
 	[JsonIgnore]
 	public int RemainPoints {
 		get {
 			CharacterIDData l_idData;
 			MainGameRoot.s_playerData.CharacterIDData.TryGetValue(ID, out l_idData);
-			return (l_idData != null ? l_idData.m_level - 1 : 0) - Talent.GetTotalPoints();
+			return (l_idData != null ? (l_idData.m_level - 1) * DB_Curve.GetPointGainPerLevel() : 0) - Talent.GetTotalPoints();
 		}
 	}
 

@@ -56,6 +56,14 @@ public abstract class IO_Server
         // Keeps one of the player's flags (PlayerData.Flags) on the account.
         public abstract bool RequestSetFlag(Guid guid, PlayerData.Flags flag);
 
+        // Takes a stage's energy cost from the account; false when refused (SRT_NotEnoughCurrency
+        // when the energy left is short).
+        public abstract bool RequestEnterStage(Guid guid, int stageID);
+
+        // Keeps a won stage on the account with the run's rewards for the player and the named
+        // characters of the account; the account after, or null.
+        public abstract PlayerData RequestStageWin(Guid guid, int stageID, List<short> characterIDs);
+
         // Makes an account of a new player's data; the answer has the id and guid it was given.
         public abstract PlayerData RequestCreatePlayer(PlayerData playerData);
 }

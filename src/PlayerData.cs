@@ -17,6 +17,8 @@ public class PlayerData
         public List<CharacterData> m_characters = new List<CharacterData>();
         public short m_currentCharacterID;
         public int m_gold;
+        // What the stages' energy costs are paid from (DB_Curve); a level-up fills it.
+        public int m_energy;
         public int m_stone;
         // card id -> how many the player owns
         public Dictionary<int, int> m_cardCollection = new Dictionary<int, int>();

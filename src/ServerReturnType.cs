@@ -13,6 +13,6 @@ public enum ServerReturnType
         SRT_NotFound,
         // A purchase was not paid.
         SRT_Unpaid,
-        // The account has not enough gold or power stones for what it asked.
+        // The account has not enough gold, power stones or energy for what it asked.
         SRT_NotEnoughCurrency
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The level page (MainPanel/I_Level): builds the level tree from DB_Level and shows its root,
-/// the modes screen (campaign, activities, arena).
+/// the modes screen (campaign, activities, arena), and the energy left in PlayerInfo.
 /// </summary>
 public class Sprite_Level : MonoBehaviour {
 	DataNodeBase m_root;
@@ -23,5 +23,9 @@ public class Sprite_Level : MonoBehaviour {
 
 	void Start() {
 		m_root.TurnOn();
+
+		// the energy left, of the most the current character's level holds
+		PlayerData l_player = MainGameRoot.s_playerData;
+		transform.root.Find("PlayerInfo/Energy/Text").GetComponent<UILabel>().text = l_player.m_energy + "/" + DB_Curve.GetMaxEnergy(l_player.CurrentCharacterIDData.m_level);
 	}
 }

@@ -14,6 +14,8 @@ public class Sprite_Stage : Sprite_LevelNode {
 	List<Sprite_Slot> m_team1 = new List<Sprite_Slot>();
 	List<Sprite_Slot> m_team2 = new List<Sprite_Slot>();
 	Sprite_Slot m_allySlot;
+	CharacterData m_ally;
+	bool m_allyFriend;
 
 	void Awake() {
 		transform.Find("LeaveButton").GetComponent<UIEventListener>().onClick += OnLeaveButtonClicked;
@@ -99,6 +101,8 @@ public class Sprite_Stage : Sprite_LevelNode {
 	void OnAllySelected(CharacterData charData, bool friend, uint playerID) {
 		if(charData == null)
 			return;
+		m_ally = charData;
+		m_allyFriend = friend;
 		Sprite_Slot l_slot = m_allySlot;
 		// a slot makes a new portrait on every SetData, so the old one goes first
 		UITools.RemoveGameObject(l_slot.PortraitScript.gameObject);
@@ -106,10 +110,26 @@ public class Sprite_Stage : Sprite_LevelNode {
 		SetupTargets();
 	}
 
+	// Outside the arena, the server takes the stage's energy cost first; short energy keeps the
+	// player here.
 	void OnConfirmClicked(GameObject go) {
+		if(!m_dataNode.m_arena) {
+			IO_Server l_server = ServerFactory.GetServer();
+			if(!l_server.RequestEnterStage(MainGameRoot.s_playerGuid, m_dataNode.m_stageData.m_id)) {
+				if(l_server.m_lastReqestMessage == ServerReturnType.SRT_NotEnoughCurrency)
+					MessageDialog.Show("You don't have enough energy for this stage.");
+				else
+					MainGameRoot.ServerAccessDeny();
+				return;
+			}
+			MainGameRoot.s_playerData.m_energy -= DB_Curve.GetEnergyCost(m_dataNode.m_stageData.m_level);
+		}
 		GameData l_gameData = new GameData();
 		l_gameData.m_stageID = m_dataNode.m_stageData.m_id;
 		l_gameData.m_seed = MainGameRoot.s_rng.Next();
+		l_gameData.m_ally = m_ally;
+		l_gameData.m_allyFriend = m_allyFriend;
+		l_gameData.m_opponent = m_dataNode.m_opponent;
 		MainGameRoot.s_gameData = l_gameData;
 		MainGameRoot.LoadScene("Battle");
 	}

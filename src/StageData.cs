@@ -21,6 +21,8 @@ public class StageData
     public string m_scriptName = "";
     // The decks are dealt in their order, not shuffled (a lesson points at cards by hand index).
     public bool m_fixedDeal = false;
+    // The stage's level: its energy cost and the run's rewards (DB_Curve) go by it.
+    public int m_level = 1;
 
     /// <summary>
     /// The chapter this stage belongs to; set by BuildRelation, not read from the JSON.

@@ -108,6 +108,11 @@ public class LevelScreenTests : MainSceneTest
         Click(Level + "Rank(Clone)/Record/Scroll/Grid/FriendNode(Clone)/ButtonLeft");
         Assert.Null(Find(Level + "Rank(Clone)"));
         Assert.Contains("Stage(Clone)/T2S0/Portrait(Clone)/Label/Name: Rival Lv.1", Screen);
+
+        // The rival of the revenge is the one fought, and the arena costs no energy.
+        Click(Level + "Stage(Clone)/Confirm");
+        Assert.Contains("CasterInfo/Icon_Enemy0/Name: Rival", Screen);
+        Assert.Equal(m_account.m_energy, ServerAccount(m_account.PlayerGuid).m_energy);
     }
 
     [Fact]

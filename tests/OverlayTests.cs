@@ -29,9 +29,9 @@ public class OverlayTests : IDisposable
     }
 
     // The Battle scene of a stage where the player (100 mana) and the rival hold Shock Lights.
-    void LoadBattle()
+    void LoadBattle(int playerCard = ShockLight)
     {
-        StageData stage = BattleTests.Stage(BattleTests.Slot(true, 0, 600, 100, Enumerable.Repeat(ShockLight, 10).ToArray()),
+        StageData stage = BattleTests.Stage(BattleTests.Slot(true, 0, 600, 100, Enumerable.Repeat(playerCard, 10).ToArray()),
                                             BattleTests.Slot(false, 1, 500, 0, Enumerable.Repeat(ShockLight, 10).ToArray()));
         DB_Level.s_stageDataMap[stage.m_id] = stage;
         EngineHost.Reset();
@@ -92,6 +92,16 @@ public class OverlayTests : IDisposable
         Assert.NotNull(front.Find("Absorb(Clone)"));
         Assert.Contains("Ground/Card0/Anchor/CardFront/Seal(Clone): off", m_screen.ToString());
         Assert.Empty(EngineHost.Exceptions);
+    }
+
+    // A resumed battle replays its steps once the overlays listen, so a replayed Earth Shield shows
+    // its Absorb as it did.
+    [Fact]
+    public void AResumedBattleShowsItsVisuals()
+    {
+        MainGameRoot.s_recoverStep = new System.Collections.Generic.List<int[]> { new[] { 0, 0 } };
+        LoadBattle(EarthShield);
+        Assert.Contains("Ground/Card0/Anchor/CardFront/Absorb(Clone): on", m_screen.ToString());
     }
 
     // The same object attached twice to one card keeps one visual.

@@ -93,7 +93,12 @@ public class TutorialTests : IDisposable
         for (int i = 0; i < lessons; i++)
             MainGameRoot.s_playerData.m_completedStages.Add(100001 + i);
         if (lessons >= Tutorial_Base.BASIC_LESSONS)
+        {
+            // the basic training made the account's first character
             MainGameRoot.s_playerData.SetFlag(PlayerData.Flags.PF_Tutorial_Basic_Complete);
+            MainGameRoot.s_playerData.m_characterIDData[1] = new CharacterIDData { ID = 1 };
+            MainGameRoot.s_playerData.m_currentCharacterID = 1;
+        }
     }
 
     // Each lesson plays to its end: every awaited battle event is reached and given back, the

@@ -452,9 +452,74 @@ public class VirtualServer : IO_Server
                 return true;
         }
 
+        // The stage of a request, or null (and the reason) when there is none of that id.
+        StageData FindStage(int stageID)
+        {
+                StageData stage;
+                if(DB_Level.s_stageDataMap == null || !DB_Level.s_stageDataMap.TryGetValue(stageID, out stage))
+                {
+                        Answer(ServerReturnType.SRT_NotFound);
+                        return null;
+                }
+                return stage;
+        }
+
         /// <summary>
-        /// A new account: a fresh guid and the next free id, kept in the accounts folder. A player
-        /// without a character starts with the first one.
+        /// The stage's energy cost (DB_Curve, by its level) is taken from the account; an account
+        /// with less energy left is refused.
+        /// </summary>
+        public override bool RequestEnterStage(Guid guid, int stageID)
+        {
+                PlayerData account = LoadRequestAccount(guid);
+                StageData stage = account != null ? FindStage(stageID) : null;
+                if(stage == null)
+                        return false;
+                int cost = DB_Curve.GetEnergyCost(stage.m_level);
+                if(account.m_energy < cost)
+                {
+                        Answer(ServerReturnType.SRT_NotEnoughCurrency);
+                        return false;
+                }
+                account.m_energy -= cost;
+                IOExtensions.SaveJsonData(GetAccountPath(guid), account);
+                return true;
+        }
+
+        /// <summary>
+        /// The won stage is kept with the run's rewards (DB_Curve, by the stage's level): the gold
+        /// for the player, the experience for each named character the account owns. Experience
+        /// that reaches GetLevelUpExp raises the character's level, which fills the energy to that
+        /// level's maximum and adds its level-up gain.
+        /// </summary>
+        public override PlayerData RequestStageWin(Guid guid, int stageID, List<short> characterIDs)
+        {
+                PlayerData account = LoadRequestAccount(guid);
+                StageData stage = account != null ? FindStage(stageID) : null;
+                if(stage == null)
+                        return null;
+                if(!account.m_completedStages.Contains(stageID))
+                        account.m_completedStages.Add(stageID);
+                account.m_gold += DB_Curve.GetGoldPerRun(stage.m_level);
+                foreach(short id in characterIDs)
+                {
+                        CharacterIDData character;
+                        if(!account.CharacterIDData.TryGetValue(id, out character))
+                                continue;
+                        character.m_exp += DB_Curve.GetExpPerRun(stage.m_level);
+                        while(character.m_exp >= DB_Curve.GetLevelUpExp(character.m_level))
+                        {
+                                character.m_exp -= DB_Curve.GetLevelUpExp(character.m_level);
+                                character.m_level++;
+                                account.m_energy = Math.Max(account.m_energy, DB_Curve.GetMaxEnergy(character.m_level)) + DB_Curve.GetLevelUpEnergyGain(character.m_level);
+                        }
+                }
+                IOExtensions.SaveJsonData(GetAccountPath(guid), account);
+                return account;
+        }
+
+        /// <summary>
+        /// A new account: a fresh guid and the next free id, kept in the accounts folder, with full
+        /// energy. A player without a character starts with the first one.
         /// </summary>
         public override PlayerData RequestCreatePlayer(PlayerData playerData)
         {
@@ -469,6 +534,7 @@ public class VirtualServer : IO_Server
                         playerData.m_characterIDData[1] = new CharacterIDData { ID = 1 };
                         playerData.m_characters.Add(new CharacterData { ID = 1, Nickname = "Player" });
                 }
+                playerData.m_energy = DB_Curve.GetMaxEnergy(playerData.CurrentCharacterIDData.m_level);
                 string folder = Path.GetDirectoryName(GetAccountPath(Guid.Empty));
                 playerData.m_guid = Guid.NewGuid();
                 playerData.m_playerID = (uint)(Directory.Exists(folder) ? Directory.GetFiles(folder, "*.json").Length : 0) + 1;
