@@ -3,10 +3,10 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Keeps the screen guides of the Main scene. It starts, one at a time and in the order of
-/// PlayerData.Flags, every guide whose flag the player has not set yet; the next one starts when
-/// the last has ended (a guide destroys itself at its end). Each guide object is a child of this
-/// one, so it is a grandchild of "UI Root" as the guides expect.
+/// Keeps the screen guides of the Main scene. Each entry into the scene starts one guide, the first
+/// in the order of PlayerData.Flags whose flag the player has not set yet, so every guide begins
+/// on the screen a fresh entry shows (a guide destroys itself at its end). Each guide object is a
+/// child of this one, so it is a grandchild of "UI Root" as the guides expect.
 /// </summary>
 public class DirectorRoot : MonoBehaviour
 {
@@ -56,10 +56,7 @@ public class DirectorRoot : MonoBehaviour
 			guide.transform.SetParent(base.transform, false);
 			Debug.Log(string.Concat("Guide: ", name.Substring(DirectorRoot.FlagPrefix.Length)));
 			guide.AddComponent(Type.GetType(string.Concat("Director_", name.Substring(DirectorRoot.FlagPrefix.Length))));
-			while (guide != null)
-			{
-				yield return null;
-			}
+			yield break;
 		}
 	}
 }

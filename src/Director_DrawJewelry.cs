@@ -274,6 +274,7 @@ public class Director_DrawJewelry : Director_Base
 		PlayerData playerData = MainGameRoot.s_playerData;
 		playerData.JewelryCollection.CloneFrom(m_original);
 		playerData.JewelryCollection.AddJewelry(m_gain);
+		ServerFactory.GetServer().RequestGiftJewelry(playerData.PlayerGuid, m_gain);
 		m_nextStep.Invoke();
 	}
 }

@@ -53,6 +53,9 @@ public abstract class IO_Server
         // Buys a gem pack of DB_Bag: the jewelry keys drawn, or null when refused.
         public abstract List<int> DrawJewelry(Guid guid, int bagID);
 
+        // Keeps a piece of jewelry (its key) that a guide gives the player.
+        public abstract bool RequestGiftJewelry(Guid guid, int jewelryKey);
+
         // Keeps one of the player's flags (PlayerData.Flags) on the account.
         public abstract bool RequestSetFlag(Guid guid, PlayerData.Flags flag);
 

@@ -405,11 +405,28 @@ public class MaskToolMain : MonoBehaviour
 
 	private static string GetPath(Transform t)
 	{
-		string path = t.gameObject.name;
+		string path = MaskToolMain.GetPart(t);
 		for (Transform parent = t.parent; parent != null; parent = parent.parent)
 		{
-			path = string.Concat(parent.gameObject.name, "/", path);
+			path = string.Concat(MaskToolMain.GetPart(parent), "/", path);
 		}
 		return path;
+	}
+
+	/// <summary>
+	/// An object's name in a path; the n-th (from 0) of several rows of one name reads Name#n, as
+	/// a click names it.
+	/// </summary>
+	private static string GetPart(Transform t)
+	{
+		int n = 0;
+		for (int i = 0; t.parent != null && i < t.GetSiblingIndex(); i++)
+		{
+			if (t.parent.GetChild(i).gameObject.name == t.gameObject.name)
+			{
+				n++;
+			}
+		}
+		return (n > 0 ? string.Concat(t.gameObject.name, "#", n.ToString()) : t.gameObject.name);
 	}
 }

@@ -19,6 +19,7 @@ public class Sprite_Campaign : Sprite_LevelNode {
 			GameObject l_row = UITools.AddGameObject(l_rowPrefab, l_table);
 			l_row.GetComponent<Sprite_ChapterNode>().SetInfo((DataNodeChapter)l_child, OnChapterClicked);
 		}
+		l_table.GetComponent<UIGrid>().Reposition();
 	}
 
 	public override DataNodeBase GetData() {

@@ -19,6 +19,7 @@ public class Sprite_Chapter : Sprite_LevelNode {
 			GameObject l_row = UITools.AddGameObject(l_rowPrefab, l_table);
 			l_row.GetComponent<Sprite_StageNode>().SetInfo((DataNodeStage)l_child, OnStageClicked);
 		}
+		l_table.GetComponent<UIGrid>().Reposition();
 	}
 
 	public override DataNodeBase GetData() {

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +13,7 @@ public class GuideTests : IDisposable
     readonly string m_dir;
     readonly StringWriter m_screen = new StringWriter();
     Guid m_guid;
+    int m_followed;
 
     public GuideTests()
     {
@@ -38,7 +41,7 @@ public class GuideTests : IDisposable
     void EnterMain(params PlayerData.Flags[] toRun)
     {
         m_guid = Guid.NewGuid();
-        PlayerData account = new PlayerData { m_playerID = 3, m_guid = m_guid, m_currentCharacterID = 1 };
+        PlayerData account = new PlayerData { m_playerID = 3, m_guid = m_guid, m_currentCharacterID = 1, m_energy = 20 };
         account.m_characterIDData[1] = new CharacterIDData { ID = 1 };
         account.m_characters.Add(new CharacterData { ID = 1, Nickname = "Hero" });
         foreach (PlayerData.Flags flag in Enum.GetValues(typeof(PlayerData.Flags)))
@@ -126,27 +129,75 @@ public class GuideTests : IDisposable
         Assert.Contains("[scene] Tutorial", Screen);
     }
 
-    [Fact]
-    public void DirectorRootPlaysTheGuidesInFlagOrderAndNotAgain()
+    // Follows the steps the guide has printed since the last one followed: a click inside the
+    // hole, or a tap on the mask; stops where the guide prints no new step.
+    void FollowSteps()
     {
-        EnterMain(PlayerData.Flags.PF_Director_Dead2, PlayerData.Flags.PF_Director_Dead1);
-        Assert.Contains("Guide: Dead1", Screen);
-        Assert.DoesNotContain("Guide: Dead2", Screen);
-        // The flag is kept by the server as soon as the guide starts.
-        Assert.True(SavedFlag(PlayerData.Flags.PF_Director_Dead1));
-        Assert.False(SavedFlag(PlayerData.Flags.PF_Director_Dead2));
-        for (int i = 0; i < 4; i++)
-            Click(Mask);
-        Assert.Contains("Guide: Dead2", Screen);
-        Assert.Contains("Hey, running into troubles again?", Screen);
-        Assert.True(SavedFlag(PlayerData.Flags.PF_Director_Dead2));
+        Regex step = new Regex(@"Guide: (click inside the hole \((?<go>[^,\n]*?)(, [^\n]*)?\)|.*tap the mask \((?<go>[^\n]*)\) to go on)$", RegexOptions.Multiline);
+        for (Match last; (last = step.Matches(Screen.Substring(m_followed)).LastOrDefault()) != null;)
+        {
+            m_followed = Screen.Length;
+            Click(last.Groups["go"].Value);
+        }
+    }
 
-        // A second entry into Main, with the account as the server keeps it, runs no guide.
+    // Each entry into Main starts the first guide whose flag is unset, and only that one, so the
+    // next guide begins on a fresh screen (Loot does not find Boss's stage screen).
+    [Fact]
+    public void EachEntryStartsTheNextGuideOnAFreshScreen()
+    {
+        EnterMain(PlayerData.Flags.PF_Director_Boss, PlayerData.Flags.PF_Director_Loot);
+        Assert.Contains("Guide: Boss", Screen);
+        // The flag is kept by the server as soon as the guide starts.
+        Assert.True(SavedFlag(PlayerData.Flags.PF_Director_Boss));
+        FollowSteps();
+        Assert.False(GuideOn);
+        Assert.DoesNotContain("Guide: Loot", Screen);
+
+        MainGameRoot.SetPlayerData(null);
+        EngineHost.LoadScene("Main");
+        EngineHost.RunUntilIdle(60f);
+        Assert.Contains("Guide: Loot", Screen);
+        FollowSteps();
+        Assert.False(GuideOn);
+        Assert.DoesNotContain("Cannot find the game object!!", Screen);
+        Assert.Empty(EngineHost.Exceptions);
+
+        // With the account as the server keeps it, a third entry runs no guide.
         MainGameRoot.SetPlayerData(null);
         m_screen.GetStringBuilder().Clear();
         EngineHost.LoadScene("Main");
         EngineHost.RunUntilIdle(60f);
-        Assert.Contains("[scene] Main", Screen);
         Assert.DoesNotContain("Guide: ", Screen);
+    }
+
+    // The jewelry guide's gift is kept by the server, and the next entry's equip guide finds it.
+    [Fact]
+    public void DrawJewelryGiftIsKeptAndJewelryEquipsIt()
+    {
+        EnterMain(PlayerData.Flags.PF_Director_Jewelry, PlayerData.Flags.PF_Director_DrawJewelry);
+        Assert.Contains("Guide: DrawJewelry", Screen);
+        FollowSteps();
+        Click("MainPanel/IV_DrawCard/CardDrawer(Clone)/Result/OpenAll");
+        FollowSteps();
+        Assert.False(GuideOn);
+        Assert.NotEmpty(IOExtensions.LoadJsonData<PlayerData>(VirtualServer.GetAccountPath(m_guid)).JewelryCollection.m_jewelryMap);
+
+        MainGameRoot.SetPlayerData(null);
+        EngineHost.LoadScene("Main");
+        EngineHost.RunUntilIdle(60f);
+        FollowSteps();
+        Assert.Contains("Jewelry: Ruby Lv1 equipped in slot 0", Screen);
+        Assert.DoesNotContain("covers nothing", Screen);
+    }
+
+    // The first battle's guide points at the stage row it means, by the path a click takes.
+    [Fact]
+    public void StartGuidePointsAtItsStageRow()
+    {
+        EnterMain(PlayerData.Flags.PF_Director_Start);
+        FollowSteps();
+        Assert.Contains("Guide: click inside the hole (UI Root/MainPanel/I_Level/Chapter(Clone)/ScrollView/Table/StageNode(Clone)#2)", Screen);
+        Assert.Equal(103, MainGameRoot.s_gameData.m_stageID);
     }
 }

@@ -422,6 +422,16 @@ public class VirtualServer : IO_Server
                 return drawn;
         }
 
+        public override bool RequestGiftJewelry(Guid guid, int jewelryKey)
+        {
+                PlayerData account = LoadRequestAccount(guid);
+                if(account == null)
+                        return false;
+                account.JewelryCollection.AddJewelry(jewelryKey);
+                IOExtensions.SaveJsonData(GetAccountPath(guid), account);
+                return true;
+        }
+
         PlayerData LoadAccount(Guid guid)
         {
                 PlayerData playerData;
