@@ -18,8 +18,9 @@ public static class MainScene
         Transform options = Add(root.transform, "MainOptions").transform;
         for (int i = 1; i <= Pages.Length; i++) Button(options, "Option0" + i);
 
-        Add(root.transform, "PlayerInfo/Energy/ProgressBar/Foreground", typeof(UIWidget));
-        Add(root.transform, "PlayerInfo/Energy/Text", typeof(UILabel));
+        // The energy bar and its text side by side, below the cells the layout hands out.
+        Add(root.transform, "PlayerInfo/Energy/ProgressBar/Foreground", typeof(UIWidget)).transform.localPosition = new Vector3(0f, -1000f, 0f);
+        Add(root.transform, "PlayerInfo/Energy/Text", typeof(UILabel)).transform.localPosition = new Vector3(120f, -1000f, 0f);
 
         options.gameObject.AddComponent<Sprite_MainMenu>();
         panel.Find("I_Level").gameObject.AddComponent<Sprite_Level>();
