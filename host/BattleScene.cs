@@ -19,8 +19,6 @@ public static class BattleScene
         if (DB_Card.s_cardMap == null) DB_Card.InitializeDB();
 
         GameObject root = new GameObject("Battle");
-        MainScene.Add(root.transform, "Background/Left", typeof(UIWidget));
-        MainScene.Add(root.transform, "Background/Right", typeof(UIWidget));
         new GameObject("CasterInfo");
         new GameObject("Board");
         MainScene.Add(root.transform, "Result", typeof(UILabel));

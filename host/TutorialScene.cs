@@ -7,6 +7,10 @@ public static class TutorialScene
     {
         new GameObject("UI Root");
         BattleScene.Build();
+        // The portrait sides the group lesson points at, from the scene's root.
+        GameObject background = new GameObject("Background");
+        MainScene.Add(background.transform, "Left", typeof(UIWidget));
+        MainScene.Add(background.transform, "Right", typeof(UIWidget));
 
         // The mask: a full-screen blocker drawn above the battle, its hole with the hint, the speaker with the line.
         GameObject mask = new GameObject("MaskTool", typeof(UIWidget), typeof(BoxCollider2D));
