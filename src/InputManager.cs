@@ -65,8 +65,9 @@ public class InputManager : MonoBehaviour
         m_zoomed = card;
         card.transform.localScale = new Vector3(2f, 2f, 1f);
         m_mask.SetActive(true);
-        SetFrameText("Frame/Title", card.m_card.GetProperty().m_name);
-        SetFrameText("Frame/Explanation", card.m_card.GetProperty().m_description);
+        // A face-down trap shows only what its board face shows.
+        SetFrameText("Frame/Title", card.IsFaceDown() ? "Trap" : card.m_card.GetProperty().m_name);
+        SetFrameText("Frame/Explanation", card.IsFaceDown() ? "" : card.m_card.GetProperty().m_description);
         StartCoroutine(Transition());
     }
 

@@ -25,9 +25,7 @@ public class Sprite_Card : MonoBehaviour
             return;
         }
         PropertyField field = m_card.GetProperty();
-        // A trap in play is shown face down to its caster's enemies (DB_Explanation 10014).
-        GameObject hud = BattleRoot.GetCasterInfo(m_card.GetCaster());
-        if (m_card is Trap && m_card.GetActivated() && hud != null && hud.name.StartsWith("Icon_Enemy"))
+        if (IsFaceDown())
         {
             foreach (string child in new string[] { "CostText", "AttackText", "ValueText", "LifeText" })
             {
@@ -45,6 +43,15 @@ public class Sprite_Card : MonoBehaviour
         // a ritual in play shows its progress toward its goal
         Ritual ritual = m_card as Ritual;
         SetText("Condition", (ritual != null && m_card.GetActivated()) ? Utils.RoundToInt(ritual.m_progress) + "/" + Utils.RoundToInt(field.m_goal) : "");
+    }
+
+    /// <summary>
+    /// A trap in play is shown face down to its caster's enemies (DB_Explanation 10014).
+    /// </summary>
+    public bool IsFaceDown()
+    {
+        GameObject hud = BattleRoot.GetCasterInfo(m_card.GetCaster());
+        return m_card is Trap && m_card.GetActivated() && hud != null && hud.name.StartsWith("Icon_Enemy");
     }
 
     private void SetText(string child, string text)
