@@ -403,7 +403,7 @@ public class BattleRoot : MonoBehaviour
                 BattleEventDesc_CardUsing desc = (BattleEventDesc_CardUsing)eventDesc;
                 Caster caster = invoker as Caster;
                 Debug.Log(caster.m_name + (desc.m_isCast ? " casts " : " cycles ") + desc.m_usedCard.GetProperty().m_name
-                          + (Macro.IsResponseOK(response) ? "" : " (failed)"));
+                          + (Macro.IsResponseOK(desc.m_response) ? "" : " (failed)"));
         }
 
         private void OnCardAttacked(BattleObject invoker, BattleEventDesc eventDesc, Response response, object data)

@@ -217,6 +217,7 @@ public abstract class Card : BattleObject
 
         BattleEventDesc_CardUsing desc = new BattleEventDesc_CardUsing(this, true);
         Response response = handler.TriggerEvent(BattleEventType.BE_PreCast, caster, desc);
+        desc.m_response = response;
         if (Macro.IsResponseOK(response))
         {
             CastImpl();
@@ -238,6 +239,7 @@ public abstract class Card : BattleObject
 
         BattleEventDesc_CardUsing desc = new BattleEventDesc_CardUsing(this, false);
         Response response = handler.TriggerEvent(BattleEventType.BE_PreCycle, caster, desc);
+        desc.m_response = response;
         if (Macro.IsResponseOK(response))
         {
             CycleImpl();

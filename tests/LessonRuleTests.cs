@@ -59,4 +59,17 @@ public class LessonRuleTests : IDisposable
         Assert.DoesNotContain("Frame/Title: Frozen Field", screen);
         Assert.DoesNotContain(DB_Card.s_cardMap[FrozenField].m_description, screen);
     }
+
+    // A cycle the trap blocks prints as failed.
+    [Fact]
+    public void ABlockedCyclePrintsAsFailed()
+    {
+        LoadBattleWithRivalTrap();
+        for (int i = 0; i < 2; i++)
+        {
+            EngineHost.Click("Board/Icon_Player/Hand/Card0");
+            EngineHost.Wait(InputManager.TransitionTime + 0.05f);
+        }
+        Assert.Contains("[log] Player cycles Essence of Nature (failed)", m_screen.ToString());
+    }
 }
