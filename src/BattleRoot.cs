@@ -155,6 +155,8 @@ public class BattleRoot : MonoBehaviour
                 {
                         This = null;
                         s_battleHandler = null;
+                        // The lock holds for the battle it was set for only.
+                        MainGameRoot.s_lockAutoCombat = false;
                 }
         }
 

@@ -72,4 +72,19 @@ public class LessonRuleTests : IDisposable
         }
         Assert.Contains("[log] Player cycles Essence of Nature (failed)", m_screen.ToString());
     }
+
+    // A lesson locks auto combat for its own battle only: the next stage battle takes it.
+    [Fact]
+    public void TheNextBattleAfterALessonTakesAutoCombat()
+    {
+        MainGameRoot.SetPlayerData(new PlayerData());
+        MainGameRoot.s_gameData = null;
+        EngineHost.LoadScene("Tutorial");
+        EngineHost.RunUntilIdle(5);
+        MainGameRoot.s_gameData = new GameData { m_stageID = 101, m_seed = 1 };
+        EngineHost.LoadScene("Battle");
+        EngineHost.RunUntilIdle(1);
+        EngineHost.Click("Battle/AutoButton");
+        Assert.Contains("[log] Auto combat on", m_screen.ToString());
+    }
 }
