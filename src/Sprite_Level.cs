@@ -24,8 +24,10 @@ public class Sprite_Level : MonoBehaviour {
 	void Start() {
 		m_root.TurnOn();
 
-		// the energy left, of the most the current character's level holds
+		// the energy left, of the most the current character's level holds (a player with no
+		// character yet has none)
 		PlayerData l_player = MainGameRoot.s_playerData;
-		transform.root.Find("PlayerInfo/Energy/Text").GetComponent<UILabel>().text = l_player.m_energy + "/" + DB_Curve.GetMaxEnergy(l_player.CurrentCharacterIDData.m_level);
+		if(l_player.CurrentCharacterIDData != null)
+			transform.root.Find("PlayerInfo/Energy/Text").GetComponent<UILabel>().text = l_player.m_energy + "/" + DB_Curve.GetMaxEnergy(l_player.CurrentCharacterIDData.m_level);
 	}
 }
