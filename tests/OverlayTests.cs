@@ -6,7 +6,7 @@ using Xunit;
 
 public class OverlayTests : IDisposable
 {
-    const int ShockLight = 1, EarthShield = 72;
+    const int ShockLight = 1, EssenceOfNature = 4, EarthShield = 72, FrozenField = 83;
 
     readonly string m_dir;
     readonly StringWriter m_screen = new StringWriter();
@@ -117,5 +117,35 @@ public class OverlayTests : IDisposable
         EngineHost.Wait(0.1f);
         Transform front = BattleRoot.GetScript(shield).transform.Find("Anchor/CardFront");
         Assert.Equal(1, Enumerable.Range(0, front.childCount).Count(i => front.GetChild(i).name == "Seal(Clone)"));
+    }
+
+    // The player (100 mana) holds Essences of Nature (cost 150, worth 120), and the rival has
+    // Frozen Field in play.
+    void LoadBattleWithRivalTrap()
+    {
+        LoadBattle(EssenceOfNature);
+        BattleRoot.s_battleHandler.SummonPermanent(BattleRoot.s_battleHandler.m_battleController.GetCasters()[1], FrozenField, null);
+        EngineHost.RunUntilIdle(1);
+    }
+
+    // A rival's trap in play zooms as its board face shows it: "Trap", no name, no description.
+    [Fact]
+    public void ARivalsTrapInPlayZoomsFaceDown()
+    {
+        LoadBattleWithRivalTrap();
+        EngineHost.Click("Board/Icon_Enemy0/Ground/Card0");
+        string screen = m_screen.ToString();
+        Assert.Contains("[label] Input Manager/Frame/Title: Trap", screen);
+        Assert.DoesNotContain("Frame/Title: Frozen Field", screen);
+        Assert.DoesNotContain(DB_Card.s_cardMap[FrozenField].m_description, screen);
+    }
+
+    // A cycle the trap blocks prints as failed.
+    [Fact]
+    public void ABlockedCyclePrintsAsFailed()
+    {
+        LoadBattleWithRivalTrap();
+        Use("Card0");
+        Assert.Contains("[log] Player cycles Essence of Nature (failed)", m_screen.ToString());
     }
 }

@@ -219,4 +219,17 @@ public class TutorialTests : IDisposable
         Click(Card(1));
         Assert.Equal("Fire Bolt", InputManager.GetZoomed().m_card.GetProperty().m_name);
     }
+
+    // A lesson locks auto combat for its own battle only: the next stage battle takes it.
+    [Fact]
+    public void TheNextBattleAfterALessonTakesAutoCombat()
+    {
+        EngineHost.LoadScene("Tutorial");
+        EngineHost.RunUntilIdle(5);
+        MainGameRoot.s_gameData = new GameData { m_stageID = 101, m_seed = 1 };
+        EngineHost.LoadScene("Battle");
+        EngineHost.RunUntilIdle(1);
+        Click("Battle/AutoButton");
+        Assert.Contains("[log] Auto combat on", Screen());
+    }
 }
