@@ -9,16 +9,22 @@ public class StageRunTests : MainSceneTest
 {
     const string Level = "UI Root/MainPanel/I_Level/";
 
-    // Stage 101's screen, with the ally chosen when given; Confirm starts the battle, which the AI
-    // plays for the player (the same draws each time) until the Main scene is back.
-    void PlayStage101(bool withAlly)
+    // Main, then stage 101's screen through the campaign and its chapter.
+    void OpenStage101()
     {
-        MainGameRoot.s_rng = new System.Random(1);
         StartMain();
         Click(Level + "Modes(Clone)/Campaign");
         Click(Level + "Campaign(Clone)/ScrollView/Table/ChapterNode(Clone)");
         Assert.Contains("StageNode(Clone)/Cost: 3", Screen);
         ClickChild(Level + "Chapter(Clone)/ScrollView/Table", 0);
+    }
+
+    // Stage 101's screen, with the ally chosen when given; Confirm starts the battle, which the AI
+    // plays for the player (the same draws each time) until the Main scene is back.
+    void PlayStage101(bool withAlly)
+    {
+        MainGameRoot.s_rng = new System.Random(1);
+        OpenStage101();
         if (withAlly)
         {
             Click(Level + "Stage(Clone)/T1S1");
@@ -72,10 +78,7 @@ public class StageRunTests : MainSceneTest
     public void AStageThatCostsMoreThanIsLeftDoesNotStart()
     {
         m_account.m_energy = 2;
-        StartMain();
-        Click(Level + "Modes(Clone)/Campaign");
-        Click(Level + "Campaign(Clone)/ScrollView/Table/ChapterNode(Clone)");
-        ClickChild(Level + "Chapter(Clone)/ScrollView/Table", 0);
+        OpenStage101();
         Click(Level + "Stage(Clone)/Confirm");
         Assert.Contains("You don't have enough energy for this stage.", Screen);
         Assert.DoesNotContain("[scene] Battle", Screen);
