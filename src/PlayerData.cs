@@ -19,6 +19,8 @@ public class PlayerData
         public int m_gold;
         // What the stages' energy costs are paid from (DB_Curve); a level-up fills it.
         public int m_energy;
+        // When the server last counted the energy that comes back over time (UTC).
+        public DateTime m_energyTime;
         public int m_stone;
         // card id -> how many the player owns
         public Dictionary<int, int> m_cardCollection = new Dictionary<int, int>();

@@ -271,7 +271,7 @@ public class BattleTests : IDisposable
         // a saved account, so that start-up goes on to the recovery question
         Guid guid = Guid.NewGuid();
         IOExtensions.SaveJsonData(MainGameRoot.GetPlayerDataPath(), new IDPair { m_playerID = 7, m_version = MainGameRoot.s_version, m_guid = guid });
-        IOExtensions.SaveJsonData(VirtualServer.GetAccountPath(guid), new PlayerData { m_playerID = 7, m_guid = guid });
+        IOExtensions.SaveJsonData(VirtualServer.GetAccountPath(guid), new PlayerData { m_playerID = 7, m_guid = guid, m_currentCharacterID = 1, m_characterIDData = { [1] = new CharacterIDData { ID = 1 } } });
         EngineHost.Reset();
         EngineHost.Output = m_screen;
         Scenes.RegisterAll();

@@ -47,7 +47,7 @@ public abstract class MainSceneTest : IDisposable
 
     protected static PlayerData NewAccount(uint id, string name)
     {
-        PlayerData account = new PlayerData { m_playerID = id, m_guid = Guid.NewGuid(), m_currentCharacterID = 1, m_energy = 20 };
+        PlayerData account = new PlayerData { m_playerID = id, m_guid = Guid.NewGuid(), m_currentCharacterID = 1, m_energy = 20, m_energyTime = DateTime.UtcNow };
         account.m_characters.Add(new CharacterData { ID = 1, Nickname = name });
         account.m_characterIDData[1] = new CharacterIDData { ID = 1 };
         account.m_pvpData.m_score = 1000;

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -83,5 +84,22 @@ public class StageRunTests : MainSceneTest
         Assert.Contains("You don't have enough energy for this stage.", Screen);
         Assert.DoesNotContain("[scene] Battle", Screen);
         Assert.Equal(2, ServerAccount(m_account.PlayerGuid).m_energy);
+    }
+
+    // At login, as Sprite_Init asks for the account, the server stand-in gives back a point of energy
+    // per whole interval since the last count, up to the most of the character's level; a level-up's
+    // bonus above that stays.
+    [Fact]
+    public void EnergyComesBackOverTimeAtLogin()
+    {
+        PlayerData spent = NewAccount(8, "Cara"), recent = NewAccount(9, "Dorn"), bonus = NewAccount(10, "Edda");
+        spent.m_energy = recent.m_energy = 2;
+        bonus.m_energy = 25;
+        spent.m_energyTime = bonus.m_energyTime = DateTime.UtcNow.AddHours(-1);
+        foreach (PlayerData account in new[] { spent, recent, bonus }) Save(account);
+        IO_Server server = ServerFactory.GetServer();
+        Assert.Equal(DB_Curve.GetMaxEnergy(1), server.RequestOldPlayerData(spent.PlayerGuid, true).m_energy);
+        Assert.Equal(2, server.RequestOldPlayerData(recent.PlayerGuid, true).m_energy);
+        Assert.Equal(25, server.RequestOldPlayerData(bonus.PlayerGuid, true).m_energy);
     }
 }

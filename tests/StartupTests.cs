@@ -67,7 +67,7 @@ public class StartupTests : IDisposable
         Guid guid = Guid.NewGuid();
         IDPair idPair = new IDPair { m_playerID = 7, m_version = MainGameRoot.s_version, m_guid = guid };
         IOExtensions.SaveJsonData(MainGameRoot.GetPlayerDataPath(), idPair);
-        PlayerData account = new PlayerData { m_playerID = 7, m_guid = guid };
+        PlayerData account = new PlayerData { m_playerID = 7, m_guid = guid, m_currentCharacterID = 1, m_characterIDData = { [1] = new CharacterIDData { ID = 1 } } };
         IOExtensions.SaveJsonData(VirtualServer.GetAccountPath(guid), account);
         return guid;
     }

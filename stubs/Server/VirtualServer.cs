@@ -14,6 +14,9 @@ using Hilbert;
 /// </summary>
 public class VirtualServer : IO_Server
 {
+        // One point of energy comes back for each whole interval since the last count.
+        public static readonly TimeSpan s_energyInterval = TimeSpan.FromMinutes(3);
+
         public class ServerSettings
         {
                 public Dictionary<int, IPPort> m_gameServers = new Dictionary<int, IPPort>();
@@ -170,7 +173,7 @@ public class VirtualServer : IO_Server
 
         /// <summary>
         /// The account of the guid. An unknown guid, or an account file that does not hold that
-        /// guid, fails the data check.
+        /// guid, fails the data check. At login, the energy that came back since the last count is added.
         /// </summary>
         public override PlayerData RequestOldPlayerData(Guid guid, bool login)
         {
@@ -188,8 +191,25 @@ public class VirtualServer : IO_Server
                         Answer(ServerReturnType.SRT_DataExamFalse);
                         return null;
                 }
+                if(login)
+                {
+                        CountEnergy(playerData);
+                        IOExtensions.SaveJsonData(GetAccountPath(guid), playerData);
+                }
                 Answer(ServerReturnType.SRT_Succeed);
                 return playerData;
+        }
+
+        // A point per whole interval since the last count, up to the most the current character's
+        // level holds; energy above that (a level-up's bonus) stays. A full account counts from now.
+        static void CountEnergy(PlayerData account)
+        {
+                DateTime now = DateTime.UtcNow;
+                int max = DB_Curve.GetMaxEnergy(account.CurrentCharacterIDData.m_level);
+                long intervals = Math.Max(0, (now - account.m_energyTime).Ticks / s_energyInterval.Ticks);
+                if(account.m_energy < max)
+                        account.m_energy = (int)Math.Min(max, account.m_energy + intervals);
+                account.m_energyTime = account.m_energy < max ? account.m_energyTime + TimeSpan.FromTicks(intervals * s_energyInterval.Ticks) : now;
         }
 
         public override bool UpdatePlatformInfo(Guid guid, PlatformInfo info)
@@ -476,7 +496,7 @@ public class VirtualServer : IO_Server
 
         /// <summary>
         /// The stage's energy cost (DB_Curve, by its level) is taken from the account; an account
-        /// with less energy left is refused.
+        /// with less energy left is refused. Spent from full, the energy counts its return from now.
         /// </summary>
         public override bool RequestEnterStage(Guid guid, int stageID)
         {
@@ -490,6 +510,8 @@ public class VirtualServer : IO_Server
                         Answer(ServerReturnType.SRT_NotEnoughCurrency);
                         return false;
                 }
+                if(account.m_energy >= DB_Curve.GetMaxEnergy(account.CurrentCharacterIDData.m_level))
+                        account.m_energyTime = DateTime.UtcNow;
                 account.m_energy -= cost;
                 IOExtensions.SaveJsonData(GetAccountPath(guid), account);
                 return true;
