@@ -9,31 +9,9 @@ using Xunit;
 // Battles, scenes and data tables live in game-wide statics, so test classes run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class BattleTests : IDisposable
+public class BattleTests : SceneTest
 {
     const int ShockLight = 1, UnknownSorcery = 3, Goblin = 51;
-
-    readonly string m_dir;
-    readonly StringWriter m_screen = new StringWriter();
-
-    public BattleTests()
-    {
-        m_dir = Path.Combine(Path.GetTempPath(), "battle-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(m_dir);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
-        DB_Level.InitializeDB();
-        DB_Card.InitializeDB();
-    }
-
-    public void Dispose()
-    {
-        EngineHost.Reset();
-        EngineHost.Output = Console.Out;
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
-        MainGameRoot.s_gameData = null;
-        MainGameRoot.s_recoverStep = null;
-        Directory.Delete(m_dir, true);
-    }
 
     internal static StageCasterData Slot(bool player, int team, float life, float mana, params int[] deck)
     {
@@ -252,9 +230,6 @@ public class BattleTests : IDisposable
     [Fact]
     public void InitResumesAnUnfinishedBattleByReplayingItsSteps()
     {
-        EngineHost.Reset();
-        EngineHost.Output = m_screen;
-        Scenes.RegisterAll();
         MainGameRoot.s_gameData = new GameData { m_stageID = 101, m_seed = 11 };
         EngineHost.LoadScene("Battle");
         EngineHost.RunUntilIdle(5);

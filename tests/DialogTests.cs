@@ -1,51 +1,13 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class DialogTests : IDisposable
+public class DialogTests : SceneTest
 {
     const string Next = "UI Root/Dialog/Next";
 
-    readonly string m_dir;
-    readonly StringWriter m_screen = new StringWriter();
-    int m_read = 0;
-
     public DialogTests()
     {
-        m_dir = Path.Combine(Path.GetTempPath(), "dialog-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(m_dir);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
-        DB_Level.InitializeDB();
-        DB_Card.InitializeDB();
-        EngineHost.Reset();
-        EngineHost.Output = m_screen;
-        Scenes.RegisterAll();
         MainGameRoot.s_lockAutoCombat = false;
-    }
-
-    public void Dispose()
-    {
-        EngineHost.Reset();
-        EngineHost.Output = Console.Out;
-        MainGameRoot.s_gameData = null;
-        DB_Level.InitializeDB();
-        Directory.Delete(m_dir, true);
-    }
-
-    // The screen printed since the last call.
-    string Screen()
-    {
-        string all = m_screen.ToString();
-        string news = all.Substring(m_read);
-        m_read = all.Length;
-        return news;
-    }
-
-    void Click(string path)
-    {
-        Assert.True(EngineHost.Click(path));
-        EngineHost.RunUntilIdle(600);
     }
 
     // The stage's battle scene as the stage screen starts it, with auto combat on from the start:
@@ -65,13 +27,13 @@ public class DialogTests : IDisposable
     {
         DB_Level.s_stageDataMap[10401].m_casters[1].m_life = 100;
         StartStage(10401);
-        string before = Screen();
+        string before = News();
         Assert.Contains("Dialog/Left/Text: Help!!!!", before);
         Assert.Contains("Dialog/Options/Option2/Label: It was just a few Nightshades.", before);
         Assert.DoesNotContain("casts", before);
 
         Click("UI Root/Dialog/Options/Option2");
-        string battle = Screen();
+        string battle = News();
         Assert.Contains("The battle begins", battle);
         Assert.Contains("casts", battle);
         Assert.Contains("Dialog/Left/Text: Boohooooooo", battle);
@@ -79,9 +41,9 @@ public class DialogTests : IDisposable
         Assert.DoesNotContain("Result", battle);
 
         Click(Next);
-        Assert.Contains("Dialog/Right/Text: Alright alright.", Screen());
+        Assert.Contains("Dialog/Right/Text: Alright alright.", News());
         Click(Next);
-        string end = Screen();
+        string end = News();
         Assert.Contains("Battle/Result: Victory", end);
         Assert.Contains("[scene] Main", end);
         Assert.Empty(EngineHost.Exceptions);
@@ -94,7 +56,7 @@ public class DialogTests : IDisposable
         DB_Level.s_stageDataMap[10401].m_casters[0].m_life = 1;
         StartStage(10401);
         Click("UI Root/Dialog/Options/Option1");
-        string end = Screen();
+        string end = News();
         Assert.Contains("Battle/Result: Defeat", end);
         Assert.DoesNotContain("You are my hero", end);
         Assert.Empty(EngineHost.Exceptions);
@@ -105,16 +67,16 @@ public class DialogTests : IDisposable
     public void TalkOnlyDialogLetsTheBattleBeginWhenItEnds()
     {
         StartStage(10201);
-        Assert.Contains("Dialog/Left/Portrait: Char01", Screen());
+        Assert.Contains("Dialog/Left/Portrait: Char01", News());
         Click(Next);
         Click(Next);
-        string talk = Screen();
+        string talk = News();
         Assert.Contains("Dialog/Left/Portrait: Enemy101", talk);
         Assert.Contains("Watch my Bikja bite you all", talk);
         Assert.DoesNotContain("casts", talk);
 
         Click(Next);
-        string battle = Screen();
+        string battle = News();
         Assert.Contains("The battle begins", battle);
         Assert.Contains("casts", battle);
         Assert.Matches("Battle/Result: (Victory|Defeat)", battle);

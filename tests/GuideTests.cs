@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -7,35 +6,11 @@ using Xunit;
 
 // The screen guides in the Main scene as the host builds it, for a saved account whose flags
 // leave the guides under test to run, each test with a fresh save folder.
-public class GuideTests : IDisposable
+public class GuideTests : SceneTest
 {
     const string Mask = "DirectorRoot/Guide/Mask";
-    readonly string m_dir;
-    readonly StringWriter m_screen = new StringWriter();
     Guid m_guid;
     int m_followed;
-
-    public GuideTests()
-    {
-        m_dir = Path.Combine(Path.GetTempPath(), "guides-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(m_dir);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
-        EngineHost.Reset();
-        Scenes.RegisterAll();
-        EngineHost.Output = m_screen;
-        MainGameRoot.SetPlayerData(null);
-    }
-
-    public void Dispose()
-    {
-        EngineHost.Reset();
-        EngineHost.Output = Console.Out;
-        MainGameRoot.SetPlayerData(null);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
-        Directory.Delete(m_dir, true);
-    }
-
-    string Screen { get { return m_screen.ToString(); } }
 
     // An account on this device and on the server with every guide done but the ones named.
     void EnterMain(params PlayerData.Flags[] toRun)
@@ -49,12 +24,6 @@ public class GuideTests : IDisposable
         IOExtensions.SaveJsonData(VirtualServer.GetAccountPath(m_guid), account);
         IOExtensions.SaveJsonData(MainGameRoot.GetPlayerDataPath(), new IDPair { m_playerID = 3, m_version = MainGameRoot.s_version, m_guid = m_guid });
         EngineHost.LoadScene("Main");
-        EngineHost.RunUntilIdle(60f);
-    }
-
-    void Click(string path)
-    {
-        Assert.True(EngineHost.Click(path), path + " is not there:\n" + Screen);
         EngineHost.RunUntilIdle(60f);
     }
 

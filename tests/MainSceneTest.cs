@@ -1,26 +1,16 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 // The Main scene as the host builds it, on the server stand-in, with a fresh save folder and a
 // saved account of two characters, gold, stones and two pieces of jewelry, that has seen the guides.
-public abstract class MainSceneTest : IDisposable
+public abstract class MainSceneTest : SceneTest
 {
     protected const int MedalKey = (1 << 16) | 1;
-    readonly string m_dir;
-    readonly StringWriter m_screen = new StringWriter();
     protected readonly PlayerData m_account;
 
     protected MainSceneTest()
     {
-        m_dir = Path.Combine(Path.GetTempPath(), "main-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(m_dir);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
-        EngineHost.Reset();
-        Scenes.RegisterAll();
-        EngineHost.Output = m_screen;
-        MainGameRoot.SetPlayerData(null);
         Sprite_Rank.s_lastRequest = Sprite_Rank.s_lastRequestRanking = TimeUtility.StandardDateTime;
         Sprite_Rank.s_arenaDefenserCache = Sprite_Rank.s_rankingCache = null;
 
@@ -34,15 +24,6 @@ public abstract class MainSceneTest : IDisposable
         // Every guide has been seen, so none runs over these screens.
         foreach (PlayerData.Flags flag in Enum.GetValues(typeof(PlayerData.Flags))) m_account.SetFlag(flag);
         IOExtensions.SaveJsonData(MainGameRoot.GetPlayerDataPath(), new IDPair { m_playerID = 7, m_version = MainGameRoot.s_version, m_guid = m_account.PlayerGuid });
-    }
-
-    public void Dispose()
-    {
-        EngineHost.Reset();
-        EngineHost.Output = Console.Out;
-        MainGameRoot.SetPlayerData(null);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
-        Directory.Delete(m_dir, true);
     }
 
     protected static PlayerData NewAccount(uint id, string name)
@@ -64,23 +45,10 @@ public abstract class MainSceneTest : IDisposable
         return IOExtensions.LoadJsonData<PlayerData>(VirtualServer.GetAccountPath(guid));
     }
 
-    protected string Screen { get { return m_screen.ToString(); } }
-
     protected void StartMain()
     {
         Save(m_account);
         EngineHost.LoadScene("Main");
-        Run();
-    }
-
-    protected static void Run()
-    {
-        EngineHost.RunUntilIdle(60f);
-    }
-
-    protected void Click(string path)
-    {
-        Assert.True(EngineHost.Click(path), path + " is not there:\n" + Screen);
         Run();
     }
 

@@ -1,32 +1,10 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class OverlayTests : IDisposable
+public class OverlayTests : SceneTest
 {
     const int ShockLight = 1, EssenceOfNature = 4, EarthShield = 72, FrozenField = 83;
-
-    readonly string m_dir;
-    readonly StringWriter m_screen = new StringWriter();
-
-    public OverlayTests()
-    {
-        m_dir = Path.Combine(Path.GetTempPath(), "overlay-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(m_dir);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
-        DB_Level.InitializeDB();
-        DB_Card.InitializeDB();
-    }
-
-    public void Dispose()
-    {
-        EngineHost.Output = Console.Out;
-        MainGameRoot.s_gameData = null;
-        DB_Level.s_stageDataMap.Remove(9);
-        Directory.Delete(m_dir, true);
-    }
 
     // The Battle scene of a stage where the player (100 mana) and the rival hold Shock Lights.
     void LoadBattle(int playerCard = ShockLight)
@@ -34,9 +12,6 @@ public class OverlayTests : IDisposable
         StageData stage = BattleTests.Stage(BattleTests.Slot(true, 0, 600, 100, Enumerable.Repeat(playerCard, 10).ToArray()),
                                             BattleTests.Slot(false, 1, 500, 0, Enumerable.Repeat(ShockLight, 10).ToArray()));
         DB_Level.s_stageDataMap[stage.m_id] = stage;
-        EngineHost.Reset();
-        EngineHost.Output = m_screen;
-        Scenes.RegisterAll();
         MainGameRoot.s_gameData = new GameData { m_stageID = stage.m_id, m_seed = 1 };
         EngineHost.LoadScene("Battle");
         EngineHost.RunUntilIdle(1);

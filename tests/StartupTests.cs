@@ -7,42 +7,8 @@ using Xunit;
 
 // Start-up through Sprite_Init in the Init scene as the host builds it, on the server stand-in,
 // each test with a fresh save folder.
-public class StartupTests : IDisposable
+public class StartupTests : SceneTest
 {
-    readonly string m_dir;
-    readonly StringWriter m_screen = new StringWriter();
-
-    public StartupTests()
-    {
-        m_dir = Path.Combine(Path.GetTempPath(), "startup-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(m_dir);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
-        EngineHost.Reset();
-        Scenes.RegisterAll();
-        EngineHost.Output = m_screen;
-    }
-
-    public void Dispose()
-    {
-        EngineHost.Reset();
-        EngineHost.Output = Console.Out;
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
-        Directory.Delete(m_dir, true);
-    }
-
-    string Screen { get { return m_screen.ToString(); } }
-
-    void Run()
-    {
-        EngineHost.RunUntilIdle(60f);
-    }
-
-    void Click(string path)
-    {
-        Assert.True(EngineHost.Click(path), path + " is not there:\n" + Screen);
-        Run();
-    }
-
     // Starts the game and goes through the splash, the data check and the downloads.
     void StartToBeginButton()
     {

@@ -1,57 +1,18 @@
-using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class TutorialTests : IDisposable
+public class TutorialTests : SceneTest
 {
     const string Mask = "MaskTool";
 
-    readonly string m_dir;
-    readonly StringWriter m_screen = new StringWriter();
-    int m_read = 0;
-
     public TutorialTests()
     {
-        m_dir = Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(m_dir);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_dir);
-        DB_Level.InitializeDB();
-        DB_Card.InitializeDB();
-        EngineHost.Reset();
-        EngineHost.Output = m_screen;
-        Scenes.RegisterAll();
-        MainGameRoot.s_gameData = null;
         MainGameRoot.SetPlayerData(new PlayerData());
     }
 
-    public void Dispose()
-    {
-        EngineHost.Reset();
-        EngineHost.Output = Console.Out;
-        MainGameRoot.s_gameData = null;
-        MainGameRoot.SetPlayerData(null);
-        Directory.Delete(m_dir, true);
-    }
-
     static string Card(int index) { return "Board/Icon_Player/Hand/Card" + index; }
-
-    // The screen printed since the last call.
-    string Screen()
-    {
-        string all = m_screen.ToString();
-        string news = all.Substring(m_read);
-        m_read = all.Length;
-        return news;
-    }
-
-    void Click(string path)
-    {
-        EngineHost.Click(path);
-        EngineHost.RunUntilIdle(60);
-    }
 
     // Plays the lesson of the Tutorial scene as its screen asks: a click inside each hole, a tap on
     // the mask for each waiting step, and, where the player plays on, the first card of the hand
@@ -63,7 +24,7 @@ public class TutorialTests : IDisposable
         string text = "";
         for (int guard = 0; guard < 400; guard++)
         {
-            string news = Screen();
+            string news = News();
             text += news;
             if (Regex.IsMatch(text, @"Battle/Result: \w+[\s\S]*\[scene\]"))
                 return text;
@@ -83,7 +44,7 @@ public class TutorialTests : IDisposable
                 Click(Card(0));
             }
         }
-        return text + Screen();
+        return text + News();
     }
 
     static int Count(string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }
@@ -155,7 +116,7 @@ public class TutorialTests : IDisposable
         EngineHost.RunUntilIdle(10);
         Click("UI Root/MainOptions/Option06");
         Click("UI Root/MainPanel/VI_Setting/Menu(Clone)/ScrollView/Table/Tutorial");
-        Assert.Contains("[scene] Tutorial", Screen());
+        Assert.Contains("[scene] Tutorial", News());
         Assert.Equal(100004, MainGameRoot.s_gameData.m_stageID);
         string screen = PlayLesson();
         AssertLesson(screen, "Duken", 2, "Tutorial");
@@ -187,17 +148,17 @@ public class TutorialTests : IDisposable
         EngineHost.RunUntilIdle(60);
         foreach (string path in new[] { Mask, Mask, Mask, Card(1), Card(1), Mask, Card(3), Mask, Mask, Mask, Card(3), Mask, Mask, Mask, Mask, Mask, Card(1), Mask, Mask, Card(1) })
             Click(path);
-        Screen();
+        News();
         // Held at the rival's first BE_PostBeginTurn: "Now it's my turn!"
         Click(Mask);
-        string held = Screen();
+        string held = News();
         Assert.Contains("holds at BE_PostBeginTurn", held);
         Assert.True(Tutorial_Base.Holds());
         EngineHost.Wait(10);
         EngineHost.RunUntilIdle(10);
-        Assert.DoesNotContain("Mico casts", Screen());
+        Assert.DoesNotContain("Mico casts", News());
         Click(Mask);
-        string given = Screen();
+        string given = News();
         Assert.Contains("Mico casts", given);
         Assert.Contains("Round 2: Player's turn", given);
     }
@@ -211,9 +172,9 @@ public class TutorialTests : IDisposable
         Click(Mask);
         Click(Mask);
         Click(Mask);
-        Screen();
+        News();
         Click(Card(0));
-        string screen = Screen();
+        string screen = News();
         Assert.Contains("the mask holds this touch back", screen);
         Assert.Null(InputManager.GetZoomed());
         Click(Card(1));
@@ -230,6 +191,6 @@ public class TutorialTests : IDisposable
         EngineHost.LoadScene("Battle");
         EngineHost.RunUntilIdle(1);
         Click("Battle/AutoButton");
-        Assert.Contains("[log] Auto combat on", Screen());
+        Assert.Contains("[log] Auto combat on", News());
     }
 }
