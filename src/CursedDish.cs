@@ -63,7 +63,7 @@ public class CursedDish : Enchantment
         }
         else
         {
-            otherCost += gainMod;
+            otherCost -= gainMod;
         }
 
         return (int)Response.R_OK;

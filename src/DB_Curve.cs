@@ -20,10 +20,10 @@ public static class DB_Curve
 
         if (File.Exists(path))
         {
-            FileStream fs = new FileStream(path, FileMode.Open);
+            using FileStream fs = new FileStream(path, FileMode.Open);
             if (fs != null)
             {
-                StreamReader reader = new StreamReader(fs);
+                using StreamReader reader = new StreamReader(fs);
                 string data = reader.ReadToEnd();
 
                 if(decode)

@@ -105,19 +105,19 @@ public class DB_Effect
         UninitializeDB();
         if (File.Exists(path))
         {
-            FileStream fs = new FileStream(path, FileMode.Open);
+            using FileStream fs = new FileStream(path, FileMode.Open);
             if (fs != null)
             {
-                StreamReader reader = new StreamReader(fs);
+                using StreamReader reader = new StreamReader(fs);
                 string data = reader.ReadToEnd();
 
                 switch (type)
                 {
                     case InitType.Card:
-                        m_effectMap = JsonConvert.DeserializeObject<Dictionary<int, EffectDescMap>>(data);
+                        m_effectMap = JsonConvert.DeserializeObject<Dictionary<int, EffectDescMap>>(data) ?? new Dictionary<int, EffectDescMap>();
                         break;
                     case InitType.CasterPassive:
-                        m_passiveEffectMap = JsonConvert.DeserializeObject<Dictionary<short, EffectDescMap>>(data);
+                        m_passiveEffectMap = JsonConvert.DeserializeObject<Dictionary<short, EffectDescMap>>(data) ?? new Dictionary<short, EffectDescMap>();
                         break;
                 }
                 
@@ -132,7 +132,7 @@ public class DB_Effect
         UninitializeDB();
         TextAsset text = Resources.Load("ClientData/CardEffect") as TextAsset;
         string data = text ? text.text : string.Empty;
-        m_effectMap = JsonConvert.DeserializeObject<Dictionary<int, EffectDescMap>>(data);
+        m_effectMap = JsonConvert.DeserializeObject<Dictionary<int, EffectDescMap>>(data) ?? new Dictionary<int, EffectDescMap>();
 
         text = null;
         text = Resources.Load("ClientData/CasterPassiveEffect") as TextAsset;

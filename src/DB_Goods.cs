@@ -309,7 +309,7 @@ public class DB_Goods {
             if (File.Exists(path))
             {
                 // Open the stream and read it.
-                FileStream fs = new FileStream(path, FileMode.Open);
+                using FileStream fs = new FileStream(path, FileMode.Open);
 
                 if (fs != null)
                 {
@@ -317,13 +317,13 @@ public class DB_Goods {
                     // the cleared old list, leaving that category empty.
                     UninitializeDB();
 
-                    StreamReader sr = new StreamReader(fs);
+                    using StreamReader sr = new StreamReader(fs);
                     string text = sr.ReadToEnd();
                     if (decode)
                     {
                         text = DataPackage.DeCryptData(text);
                     }
-                    GoodsLists lists = JsonConvert.DeserializeObject<GoodsLists>(text);
+                    GoodsLists lists = JsonConvert.DeserializeObject<GoodsLists>(text) ?? new GoodsLists();
 
                     if (lists.m_stone != null)
                         s_goodsListStone = lists.m_stone;
@@ -349,8 +349,8 @@ public class DB_Goods {
         
         /// <summary>
         /// Bundled resource load. A missing asset gives an empty string, which deserializes to
-        /// null, and the reads below then throw. Lists absent from the JSON become null here,
-        /// unlike the file overload.
+        /// null and leaves every list empty. A list absent from the JSON keeps the cleared old
+        /// list, as in the file overload.
         /// </summary>
         public static void InitializeDB()
         {
@@ -360,12 +360,12 @@ public class DB_Goods {
             TextAsset rawData = Resources.Load("Data/GoodsList") as TextAsset;
             var content = (rawData != null) ? rawData.text : string.Empty;
 
-            GoodsLists lists = JsonConvert.DeserializeObject<GoodsLists>(content);
+            GoodsLists lists = JsonConvert.DeserializeObject<GoodsLists>(content) ?? new GoodsLists();
 
-            s_goodsListStone = lists.m_stone;
-            s_goodsListGeneral = lists.m_general;
-            s_goodsListHonor = lists.m_honor;
-            s_goodsListActivity = lists.m_activity;
+            s_goodsListStone = lists.m_stone ?? s_goodsListStone;
+            s_goodsListGeneral = lists.m_general ?? s_goodsListGeneral;
+            s_goodsListHonor = lists.m_honor ?? s_goodsListHonor;
+            s_goodsListActivity = lists.m_activity ?? s_goodsListActivity;
         }
 
         public static void UninitializeDB()

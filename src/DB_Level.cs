@@ -22,11 +22,11 @@ public static class DB_Level
         if (File.Exists(path))
         {
             // Open the stream and read it.
-            FileStream fs = new FileStream(path, FileMode.Open);
+            using FileStream fs = new FileStream(path, FileMode.Open);
 
             if (fs != null)
             {
-                StreamReader sr = new StreamReader(fs);
+                using StreamReader sr = new StreamReader(fs);
                 text = sr.ReadToEnd();
                 if (decode)
                 {

@@ -40,11 +40,11 @@ public class DB_Passive {
         if (File.Exists(path))
         {
             // Open the stream and read it.
-            FileStream fs = new FileStream(path, FileMode.Open);
+            using FileStream fs = new FileStream(path, FileMode.Open);
 
             if (fs != null)
             {
-                StreamReader sr = new StreamReader(fs);
+                using StreamReader sr = new StreamReader(fs);
                 string text = sr.ReadToEnd();
                 if (decode)
                 {
@@ -105,6 +105,7 @@ public class DB_Passive {
             }
             catch
             {
+                output = null;
             }
         }
 

@@ -448,6 +448,7 @@ public abstract class Director_Base : MonoBehaviour
 					// This sends an NGUI OnClick to the object as if the player had pressed it.
 					UICamera.Notify(clickTarget, "OnClick", null);
 				}
+				this.NextInstruction();
 			}
 			else if (instruction is Director_Base.WaitForSecondsInstruction)
 			{

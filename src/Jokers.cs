@@ -160,6 +160,8 @@ public class DustStorm : Sorcery
             // Only allies in danger with cards on the ground are counted.
             if (AI.CheckInDangerLifeRate(ally) && ally.m_ground.m_cards.Count > 0)
             {
+                allAtk = 0;
+                shield = 0;
                 foreach (Card card in ally.m_ground.m_cards)
                 {
                     // Despite the name, allAtk sums the current life of the ally's ground cards.
@@ -178,8 +180,7 @@ public class DustStorm : Sorcery
                     }
                 }
 
-                // Both sums carry over from earlier allies in this loop, because they are not
-                // reset per ally.
+                // Both sums are this ally's alone: they are reset at the start of each ally.
                 if ((allAtk) > shield)
                 {
                     totalDamage += shield;

@@ -60,9 +60,9 @@ public class PoseidonEffect : Effect
                 // Only casters outside the prayer's team also get the extra cycle cost value.
                 if(caster.m_team != m_prayer.m_team)
                 {
-                    // A new cost modifier is created for each enemy target, so the field keeps
-                    // only the latest one.
-                    m_modCostValue = new Modifier_Add(ModifierType.MT_Card_CalcCycleCostValue, this, 100);
+                    // One cost modifier is shared by every enemy target.
+                    if(m_modCostValue == null)
+                        m_modCostValue = new Modifier_Add(ModifierType.MT_Card_CalcCycleCostValue, this, 100);
                     m_modCostValue.SetTarget(place);
                 }
             }
@@ -76,15 +76,17 @@ public class PoseidonEffect : Effect
             m_modifier.DetachFromTarget(attachedTarget);
         }
 
-        if(m_modGainValue != null)
+        // The shared hand modifiers leave only the detaching caster's hand.
+        Caster caster = attachedTarget as Caster;
+        if(m_modGainValue != null && caster != null)
         {
-            m_modGainValue.Dispose();
-            m_modPriority.Dispose();
+            m_modGainValue.DetachFromTarget(caster.m_hand);
+            m_modPriority.DetachFromTarget(caster.m_hand);
         }
 
-        if(m_modCostValue != null)
+        if(m_modCostValue != null && caster != null)
         {
-            m_modCostValue.Dispose();
+            m_modCostValue.DetachFromTarget(caster.m_hand);
         }
 
         // The listener and the shared flag are released only when the last target detaches.

@@ -78,7 +78,7 @@ public class SjorgudsBless: Sorcery
 
         // Net balance of rescued allies over rescued enemies decides the sign; a tie adds nothing.
         float impact = gaincount > 0.0f ? self : 0.0f;
-        float impact2 = gaincount < 0.0f ? -self : 0.0f;
+        float impact2 = gaincount < 0.0f ? self : 0.0f;
 
         gainValue += impact + incount;
         otherCost += impact2 + gain;

@@ -359,10 +359,8 @@ public class SoulDevour : Sorcery
                     soulInfo.Add(caster, soulCount);
                 }
                 bHasSoul = false;               
-                soulCount = 0;
-                // soulCount has already been reset to 0 here, so handCount stays 0 for the eroding
-                // value below.
                 handCount += soulCount;
+                soulCount = 0;
             }            
             if (tm == team)
             {

@@ -149,6 +149,11 @@ public class DataTableTests : IDisposable
         GoodsField activity = DB_Goods.GetGoodsField(DB_Goods.GoodsType.Activity, 1);
         Assert.True(activity.IsAvailable(new DateTime(2026, 12, 12, 10, 0, 0, DateTimeKind.Utc)));
         Assert.False(activity.IsAvailable(new DateTime(2026, 12, 14, 10, 0, 0, DateTimeKind.Utc)));
+
+        // An empty fetched file leaves every list empty.
+        DB_Goods.InitializeDB(WriteFile("GoodsList.json", ""));
+        Assert.Empty(DB_Goods.GetGoodsList(DB_Goods.GoodsType.Stone));
+        DB_Goods.InitializeDB();
     }
 
     [Fact]

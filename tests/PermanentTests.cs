@@ -110,6 +110,28 @@ public class PermanentTests
         Assert.Equal(50, rituals[1].m_progress);
     }
 
+    // Pray to the Sea God, triggered by its caster's mana gain, stops every caster's casts for 3
+    // turns; at the end no cycle cost change of it stays on a rival's hand.
+    [Fact]
+    public void SeaGodPrayerEndsOnEveryRivalHand()
+    {
+        const int SeaGod = 91;
+        m_handler = BattleRoot.BuildBattle(BattleTests.Stage(BattleTests.Slot(true, 0, 600, 300, Repeat(SeaGod, 20)),
+            BattleTests.Slot(false, 1, 500, 300, Repeat(ShockLight, 20)), BattleTests.Slot(false, 1, 500, 300, Repeat(ShockLight, 20))), 1, null);
+        m_player = m_handler.m_battleController.m_currentCaster;
+        List<Caster> rivals = m_handler.m_battle.m_teams.SelectMany(t => t.m_casters).Where(c => c != m_player).ToList();
+        Ritual prayer = (Ritual)m_player.m_hand.m_cards.First.Value;
+        prayer.Use();
+        m_player.GainManaBy(null, 300);
+        Assert.True(prayer.m_isTriggered);
+        Assert.All(rivals, r => Assert.False(Find(r.m_hand, ShockLight).IsCastable()));
+
+        for (int turn = 0; turn < 9; ++turn)
+            m_handler.m_battleController.NextTurn();
+        Assert.All(rivals, r => Assert.True(Find(r.m_hand, ShockLight).IsCastable()));
+        Assert.All(rivals, r => Assert.Empty(r.m_hand.GetAttachments<Modifier_Add>()));
+    }
+
     // A seal does not deactivate a permanent: it stays on the ground with its aura attached, but
     // the aura stops applying until the seal ends.
     [Fact]

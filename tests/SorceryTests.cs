@@ -278,6 +278,41 @@ public class SorceryTests
         Assert.Equal(200, m_player.CalcActionRecovery());
     }
 
+    // AI scores: what a cast costs the caster's side, or gives the other side, is cost
+    [Fact]
+    public void AiCountsWhatACastGivesTheOtherSideAsCost()
+    {
+        const int CursedDish = 71, SoulDevour = 122, SoulVessel = 124, SjorgudsBless = 139;
+        AI_Parameter ai = AI_Parameter.GetInstance();
+
+        // Cursed Dish, with few attacks expected on its caster: its score is a cost
+        Start(300, Deck(CursedDish), Deck(Goblin));
+        float[] dish = Score(Take(m_player, CursedDish, m_player.m_hand));
+        Assert.True(dish[2] > 0 && dish[3] == 0);
+
+        // Sjorgud's Bless refills the rival's nearly empty library: the card's own spend is a cost
+        Start(300, Deck(SjorgudsBless), Deck(Goblin));
+        while (m_rival.m_library.m_cards.Count > 3)
+            m_rival.m_library.m_cards.First.Value.PlaceTo(m_rival.m_pile);
+        Card bless = Take(m_player, SjorgudsBless, m_player.m_hand);
+        Assert.Equal(ai.GetBasicCastSpend(bless.GetProperty()), Score(bless)[2]);
+
+        // Soul Devour on the rival's creature: its change of card and its eroding term
+        Start(300, Deck(SoulDevour), Deck(Goblin));
+        Card goblin = Take(m_rival, Goblin, m_rival.m_ground);
+        m_player.m_aiWatcher.Update();
+        float change = ai.GetBasicCastSpend(DB_Card.GetPropertyFieldByID(SoulVessel)) - ai.GetBasicCastSpend(goblin.GetProperty());
+        Assert.True(Score(Take(m_player, SoulDevour, m_player.m_hand))[2] > change);
+    }
+
+    // the card's own AI score: mana, action, other cost, gain
+    static float[] Score(Card card)
+    {
+        float mana = 0, action = 0, other = 0, gain = 0;
+        card.OnCastCalculate(ref mana, ref action, ref other, ref gain);
+        return new[] { mana, action, other, gain };
+    }
+
     // the sorcery stages, both sides played by the AI, run to their end
     [Fact]
     public void SorceryStagesRunToTheirEndByTheAI()
