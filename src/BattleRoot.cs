@@ -369,7 +369,7 @@ public class BattleRoot : MonoBehaviour
                 PlayerData account = ServerFactory.GetServer().RequestStageWin(player.PlayerGuid, gameData.m_stageID, characters);
                 if(account == null)
                 {
-                        Debug.Log("The server did not keep the win: " + ServerFactory.GetServer().m_lastReqestMessage);
+                        Debug.Log("The server did not keep the win: " + ServerFactory.GetServer().m_lastRequestMessage);
                         return;
                 }
                 Debug.Log("Reward: " + (account.m_gold - player.m_gold) + " gold");

@@ -238,7 +238,7 @@ public static class DB_Curve
         return s_field.m_icl_Number;
     }
 
-    public static int GetJewelryLimitBylevel(int level)
+    public static int GetJewelryLimitByLevel(int level)
     {
         return s_field.m_jlbl_Base + level * s_field.m_jlbl_Grow;
     }

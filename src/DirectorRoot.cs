@@ -27,7 +27,7 @@ public class DirectorRoot : MonoBehaviour
 		playerData.SetFlag(flag);
 		if (save && !ServerFactory.GetServer().RequestSetFlag(playerData.PlayerGuid, flag))
 		{
-			Debug.Log(string.Concat("The server did not keep ", flag.ToString(), ": ", ServerFactory.GetServer().m_lastReqestMessage.ToString()));
+			Debug.Log(string.Concat("The server did not keep ", flag.ToString(), ": ", ServerFactory.GetServer().m_lastRequestMessage.ToString()));
 		}
 	}
 

@@ -420,7 +420,7 @@ public abstract class Director_Base : MonoBehaviour
 						}
 						targets.Add(target);
 					}
-					this.ProcessMaskToolByGamgeObjects(targets, holeInstruction.m_waiting, holeInstruction.m_width, holeInstruction.m_height, holeInstruction.m_text, holeInstruction.m_textPos, new VoidDelegate(this.NextInstruction));
+					this.ProcessMaskToolByGameObjects(targets, holeInstruction.m_waiting, holeInstruction.m_width, holeInstruction.m_height, holeInstruction.m_text, holeInstruction.m_textPos, new VoidDelegate(this.NextInstruction));
 				}
 				else if (!holeInstruction.m_waiting)
 				{
@@ -475,9 +475,9 @@ public abstract class Director_Base : MonoBehaviour
 		this.m_maskTool.SetupEmpty();
 	}
 
-	protected void ProcessMaskToolByGamgeObjects(GameObject go, bool waiting, int origWidth, int origHeight, string text, MaskToolMain.TextPosition textPos, VoidDelegate onFinish)
+	protected void ProcessMaskToolByGameObjects(GameObject go, bool waiting, int origWidth, int origHeight, string text, MaskToolMain.TextPosition textPos, VoidDelegate onFinish)
 	{
-		this.ProcessMaskToolByGamgeObjects(new List<GameObject>()
+		this.ProcessMaskToolByGameObjects(new List<GameObject>()
 		{
 			go
 		}, waiting, origWidth, origHeight, text, textPos, onFinish);
@@ -487,7 +487,7 @@ public abstract class Director_Base : MonoBehaviour
 	/// This computes one hole covering every object, in the director's local space. Each object
 	/// must have a UIWidget component, because its pivot and size are read without a null check.
 	/// </summary>
-	protected void ProcessMaskToolByGamgeObjects(List<GameObject> goList, bool waiting, int origWidth, int origHeight, string text, MaskToolMain.TextPosition textPos, VoidDelegate onFinish)
+	protected void ProcessMaskToolByGameObjects(List<GameObject> goList, bool waiting, int origWidth, int origHeight, string text, MaskToolMain.TextPosition textPos, VoidDelegate onFinish)
 	{
 		float minX = float.MaxValue;
 		float minY = float.MaxValue;

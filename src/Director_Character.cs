@@ -129,7 +129,7 @@ public class Director_Character : Director_Base
                 // Stored so CallToClick can pass it on once the first highlighted click finishes,
                 // chaining two clicks into one instruction.
                 m_nextStep = nextStep;
-                ProcessMaskToolByGamgeObjects(goAgjold, false, 2, 2, "Choose the character first.", MaskToolMain.TextPosition.Up, CallToClick);
+                ProcessMaskToolByGameObjects(goAgjold, false, 2, 2, "Choose the character first.", MaskToolMain.TextPosition.Up, CallToClick);
             }
         }
     }
@@ -141,7 +141,7 @@ public class Director_Character : Director_Base
     private void CallToClick()
     {
         GameObject goBtn = m_transAgjold.Find("Select/C1").gameObject;
-        ProcessMaskToolByGamgeObjects(goBtn, false, 2, 2, "Click here to check the\n detailed information of this character.",
+        ProcessMaskToolByGameObjects(goBtn, false, 2, 2, "Click here to check the\n detailed information of this character.",
             MaskToolMain.TextPosition.Up, m_nextStep);
     }
 
@@ -155,7 +155,7 @@ public class Director_Character : Director_Base
         if (transOk != null)
         {
             GameObject go = transOk.gameObject;
-            ProcessMaskToolByGamgeObjects(go, false, 2, 2, "Confirm the charge.\nNo worries! We will return the cost to you later.",
+            ProcessMaskToolByGameObjects(go, false, 2, 2, "Confirm the charge.\nNo worries! We will return the cost to you later.",
                 MaskToolMain.TextPosition.Down, nextStep);
         }
         else

@@ -206,7 +206,7 @@ public class Director_DrawJewelry : Director_Base
 				// nextStep runs only after the drawer finishes the free draw, not when the mask is
 				// cleared.
 				drawer.GetComponent<Sprite_Drawer>().EnableFreeJewelry(m_drawn, nextStep);
-				ProcessMaskToolByGamgeObjects(bagObject, false, 2, 2, "Click here to open the free jewelry parcel.", MaskToolMain.TextPosition.Up, ClearMaskTool);
+				ProcessMaskToolByGameObjects(bagObject, false, 2, 2, "Click here to open the free jewelry parcel.", MaskToolMain.TextPosition.Up, ClearMaskTool);
 			}
 		}
 	}
@@ -226,7 +226,7 @@ public class Director_DrawJewelry : Director_Base
 			Sprite_JewelryOpt opt = bag.GetComponent<Sprite_JewelryOpt>();
 			opt.EnableCheatCombine(AfterCombine);
 			m_nextStep = nextStep;
-			ProcessMaskToolByGamgeObjects(combine.gameObject, false, 2, 2, "Click combine!", MaskToolMain.TextPosition.Up, ClearMaskTool);
+			ProcessMaskToolByGameObjects(combine.gameObject, false, 2, 2, "Click combine!", MaskToolMain.TextPosition.Up, ClearMaskTool);
 		}
 	}
 
@@ -261,7 +261,7 @@ public class Director_DrawJewelry : Director_Base
 			Sprite_JewelryOpt opt = bag.GetComponent<Sprite_JewelryOpt>();
 			opt.EnableCheatCombine(AfterUpgrade);
 			m_nextStep = nextStep;
-			ProcessMaskToolByGamgeObjects(combine.gameObject, false, 2, 2, "and click on the upgrade button!", MaskToolMain.TextPosition.Up, ClearMaskTool);
+			ProcessMaskToolByGameObjects(combine.gameObject, false, 2, 2, "and click on the upgrade button!", MaskToolMain.TextPosition.Up, ClearMaskTool);
 		}
 	}
 

@@ -107,7 +107,7 @@ public class Director_Loot : Director_Base
 
 		if(goal != null)
 		{
-			ProcessMaskToolByGamgeObjects(goal, false, 2, 2, "Please click here.", MaskToolMain.TextPosition.Up, nextStep);
+			ProcessMaskToolByGameObjects(goal, false, 2, 2, "Please click here.", MaskToolMain.TextPosition.Up, nextStep);
 		}
 		else
 		{
@@ -132,7 +132,7 @@ public class Director_Loot : Director_Base
 		{
 			// Points at the last stage node in the table.
 			GameObject goal = table.GetChild(table.childCount - 1).gameObject;
-			ProcessMaskToolByGamgeObjects(goal, false, 2, 2, "Please click here.", MaskToolMain.TextPosition.Up, nextStep);
+			ProcessMaskToolByGameObjects(goal, false, 2, 2, "Please click here.", MaskToolMain.TextPosition.Up, nextStep);
 		}
 		else
 		{

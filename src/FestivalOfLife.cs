@@ -19,7 +19,7 @@ public class FestivalOfLife : Ritual
     public override int OnCastCalculate(ref float manaCost, ref float actionCost, ref float otherCost, ref float gainValue)
     {
         // Recomputed on every estimate because the pile's creature count changes between casts.
-        CalaCondition();
+        CalcCondition();
         
         if(m_currentGain > 0)
         {
@@ -42,11 +42,11 @@ public class FestivalOfLife : Ritual
         float sp = 75*watcher.GetTargetCastTimesPerRound()*triggerRate + 50*watcher.m_castTimesPR * (elementCount / watcher.m_totalCardAmount);
         // Rounds still needed to reach the goal; for example goal 300, progress 100 and sp 50 give
         // 4 rounds. A zero or negative sp is passed through unchanged.
-        float expetiveRound = sp > 0 ? (GetProperty().m_goal - m_progress) / sp : sp;
-        return aiP.GetRitualRoundOpportunity(watcher.m_currentTerminalRound, expetiveRound);
+        float expectRound = sp > 0 ? (GetProperty().m_goal - m_progress) / sp : sp;
+        return aiP.GetRitualRoundOpportunity(watcher.m_currentTerminalRound, expectRound);
     }
 
-    private void CalaCondition()
+    private void CalcCondition()
     {
         Caster caster = GetCaster();
 
@@ -74,7 +74,7 @@ public class FestivalOfLife : Ritual
         m_modGainValue.SetTarget(GetCaster().m_hand);
 
         // Uses m_currentGain as last computed, which stays 0 until an estimate or caster change
-        // has run CalaCondition, so this bonus can start at 0.
+        // has run CalcCondition, so this bonus can start at 0.
         float addValue = 50f / GetProperty().m_goal * m_currentGain;
         m_modGainValueProgress = new Modifier_Add(ModifierType.MT_Card_CalcCastGainValue, this, addValue);
         m_modGainValueProgress.m_checkDelegate = CheckElements;
@@ -111,7 +111,7 @@ public class FestivalOfLife : Ritual
         m_modGainValue.Dispose();
         m_modGainValue.SetTarget(caster.m_hand);
 
-        CalaCondition();
+        CalcCondition();
         float addValue = 50f / GetProperty().m_goal * m_currentGain;
         m_modGainValueProgress.AddNumber = addValue;
         m_modGainValueProgress.Dispose();

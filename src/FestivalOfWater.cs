@@ -25,9 +25,9 @@ public class FestivalOfWater : Ritual
             50 * ((watcher.GetTypeAmount(CardType.CT_Enchantment) + watcher.GetTypeAmount(CardType.CT_Ritual)) / watcher.m_totalCardAmount)) 
             * watcher.m_castTimesPR;
 
-        float expetiveRound = sp > 0 ? (GetProperty().m_goal - m_progress) / sp : sp;
+        float expectRound = sp > 0 ? (GetProperty().m_goal - m_progress) / sp : sp;
 
-        return aiP.GetRitualRoundOpportunity(watcher.m_currentTerminalRound, expetiveRound);
+        return aiP.GetRitualRoundOpportunity(watcher.m_currentTerminalRound, expectRound);
     }
 
     protected override void RegisterCondition()

@@ -4,11 +4,11 @@ using Hilbert;
 
 /// <summary>
 /// The game's link to its server. Every request is answered at once. A null or false answer
-/// means the request failed, and m_lastReqestMessage says why.
+/// means the request failed, and m_lastRequestMessage says why.
 /// </summary>
 public abstract class IO_Server
 {
-        public ServerReturnType m_lastReqestMessage = ServerReturnType.SRT_Succeed;
+        public ServerReturnType m_lastRequestMessage = ServerReturnType.SRT_Succeed;
 
         // The address of the game server for a game id, or null.
         public abstract ReturnGSRedirect RequestGSRedirect(int id);

@@ -16,7 +16,7 @@ public class Immolation : Sorcery
         float manaCount = 0, actionCount = 0;
         // Immolation sacrifices up to 3 Dark cards that lack Resilience; each missing card costs
         // 200 life. Sacrificing 1 card leaves 400 life to pay.
-        float destoryLife = 600f;
+        float destroyLife = 600f;
         float sacrificeValue = 0;
 
         CardElement element = CardElement.CE_None;
@@ -24,9 +24,9 @@ public class Immolation : Sorcery
         {
             element = card.CalcElement();
             // Stops counting sacrifices once 3 have covered the full 600.
-            if(destoryLife > 0 && (element & CardElement.CE_Dark) != 0 && (card.CalcAbility() & CardAbility.CA_Resilience) == 0)
+            if(destroyLife > 0 && (element & CardElement.CE_Dark) != 0 && (card.CalcAbility() & CardAbility.CA_Resilience) == 0)
             {
-                destoryLife -= 200;
+                destroyLife -= 200;
                 sacrificeValue += aiP.GetBasicCastSpend(card.GetProperty());
             }
 
@@ -54,15 +54,15 @@ public class Immolation : Sorcery
         otherCost += sacrificeValue;
 
         // Three sacrifices mean no life is lost, so no life risk is checked.
-        if(destoryLife <= 0)
+        if(destroyLife <= 0)
         {
             return Macro.OK_RESULT;
         }
             
-        float lifeCost = aiP.ManaLifeTransfer(aiP.GetLifeInfluence(destoryLife), watcher.m_manaLifeTransferRate);
+        float lifeCost = aiP.ManaLifeTransfer(aiP.GetLifeInfluence(destroyLife), watcher.m_manaLifeTransferRate);
         otherCost += lifeCost;
 
-        int priority = watcher.CheckAllowLoseLife(destoryLife) ? Macro.OK_RESULT : aiP.SPELL_LIFEDANGER_PRIORITY;
+        int priority = watcher.CheckAllowLoseLife(destroyLife) ? Macro.OK_RESULT : aiP.SPELL_LIFEDANGER_PRIORITY;
         return priority;
     }
 
@@ -73,7 +73,7 @@ public class Immolation : Sorcery
         float manaCount = 0, actionCount = 0;
         BattleHandler handler = GetHandler();
         CardElement element = CardElement.CE_None;
-        List<Card> destoryList = new List<Card>();
+        List<Card> destroyList = new List<Card>();
 
         foreach(Card card in caster.m_ground.m_cards)
         {
@@ -90,9 +90,9 @@ public class Immolation : Sorcery
 
             // Water and Nature counts include the cards about to be destroyed, since gains are
             // counted before the sacrifice.
-            if(destoryList.Count < 3 && (element & CardElement.CE_Dark) != 0 && (card.CalcAbility() & CardAbility.CA_Resilience) == 0)
+            if(destroyList.Count < 3 && (element & CardElement.CE_Dark) != 0 && (card.CalcAbility() & CardAbility.CA_Resilience) == 0)
             {
-                destoryList.Add(card);
+                destroyList.Add(card);
             }
         }
 
@@ -126,8 +126,8 @@ public class Immolation : Sorcery
 
         // Life is paid for each of the 3 sacrifices that could not be found; 1 Dark card costs 400
         // life.
-        int lostCount = 3 - destoryList.Count;
-        foreach(Card card in destoryList)
+        int lostCount = 3 - destroyList.Count;
+        foreach(Card card in destroyList)
         {
             card.DestroyDirectly(this);
         }

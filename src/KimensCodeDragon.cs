@@ -96,7 +96,7 @@ public class KimensCodeDragon : Ritual
         _SetAbility(CardAbility.CA_Immortal);
     }
 
-    void CalcaluteDragonRate()
+    void CalculateDragonRate()
     {
         Caster caster = GetCaster();
         // Starts at 1 rather than 0, so the rate is never 0 while the library holds cards; 2
@@ -120,7 +120,7 @@ public class KimensCodeDragon : Ritual
         // the result is cached.
         if(m_dragonRate < 0)
         {
-            CalcaluteDragonRate();
+            CalculateDragonRate();
         }
 
         gainValue += m_dragonRate * 500;
@@ -136,13 +136,13 @@ public class KimensCodeDragon : Ritual
 
         if (m_dragonRate < 0)
         {
-            CalcaluteDragonRate();
+            CalculateDragonRate();
         }
 
         float sp = m_dragonRate * 50 * watcher.m_castTimesPR;
         // The floor of 0.01 keeps this from dividing by zero when no dragons are expected.
-        float expetiveRound = GetProperty().m_goal / Utils.Max(sp, 0.01f);
-        return aiP.GetRitualRoundOpportunity(watcher.m_currentTerminalRound, expetiveRound);
+        float expectRound = GetProperty().m_goal / Utils.Max(sp, 0.01f);
+        return aiP.GetRitualRoundOpportunity(watcher.m_currentTerminalRound, expectRound);
     }
 
     /// <summary>
@@ -244,10 +244,10 @@ public class KimensCodeDragon : Ritual
     {
         base.OnAttachToThis(attachedObject);
 
-        Modifier_Flag modifer = attachedObject as Modifier_Flag;
+        Modifier_Flag modifier = attachedObject as Modifier_Flag;
         // Counts the modifiers that flag the card as unavailable; the cost effect only needs
         // refreshing when the count changes between zero and nonzero.
-        if(modifer != null && ((modifer.m_modifierTypeMask & ModifierType.MT_Card_IsAvailable) != 0) && !modifer.Flag)
+        if(modifier != null && ((modifier.m_modifierTypeMask & ModifierType.MT_Card_IsAvailable) != 0) && !modifier.Flag)
         {
             ++m_sealCount;
             if(m_effect != null && m_sealCount == 1)
@@ -262,8 +262,8 @@ public class KimensCodeDragon : Ritual
     {
         base.OnDetachFromThis(detachedObject);
 
-        Modifier_Flag modifer = detachedObject as Modifier_Flag;
-        if(modifer != null && ((modifer.m_modifierTypeMask & ModifierType.MT_Card_IsAvailable) != 0) && !modifer.Flag)
+        Modifier_Flag modifier = detachedObject as Modifier_Flag;
+        if(modifier != null && ((modifier.m_modifierTypeMask & ModifierType.MT_Card_IsAvailable) != 0) && !modifier.Flag)
         {
             if(--m_sealCount == 0 && m_effect != null)
             {

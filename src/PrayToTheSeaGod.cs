@@ -34,7 +34,7 @@ public class PoseidonEffect : Effect
         {
             if(m_prayer != null)
             {
-                EventHandler onChangePlace = new EventHandler(CheckNetherVisiter);
+                EventHandler onChangePlace = new EventHandler(CheckNetherVisitor);
                 GetHandler().RegisterEvent(BattleEventType.BE_AfterChangePlace, this, onChangePlace);
 
                 m_modGainValue = new Modifier_Add(ModifierType.MT_Card_CalcCycleGainValue, this, 100);
@@ -97,7 +97,7 @@ public class PoseidonEffect : Effect
         }
     }
 
-    Response CheckNetherVisiter(BattleObject invoker, BattleEventDesc eventDesc, object data)
+    Response CheckNetherVisitor(BattleObject invoker, BattleEventDesc eventDesc, object data)
     {
         BattleEventDesc_PlaceChange desc = eventDesc as BattleEventDesc_PlaceChange;
         Card card = invoker as Card;

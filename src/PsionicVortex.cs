@@ -41,11 +41,11 @@ public class PsionicVortex : Sorcery
             // The matches are gathered before any is moved, so the library is not changed while
             // being iterated.
             card.ToNetherDirectly(this);
-            foreach (Card kard in caster.m_library.m_cards)
+            foreach (Card libraryCard in caster.m_library.m_cards)
             {
-                if (kard.GetProperty().m_id == card.GetProperty().m_id)
+                if (libraryCard.GetProperty().m_id == card.GetProperty().m_id)
                 {
-                    cards.Add(kard);
+                    cards.Add(libraryCard);
                     if (cards.Count == 5)
                     {
                         break;
@@ -53,9 +53,9 @@ public class PsionicVortex : Sorcery
                 }
             }
 
-            foreach (Card kard in cards)
+            foreach (Card libraryCard in cards)
             {
-                kard.PlaceNether();
+                libraryCard.PlaceNether();
             }
         }
 

@@ -1,5 +1,5 @@
 /// <summary>
-/// The reason for the server's answer to the last request (IO_Server.m_lastReqestMessage).
+/// The reason for the server's answer to the last request (IO_Server.m_lastRequestMessage).
 /// </summary>
 public enum ServerReturnType
 {

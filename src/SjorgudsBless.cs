@@ -93,7 +93,7 @@ public class SjorgudsBless: Sorcery
     protected override void CastImpl()
     {
         List<Card> temp = new List<Card>();
-        List<Card> allcars = new List<Card>();
+        List<Card> groundCards = new List<Card>();
         List<Place> places = new List<Place>();
         List<Caster> casters = new List<Caster>();
         foreach (Caster caster in Macro.TraverseCaster(GetHandler(), GetCaster()))
@@ -105,13 +105,13 @@ public class SjorgudsBless: Sorcery
 
             // Ground cards are copied first because PlacePile changes the ground while it would be
             // iterated.
-            allcars.AddRange(caster.m_ground.m_cards);
+            groundCards.AddRange(caster.m_ground.m_cards);
             places.Add(caster.m_library);
 
             casters.Add(caster);
         }
 
-        foreach (Card card in allcars)
+        foreach (Card card in groundCards)
         {
             if (card.IsSummoned())
             {

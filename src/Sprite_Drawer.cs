@@ -90,9 +90,9 @@ public class Sprite_Drawer : MonoBehaviour {
 			? l_server.DrawCards(MainGameRoot.s_playerGuid, l_field.m_id)
 			: l_server.DrawJewelry(MainGameRoot.s_playerGuid, l_field.m_id);
 		if(l_drawn == null) {
-			if(l_server.m_lastReqestMessage == ServerReturnType.SRT_NotEnoughCurrency)
+			if(l_server.m_lastRequestMessage == ServerReturnType.SRT_NotEnoughCurrency)
 				MessageDialog.Show("You don't have enough " + (l_field.m_cost.m_stone > 0 ? "power stones" : "gold") + " for " + l_field.m_bagName + ".");
-			else if(l_server.m_lastReqestMessage == ServerReturnType.SRT_Unpaid)
+			else if(l_server.m_lastRequestMessage == ServerReturnType.SRT_Unpaid)
 				MessageDialog.Show("The purchase of " + l_field.m_bagName + " was not paid.");
 			else
 				MainGameRoot.ServerAccessDeny();

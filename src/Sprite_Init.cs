@@ -134,14 +134,14 @@ public class Sprite_Init : MonoBehaviour
         {
                 GameObject screen = transform.Find("SelmeZa").gameObject;
           
-                Alphator.Begin(screen, 1f, 0f, 1.5f, OnFinishSlash);                                          
+                Alphator.Begin(screen, 1f, 0f, 1.5f, OnFinishSplash);                                          
         }
         
         /// <summary>
         /// This is the end of the splash chain. Advancing here moves the state from SplashScreen to
         /// ToBeginScreen.
         /// </summary>
-        void OnFinishSlash()
+        void OnFinishSplash()
         {
                 GameObject screen = transform.Find("SelmeZa").gameObject;
                 screen.SetActive(false);
@@ -667,7 +667,7 @@ public class Sprite_Init : MonoBehaviour
                 // The reason comes from the server's last request. Time-outs retry after 2 s. A
                 // failed data check asks whether to start over: yes continues as a new player, no
                 // retries. Any other failure also continues as a new player.
-                switch(ServerFactory.GetServer().m_lastReqestMessage)
+                switch(ServerFactory.GetServer().m_lastRequestMessage)
                 {
                 case ServerReturnType.SRT_TimeOut:
                         MessageDialog.ShowNoOptBegin("Server timeout,\nPlease try again later.", OnRetry, guid);
@@ -912,13 +912,13 @@ public class Sprite_Init : MonoBehaviour
                                                                                                                         
                         // This picks the text frame that is not in use. For example, an index of 1
                         // gives (1 + 1) % 2 = 0.
-                        int nexgIndex = (m_currentIndex + 1) % 2;                                                                                        
+                        int nextIndex = (m_currentIndex + 1) % 2;                                                                                        
                           
                         // Random.Next() is never negative, so % 4 picks one of the transition
                         // styles 0 to 3.
                         ImageSwapper.Begin(transform.Find("Activity/OuterPanel/ImageFrame/Panel/Image").gameObject, field.m_activityName, (ImageSwapper.Style) (MainGameRoot.s_rng.Next() % 4), 0.5f, WaitingForClick);
                       
-                        Transform nextTextFrame = transform.Find("Activity/TextFrame/Text" + nexgIndex);                                                                                        
+                        Transform nextTextFrame = transform.Find("Activity/TextFrame/Text" + nextIndex);                                                                                        
                         nextTextFrame.Find("Title").GetComponent<UILabel>().text = field.m_title;
                         nextTextFrame.Find("Content").GetComponent<UILabel>().text = field.m_description;
                         Alphator.Begin(nextTextFrame.gameObject, 0f, 1f, 0.5f);                                               
@@ -930,7 +930,7 @@ public class Sprite_Init : MonoBehaviour
                                                                         
                         // The swap is saved only after both frames have been retargeted, so the
                         // fade-out above still uses the old index.
-                        m_currentIndex = nexgIndex;                                                                                                                        
+                        m_currentIndex = nextIndex;                                                                                                                        
                 }                                
                 else
                         NextStep();                          

@@ -394,7 +394,7 @@ public class Sprite_Rank : Sprite_LevelNode {
 
 				s_lastRequest = DateTime.UtcNow;
 			} else {
-				if(ServerFactory.GetServer().m_lastReqestMessage == ServerReturnType.SRT_Resting) {
+				if(ServerFactory.GetServer().m_lastRequestMessage == ServerReturnType.SRT_Resting) {
 					string l_restString = ServerFactory.GetServer().RequestServerRestString(Settings.Language.enUS);
 					MessageDialog.Show(l_restString);
 				} else {
@@ -471,7 +471,7 @@ public class Sprite_Rank : Sprite_LevelNode {
 
 				s_lastRequestRanking = DateTime.UtcNow;
 			} else {
-				if(ServerFactory.GetServer().m_lastReqestMessage == ServerReturnType.SRT_Resting) {
+				if(ServerFactory.GetServer().m_lastRequestMessage == ServerReturnType.SRT_Resting) {
 					string l_restString = ServerFactory.GetServer().RequestServerRestString(Settings.Language.enUS);
 					MessageDialog.Show(l_restString);
 				} else {

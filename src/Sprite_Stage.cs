@@ -116,7 +116,7 @@ public class Sprite_Stage : Sprite_LevelNode {
 		if(!m_dataNode.m_arena) {
 			IO_Server l_server = ServerFactory.GetServer();
 			if(!l_server.RequestEnterStage(MainGameRoot.s_playerGuid, m_dataNode.m_stageData.m_id)) {
-				if(l_server.m_lastReqestMessage == ServerReturnType.SRT_NotEnoughCurrency)
+				if(l_server.m_lastRequestMessage == ServerReturnType.SRT_NotEnoughCurrency)
 					MessageDialog.Show("You don't have enough energy for this stage.");
 				else
 					MainGameRoot.ServerAccessDeny();

@@ -37,7 +37,7 @@ public class TheField : Enchantment
         if (m_modifier == null)
         {
             m_modifier = new Modifier_Add(ModifierType.MT_Card_CalcCost, this, 50f);
-            m_modifier.m_checkDelegate = new ModifierCheck(CheckEnchentment);
+            m_modifier.m_checkDelegate = new ModifierCheck(CheckEnchantment);
             m_modifier.SetTarget(GetHandler().m_battle);
         }
     }
@@ -55,7 +55,7 @@ public class TheField : Enchantment
     /// Only enchantment cards get the cost increase. Any other BattleObject, or a non-card, is
     /// rejected.
     /// </summary>
-    private bool CheckEnchentment(BattleObject bo, ModifierType type)
+    private bool CheckEnchantment(BattleObject bo, ModifierType type)
     {
         Card card = bo as Card;
         if (card != null && card.GetProperty().m_type == CardType.CT_Enchantment)

@@ -14,7 +14,7 @@ public class Tutorial_0 : Tutorial_Base
 	void Start ()
 	{
 		// Not read anywhere in this method.
-		Selection cyecleSelection1 = new Selection() { m_place = BattlePlace.BP_Hand, m_cardIndex = 2};
+		Selection cycleSelection1 = new Selection() { m_place = BattlePlace.BP_Hand, m_cardIndex = 2};
 		Selection emptySelection = new Selection() { m_place = BattlePlace.BP_UNKNOWN, m_cardIndex = -1};
 		Selection battleSelection1 = new Selection() { m_place = BattlePlace.BP_Hand, m_cardIndex = 1};
 

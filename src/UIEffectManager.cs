@@ -97,7 +97,7 @@ public class UIEffectManager : SilentBehaviour
         {
             SilentEventHandler eventHandler = new SilentEventHandler(OnObjectAttached);
             handler.RegisterSilentEvent(BattleEventType.BE_Object_OnAttached, this, eventHandler, null, null);
-            eventHandler = new SilentEventHandler(OnObjectDettached);
+            eventHandler = new SilentEventHandler(OnObjectDetached);
             handler.RegisterSilentEvent(BattleEventType.BE_Object_OnDetached, this, eventHandler, null, null);
         }
 
@@ -222,19 +222,19 @@ public class UIEffectManager : SilentBehaviour
         }
     }
 
-    private void OnObjectDettached(BattleObject invoker, BattleEventDesc eventDesc, Response response, object data)
+    private void OnObjectDetached(BattleObject invoker, BattleEventDesc eventDesc, Response response, object data)
     {
         BattleEventDesc_AttachObject desc = (BattleEventDesc_AttachObject)eventDesc;
         if (desc.m_attachedObject is SealEffect || desc.m_attachedObject is IgniteEffect)
         {
             if (invoker is Card)
             {
-                AddEvent(new SilenctEventParam(invoker, eventDesc, response, data, new SilentEventDelegate(this.OnObjectDettached)));
+                AddEvent(new SilenctEventParam(invoker, eventDesc, response, data, new SilentEventDelegate(this.OnObjectDetached)));
             }
         }
     }
 
-    private void OnObjectDettached(SilenctEventParam eventParam)
+    private void OnObjectDetached(SilenctEventParam eventParam)
     {
         BattleEventDesc_AttachObject desc = (BattleEventDesc_AttachObject)eventParam.m_eventDesc;
         BattleObject obj = desc.m_attachedObject;

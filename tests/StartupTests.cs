@@ -166,7 +166,7 @@ public class StartupTests : SceneTest
         EngineHost.LoadScene("Init");
         Run();
         Assert.Contains("Fail to connect to server.", Screen);
-        Assert.Equal(ServerReturnType.SRT_TimeOut, ServerFactory.GetServer().m_lastReqestMessage);
+        Assert.Equal(ServerReturnType.SRT_TimeOut, ServerFactory.GetServer().m_lastRequestMessage);
 
         settings.m_gameServers[10001].ip = "127.0.0.1";
         Save(settings);

@@ -80,7 +80,7 @@ public class VirtualServer : IO_Server
 
         ServerReturnType Answer(ServerReturnType type)
         {
-                m_lastReqestMessage = type;
+                m_lastRequestMessage = type;
                 return type;
         }
 
