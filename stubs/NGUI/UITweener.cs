@@ -1,4 +1,4 @@
-// Stand-in for NGUI's tweens (UITweener, TweenAlpha, TweenScale, TweenPosition, AnimationOrTween.Direction), run in simulated time.
+// Stand-in for NGUI's tweens (UITweener, TweenAlpha, TweenScale, AnimationOrTween.Direction), run in simulated time.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -45,15 +45,6 @@ public abstract class UITweener : MonoBehaviour
         if (isActiveAndEnabled) s_playing.Add(this);
     }
 
-    public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
-
-    public void ResetToBeginning()
-    {
-        m_factor = m_amountPerDelta < 0f ? 1f : 0f;
-        Sample(m_factor, false);
-    }
-
     protected virtual void OnEnable() { s_playing.Add(this); }
 
     protected virtual void Update()
@@ -91,12 +82,4 @@ public class TweenScale : UITweener
     public Vector3 to = Vector3.one;
 
     protected override void OnUpdate(float factor, bool isFinished) { transform.localScale = Vector3.Lerp(from, to, factor); }
-}
-
-public class TweenPosition : UITweener
-{
-    public Vector3 from;
-    public Vector3 to;
-
-    protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = Vector3.Lerp(from, to, factor); }
 }

@@ -16,11 +16,6 @@ namespace UnityEngine
         public override string name { get { return m_gameObject == null ? "" : m_gameObject.name; } set { if (m_gameObject != null) m_gameObject.name = value; } }
 
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { m_gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -60,11 +55,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_done = true; }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine co in Engine.s_coroutines) if (ReferenceEquals(co.m_owner, this)) co.m_done = true;
-        }
     }
 
     public class YieldInstruction { }

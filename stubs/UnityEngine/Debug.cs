@@ -4,7 +4,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { EngineHost.Print("[log] " + message); }
-        public static void LogWarning(object message) { EngineHost.Print("[warning] " + message); }
         public static void LogError(object message) { EngineHost.Print("[error] " + message); }
     }
 
@@ -12,6 +11,5 @@ namespace UnityEngine
     {
         public static float time { get { return (float)Engine.s_time; } }
         public static float deltaTime { get { return (float)Engine.Step; } }
-        public static int frameCount { get { return Engine.s_frame; } }
     }
 }

@@ -43,10 +43,8 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool Has(Component c, string name) { return Find(c.GetType(), name) != null; }
-
         // Calls the named method of the most derived type, private ones too; an IEnumerator result runs as a coroutine.
-        internal static void Send(Component c, string name, object arg = null, bool withArg = false)
+        internal static void Send(Component c, string name, object arg = null)
         {
             if (!(c is MonoBehaviour mb)) return;
             MethodInfo m = Find(c.GetType(), name);
@@ -303,15 +301,15 @@ namespace UnityEngine
             return go;
         }
 
-        internal static void UnloadScene(bool all)
+        internal static void UnloadScene()
         {
-            foreach (GameObject root in s_roots.ToArray()) if (all || !root.m_keepOnLoad) DestroyNow(root);
+            foreach (GameObject root in s_roots.ToArray()) DestroyNow(root);
             s_coroutines.RemoveAll(co => co.m_done);
         }
 
         internal static void LoadSceneNow(string name)
         {
-            UnloadScene(false);
+            UnloadScene();
             s_sceneName = name;
             bool known = s_scenes.TryGetValue(name, out Action build);
             EngineHost.Print("[scene] " + name + (known ? "" : ": unknown, empty scene"));
@@ -376,7 +374,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            UnloadScene(true);
+            UnloadScene();
             s_roots.Clear();
             foreach (GameObject a in s_assets.ToArray()) DestroyNow(a);
             s_assets.Clear();

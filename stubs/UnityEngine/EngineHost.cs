@@ -34,8 +34,6 @@ namespace UnityEngine
             if (c.gameObject != null && Engine.InScene(c.gameObject)) Print("[" + kind + "] " + Engine.PathOf(c.gameObject) + ": " + value);
         }
 
-        public static string PathOf(GameObject go) { return Engine.PathOf(go); }
-
         public static void RegisterScene(string name, Action build) { Engine.s_scenes[name] = build; }
 
         public static void RegisterPrefab(string path, Func<GameObject> build)

@@ -10,10 +10,7 @@ namespace UnityEngine
         internal readonly List<Component> m_components = new List<Component>();
         internal bool m_activeSelf = true;
         internal bool m_inScene;
-        internal bool m_keepOnLoad;
         Transform m_transform;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -63,23 +60,11 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_components) if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> l = new List<T>();
             foreach (Component c in m_components) if (!c.m_destroyed && c is T t) l.Add(t);
             return l.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -95,7 +80,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null)
         {
             foreach (Component c in m_components.ToArray())
-                if (c is MonoBehaviour && !c.m_destroyed) Engine.Send(c, methodName, value, true);
+                if (c is MonoBehaviour && !c.m_destroyed) Engine.Send(c, methodName, value);
         }
 
         // Active objects only: a root name, a '/' path from a root, or else any object of that name.

@@ -33,8 +33,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
 
-        public int GetInstanceID() { return RuntimeHelpers.GetHashCode(this); }
-
         internal Object CloneShallow() { return (Object)MemberwiseClone(); }
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -51,13 +49,6 @@ namespace UnityEngine
             if (!IsNull(obj)) Engine.DestroyNow(obj);
         }
 
-        // The object's root survives scene loads.
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.m_keepOnLoad = true;
-        }
-
         // The active components of that type in the scene.
         public static T[] FindObjectsOfType<T>() where T : Object
         {
@@ -68,8 +59,6 @@ namespace UnityEngine
                         if (c is T t && !c.m_destroyed && go.activeInHierarchy) found.Add(t);
             return found.ToArray();
         }
-
-        public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
 

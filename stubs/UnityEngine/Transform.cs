@@ -49,7 +49,6 @@ namespace UnityEngine
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-        public void SetParent(Transform parent) { SetParent(parent, true); }
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
