@@ -24,12 +24,12 @@ public static class MainGuideObjects
         BuildCharacterPage(uiRoot, Node(panel, "II_Character"));
         BuildSocialPage(Node(panel, "V_Social"));
         // The prefabs' buttons that the guides press and the level and setting screens leave unwired.
-        Wire(Prefab("Prefabs/Main/Setting/Menu"), "ScrollView/Table/Collection").m_log = "Handbook: the spell cards you have learnt";
-        GameObject modes = Prefab("Prefabs/Main/Level/Modes");
+        Wire(LoadPrefab("Prefabs/Main/Setting/Menu"), "ScrollView/Table/Collection").m_log = "Handbook: the spell cards you have learnt";
+        GameObject modes = LoadPrefab("Prefabs/Main/Level/Modes");
         Wire(modes, "Advert").m_log = "Events: the next event";
         Wire(modes, "Advert/Button").m_hint = "Lucky Wheel: every 12 hours a spin of the wheel gives gold, power stones, cards or equipment.";
         Wire(modes, "Wheel/Node/Button").m_prefab = "Prefabs/Main/Level/LuckyWheel";
-        Wire(Prefab("Prefabs/Main/Common/Hints"), "Description/Sprite").m_relay = true;
+        Wire(LoadPrefab("Prefabs/Main/Common/Hints"), "Description/Sprite").m_relay = true;
         new GameObject("DirectorRoot", typeof(DirectorRoot)).transform.SetParent(uiRoot, false);
     }
 
@@ -93,7 +93,7 @@ public static class MainGuideObjects
         return t;
     }
 
-    static GameObject Prefab(string path)
+    static GameObject LoadPrefab(string path)
     {
         return Resources.Load<GameObject>(path);
     }

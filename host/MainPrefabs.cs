@@ -51,7 +51,7 @@ public static class MainPrefabs
         return go;
     }
 
-    static GameObject W(Transform parent, string path, params Type[] components)
+    static GameObject Widget(Transform parent, string path, params Type[] components)
     {
         GameObject go = MainScene.Add(parent, path, typeof(UIWidget));
         foreach (Type c in components) go.AddComponent(c);
@@ -79,9 +79,9 @@ public static class MainPrefabs
     {
         GameObject go = Root(name);
         MainScene.Button(go.transform, "TitleBar/LeaveButton");
-        W(go.transform, "ScrollView", typeof(UIPanel));
-        W(go.transform, "ScrollView/Table", typeof(UIGrid));
-        W(go.transform, "ScrollBar", typeof(UIScrollBar));
+        Widget(go.transform, "ScrollView", typeof(UIPanel));
+        Widget(go.transform, "ScrollView/Table", typeof(UIGrid));
+        Widget(go.transform, "ScrollBar", typeof(UIScrollBar));
         go.AddComponent(script);
         return go;
     }
@@ -96,7 +96,7 @@ public static class MainPrefabs
     static GameObject StageNode()
     {
         GameObject go = Row("StageNode", typeof(Sprite_StageNode));
-        W(go.transform, "Energy");
+        Widget(go.transform, "Energy");
         MainScene.Add(go.transform, "Cost", typeof(UILabel));
         return go;
     }
@@ -110,7 +110,7 @@ public static class MainPrefabs
             {
                 GameObject slot = MainScene.Button(go.transform, "T" + team + "S" + i, typeof(Sprite_Slot));
                 slot.transform.localPosition = new Vector3(team == 1 ? -300f : 300f, 150f - 150f * i, 0f);
-                W(slot.transform, "Arrow", typeof(UISprite)).transform.localPosition = new Vector3(team == 1 ? 60f : -60f, 0f, 0f);
+                Widget(slot.transform, "Arrow", typeof(UISprite)).transform.localPosition = new Vector3(team == 1 ? 60f : -60f, 0f, 0f);
                 MainScene.Add(slot.transform, "Target");
                 MainScene.Add(slot.transform, "Portrait");
             }
@@ -121,7 +121,7 @@ public static class MainPrefabs
     static GameObject Portrait()
     {
         GameObject go = Root("Portrait", typeof(Sprite_Portrait));
-        W(go.transform, "Icon", typeof(UISprite));
+        Widget(go.transform, "Icon", typeof(UISprite));
         MainScene.Add(go.transform, "Label/Name", typeof(UILabel));
         MainScene.Button(go.transform, "Label/AI");
         return go;
@@ -132,20 +132,20 @@ public static class MainPrefabs
         GameObject go = Root("Rank");
         Transform t = go.transform;
         foreach (string b in new[] { "LeaveButton", "PortraitFrame/Button", "PortraitFrame/Record", "BeginBattle", "ArenaStore", "Equip/BG", "Rule", "RankingButton" }) MainScene.Button(t, b);
-        W(t, "PortraitFrame/Portrait", typeof(UISprite));
+        Widget(t, "PortraitFrame/Portrait", typeof(UISprite));
         MainScene.Add(t, "PortraitFrame/Name", typeof(UILabel));
-        GameObject list = W(t, "List", typeof(TweenScale));
+        GameObject list = Widget(t, "List", typeof(TweenScale));
         list.GetComponent<TweenScale>().from = Vector3.zero;
         list.GetComponent<TweenScale>().duration = 0.3f;
         list.SetActive(false);
         MainScene.Button(t, "List/Panel/LeaveButton");
-        W(t, "List/Scroll/Grid", typeof(UIGrid));
+        Widget(t, "List/Scroll/Grid", typeof(UIGrid));
         Tweened(t, "RuleDetail");
         MainScene.Add(t, "RuleDetail/Text", typeof(UILabel));
         Tweened(t, "Record");
-        W(t, "Record/Scroll/Grid", typeof(UIGrid));
+        Widget(t, "Record/Scroll/Grid", typeof(UIGrid));
         Tweened(t, "Ranking");
-        W(t, "Ranking/Scroll/Grid", typeof(UIGrid));
+        Widget(t, "Ranking/Scroll/Grid", typeof(UIGrid));
         foreach (string l in new[] { "Title", "Rank/Text", "Season/Win/Text", "Season/Lose/Text", "Total/Win/Text", "Total/Lose/Text", "Medal/Text", "Ranking/Text" })
             MainScene.Add(t, "Statistics/" + l, typeof(UILabel));
         go.AddComponent<Sprite_Rank>();
@@ -156,10 +156,10 @@ public static class MainPrefabs
     {
         GameObject go = Root("Store");
         MainScene.Button(go.transform, "LeaveButton");
-        W(go.transform, "HonorLeft/BG");
+        Widget(go.transform, "HonorLeft/BG");
         MainScene.Add(go.transform, "HonorLeft/Text", typeof(UILabel));
-        W(go.transform, "ScrollView/Grid", typeof(UIGrid));
-        WithLabel(W(go.transform, "Goods"), "Name", "Price");
+        Widget(go.transform, "ScrollView/Grid", typeof(UIGrid));
+        WithLabel(Widget(go.transform, "Goods"), "Name", "Price");
         go.AddComponent<Sprite_ArenaStore>();
         return go;
     }
@@ -168,9 +168,9 @@ public static class MainPrefabs
     {
         GameObject go = Root("AllySelector");
         foreach (string b in new[] { "Owned", "Friend", "Cancel" }) MainScene.Button(go.transform, b);
-        W(go.transform, "Background/Panel/Grid", typeof(UIGrid));
+        Widget(go.transform, "Background/Panel/Grid", typeof(UIGrid));
         GameObject node = MainScene.Button(go.transform, "CharacterNode");
-        W(node.transform, "Icon", typeof(UISprite));
+        Widget(node.transform, "Icon", typeof(UISprite));
         MainScene.Add(node.transform, "Name", typeof(UILabel));
         go.AddComponent<Sprite_AllySelector>();
         return go;
@@ -179,14 +179,14 @@ public static class MainPrefabs
     static GameObject FriendNode()
     {
         GameObject go = WithLabel(Root("FriendNode"), "Name", "Info");
-        W(go.transform, "Icon", typeof(UISprite));
+        Widget(go.transform, "Icon", typeof(UISprite));
         foreach (string b in new[] { "AdditionalButton", "ButtonLeft", "ButtonRight" })
         {
             GameObject button = MainScene.Button(go.transform, b);
             MainScene.Add(button.transform, "Label", typeof(UILabel));
             button.SetActive(false);
         }
-        W(go.transform, "OtherIcon", typeof(UISprite)).SetActive(false);
+        Widget(go.transform, "OtherIcon", typeof(UISprite)).SetActive(false);
         MainScene.Add(go.transform, "AdditionalText", typeof(UILabel)).SetActive(false);
         go.AddComponent<Sprite_Friend>();
         return go;
@@ -195,29 +195,29 @@ public static class MainPrefabs
     static GameObject SlotObject()
     {
         GameObject go = WithLabel(Root("SlotObject", typeof(Sprite_JewelrySlot), typeof(LongPressListener), typeof(BoxCollider2D)), "Level");
-        W(go.transform, "Icon", typeof(UISprite));
+        Widget(go.transform, "Icon", typeof(UISprite));
         return go;
     }
 
     static GameObject Passive()
     {
         GameObject go = WithLabel(Root("Passive", typeof(Sprite_Jewelry), typeof(LongPressListener), typeof(BoxCollider2D)), "Name");
-        W(go.transform, "Icon", typeof(UISprite));
-        W(go.transform, "Equipped").SetActive(false);
+        Widget(go.transform, "Icon", typeof(UISprite));
+        Widget(go.transform, "Equipped").SetActive(false);
         return go;
     }
 
     static GameObject Card(string name)
     {
         GameObject go = WithLabel(Root(name, typeof(Sprite_StaticCard)), "Name", "Rarity", "Count");
-        W(go.transform, "Image", typeof(UISprite));
+        Widget(go.transform, "Image", typeof(UISprite));
         return go;
     }
 
     static GameObject Hints()
     {
         GameObject go = WithLabel(Root("Hints", typeof(HintDialog), typeof(BoxCollider2D)), "Description/Text");
-        W(go.transform, "Description/Sprite");
+        Widget(go.transform, "Description/Sprite");
         return go;
     }
 
@@ -232,8 +232,8 @@ public static class MainPrefabs
     {
         GameObject go = WithLabel(Root("CardDrawer"), "Wallet/Gold", "Wallet/Stone");
         foreach (string b in new[] { "Tab/Card", "Tab/Jewelry", "Result/OpenAll", "Result/Confirm" }) MainScene.Button(go.transform, b);
-        W(go.transform, "Draw");
-        W(go.transform, "Result/Grid", typeof(UIGrid));
+        Widget(go.transform, "Draw");
+        Widget(go.transform, "Result/Grid", typeof(UIGrid));
         go.AddComponent<Sprite_Drawer>();
         return go;
     }
@@ -242,8 +242,8 @@ public static class MainPrefabs
     {
         GameObject go = WithLabel(Root("Bag"), "Name");
         MainScene.Add(MainScene.Add(go.transform, "Button", typeof(UIWidget), typeof(LongPressListener), typeof(BoxCollider2D)).transform, "Price", typeof(UILabel));
-        W(go.transform, "Image", typeof(UI2DSprite), typeof(LongPressListener), typeof(BoxCollider2D));
-        MainScene.Add(W(go.transform, "Discount").transform, "Price", typeof(UILabel));
+        Widget(go.transform, "Image", typeof(UI2DSprite), typeof(LongPressListener), typeof(BoxCollider2D));
+        MainScene.Add(Widget(go.transform, "Discount").transform, "Price", typeof(UILabel));
         go.AddComponent<Sprite_CardBag>();
         return go;
     }

@@ -16,72 +16,72 @@ public class Blizzard: Sorcery
         AI_Parameter param = AI_Parameter.GetInstance();
         Caster caster = GetCaster();
 
-        List<BattleObject> cengine = new List<BattleObject>();
-        List<BattleObject> cengine2 = new List<BattleObject>();
-        List<BattleObject> celement = new List<BattleObject>();
-        List<BattleObject> celement2 = new List<BattleObject>();
+        List<BattleObject> enemyToFreeze = new List<BattleObject>();
+        List<BattleObject> allyToFreeze = new List<BattleObject>();
+        List<BattleObject> enemyGroundCards = new List<BattleObject>();
+        List<BattleObject> allyGroundCards = new List<BattleObject>();
 
-        float ctotal = 0.0f;
-        float ctotalr = 0.0f;
+        float enemyDamage = 0.0f;
+        float freezeTurns = 0.0f;
 
         float impact = 0.0f;
-        float impact2 = 0.0f;
+        float sealImpact = 0.0f;
         float gain = 0.0f;
         float spend = 0.0f;
         foreach (Team team in handler.m_battle.m_teams)
         {
-            foreach (Caster caster2 in team.m_casters)
+            foreach (Caster member in team.m_casters)
             {
-                if (caster2.m_dead)
+                if (member.m_dead)
                 {
                     continue;
                 }
 
                 // Caps the freeze horizon at the three turns the cast applies, so a caster
                 // expected to last one more round is valued for one.
-                ctotalr = System.Math.Min(3, caster2.m_aiWatcher.m_assumeEndSelfRound);
+                freezeTurns = System.Math.Min(3, member.m_aiWatcher.m_assumeEndSelfRound);
 
                 if (team != caster.m_team)
                 {
                     // Each living enemy caster is also hit by this card's attack, so the count is
                     // multiplied by attack below and converted from life to mana.
-                    ctotal += 1.0f;
-                    cengine.Add(caster2);
-                    impact += param.GetEffectGainValue(CasterStatus.CS_FREEZE.ToString(), ctotalr, cengine, 0);
-                    cengine.Clear();
+                    enemyDamage += 1.0f;
+                    enemyToFreeze.Add(member);
+                    impact += param.GetEffectGainValue(CasterStatus.CS_FREEZE.ToString(), freezeTurns, enemyToFreeze, 0);
+                    enemyToFreeze.Clear();
                 }
                 else
                 {
-                    cengine2.Add(caster2);
-                    spend += param.GetEffectGainValue(CasterStatus.CS_FREEZE.ToString(), ctotalr, cengine2, 0);
-                    cengine2.Clear();
+                    allyToFreeze.Add(member);
+                    spend += param.GetEffectGainValue(CasterStatus.CS_FREEZE.ToString(), freezeTurns, allyToFreeze, 0);
+                    allyToFreeze.Clear();
                 }
 
                 // Ground cards of enemies and allies are sealed for three turns; enemy seals count
                 // as gain, ally seals as cost.
-                foreach (Card card in caster2.m_ground.m_cards)
+                foreach (Card card in member.m_ground.m_cards)
                 {
                     if (team != caster.m_team)
                     {
-                        celement.Add(card);
+                        enemyGroundCards.Add(card);
                     }
                     else
                     {
-                        celement2.Add(card);
+                        allyGroundCards.Add(card);
                     }
                 }
             }
         }
 
-        ctotal *= CalcAttack();
-        ctotal = param.GetLifeInfluence(ctotal);
-        gain = param.ManaLifeTransfer(ctotal, caster.m_aiWatcher.m_manaLifeTransferRate);
+        enemyDamage *= CalcAttack();
+        enemyDamage = param.GetLifeInfluence(enemyDamage);
+        gain = param.ManaLifeTransfer(enemyDamage, caster.m_aiWatcher.m_manaLifeTransferRate);
 
-        impact2 = param.GetEffectGainValue(typeof(SealEffect).Name, 3.0f, celement);
-        float spend2 = param.GetEffectGainValue(typeof(SealEffect).Name, 3.0f, celement2);
+        sealImpact = param.GetEffectGainValue(typeof(SealEffect).Name, 3.0f, enemyGroundCards);
+        float sealSpend = param.GetEffectGainValue(typeof(SealEffect).Name, 3.0f, allyGroundCards);
 
-        gainValue += impact + impact2 + gain;
-        otherCost += spend + spend2;
+        gainValue += impact + sealImpact + gain;
+        otherCost += spend + sealSpend;
 
         return 0;
     }
@@ -95,11 +95,11 @@ public class Blizzard: Sorcery
 
         Caster caster = GetTarget();
         Team team = caster.m_team;
-        foreach (Caster caster2 in team.m_casters)
+        foreach (Caster member in team.m_casters)
         {
-            if (!caster2.m_dead)
+            if (!member.m_dead)
             {
-                targets.Add(caster2);
+                targets.Add(member);
             }
         }
         return targets;
@@ -124,19 +124,19 @@ public class Blizzard: Sorcery
         // allies included.
         SealEffect effect = new SealEffect(this);
 
-        List<Card> temp = new List<Card>();
+        List<Card> groundCards = new List<Card>();
 
         foreach (Caster caster in casters)
         {
             // Freezes each living caster for three turns.
             caster.AddStatus(this, CasterStatus.CS_FREEZE, 3);
 
-            temp.AddRange(caster.m_ground.m_cards);
-            foreach (Card card in temp)
+            groundCards.AddRange(caster.m_ground.m_cards);
+            foreach (Card card in groundCards)
             {
                 effect.SetTarget(card);
             }
-            temp.Clear();
+            groundCards.Clear();
         }
 
         // Turn limit is set only after all targets are added.

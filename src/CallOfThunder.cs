@@ -23,9 +23,9 @@ public class CallOfThunder: Sorcery
 
         float impact = 0.0f;
         float count = 0.0f;
-        foreach (Caster toucher in caster.m_team.m_casters)
+        foreach (Caster teammate in caster.m_team.m_casters)
         {
-            foreach (Card card in toucher.m_ground.m_cards)
+            foreach (Card card in teammate.m_ground.m_cards)
             {
                 if ((card.CalcAbility() & CardAbility.CA_Resilience) == 0)
                 {
@@ -49,30 +49,30 @@ public class CallOfThunder: Sorcery
 
     protected override void CastImpl()
     {
-        List<Card> cards1 = new List<Card>();
-        List<Card> cards2 = new List<Card>();
+        List<Card> traps = new List<Card>();
+        List<Card> others = new List<Card>();
 
         Caster caster = GetTarget();
-        foreach (Caster toucher in caster.m_team.m_casters)
+        foreach (Caster teammate in caster.m_team.m_casters)
         {
-            foreach (Card card in toucher.m_ground.m_cards)
+            foreach (Card card in teammate.m_ground.m_cards)
             {
                 if ((card.CalcAbility() & CardAbility.CA_Resilience) == 0)
                 {
                     if (card.GetProperty().m_type == CardType.CT_Trap)
                     {
-                        cards1.Add(card);
+                        traps.Add(card);
                     }
                     else
                     {
-                        cards2.Add(card);
+                        others.Add(card);
                     }
                 }
             }
         }
 
-        int count = cards1.Count;
-        if (count != 0 || cards2.Count != 0)
+        int count = traps.Count;
+        if (count != 0 || others.Count != 0)
         {
             int range = 2;
 
@@ -82,22 +82,22 @@ public class CallOfThunder: Sorcery
             // traps to fill the remaining slots.
             if (count > range)
             {
-                cards1.Shuffle(rng);
+                traps.Shuffle(rng);
             }
             else if (count != range)
             {
-                cards2.Shuffle(rng);
-                cards1.AddRange(cards2);
+                others.Shuffle(rng);
+                traps.AddRange(others);
             }
 
             // Caps the loop at the number of cards collected, so a board with one eligible card
             // destroys just that one.
-            range = System.Math.Min(cards1.Count, range);
+            range = System.Math.Min(traps.Count, range);
             if (range > 0)
             {
-                for (int ii = 0; ii < range; ++ii)
+                for (int i = 0; i < range; ++i)
                 {
-                    cards1[ii].DestroyDirectly(this);
+                    traps[i].DestroyDirectly(this);
                 }
             }
         }

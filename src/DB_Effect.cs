@@ -22,10 +22,10 @@ public class EffectDesc
                 if(attachments.Count == 1)
                 {
                    Card c = attachments[0];
-                   EffectDesc re = DB_Effect.GetEffectDesc(c.GetProperty().m_id, EffectType.ET_ToAttack);
-                   if (re == null)
+                   EffectDesc effect = DB_Effect.GetEffectDesc(c.GetProperty().m_id, EffectType.ET_ToAttack);
+                   if (effect == null)
                        Debug.LogError("Effect CustomizedBehaviour can't find attack effect " + c.GetProperty().m_name);
-                   return re;
+                   return effect;
                 }
                 else if(attachments.Count > 1)
                 {

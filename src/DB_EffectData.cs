@@ -270,9 +270,9 @@ public static class DB_EffectData
         s_fieldNameDic.Clear();
     }
 
-    static void JoinData(short id, string name, string sName, string explain, string source, bool limitIcon)
+    static void JoinData(short id, string name, string showName, string explain, string resource, bool limitIcon)
     {
-        EffectField field = new EffectField(id, name, sName, explain, source, limitIcon);
+        EffectField field = new EffectField(id, name, showName, explain, resource, limitIcon);
         // Add throws ArgumentException on a duplicate name, whereas a duplicate id silently
         // overwrites the earlier entry.
         s_fieldNameDic.Add(name, field);

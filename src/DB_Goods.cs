@@ -20,16 +20,16 @@ public class ImageObject
 
     public ImageObject Clone()
     {
-        ImageObject obj = new ImageObject();
+        ImageObject clone = new ImageObject();
 
         // string.Copy throws when m_spriteName is null, so Clone requires a sprite name.
-        obj.m_spriteName    = string.Copy(m_spriteName);
-        obj.m_positionX     = m_positionX;
-        obj.m_positionY     = m_positionY;
-        obj.m_width         = m_width;
-        obj.m_height        = m_height;
+        clone.m_spriteName  = string.Copy(m_spriteName);
+        clone.m_positionX   = m_positionX;
+        clone.m_positionY   = m_positionY;
+        clone.m_width       = m_width;
+        clone.m_height      = m_height;
 
-        return obj;
+        return clone;
     }
 }
 

@@ -16,7 +16,7 @@ public class NoirgottsBless : Sorcery
     {
         AI_Parameter AI = AI_Parameter.GetInstance();
         Caster caster = GetCaster();
-        float currProgress = 0;
+        float remainingProgress = 0;
         float finishCost = 0;
         foreach (Card card in caster.m_ground.m_cards)
         {
@@ -24,10 +24,10 @@ public class NoirgottsBless : Sorcery
             {
                 // Progress still needed to finish this ritual. Only up to 150 of it is counted,
                 // because the cast adds 150.
-                currProgress = card.GetProperty().m_goal - ((Ritual)card).m_progress;
+                remainingProgress = card.GetProperty().m_goal - ((Ritual)card).m_progress;
                 // Cost per point of goal times the points covered. For example, a spend of 300
                 // with goal 600 and 100 left gives 0.5 * 100 = 50.
-                finishCost += (AI.GetBasicCastSpend(card.GetProperty()) / card.GetProperty().m_goal) * Utils.Min(currProgress, 150f);
+                finishCost += (AI.GetBasicCastSpend(card.GetProperty()) / card.GetProperty().m_goal) * Utils.Min(remainingProgress, 150f);
             }
         }
         gainValue += finishCost;
@@ -129,9 +129,9 @@ public class ShadowBolt : Sorcery
         AICasterWatcher watcher = GetCaster().m_aiWatcher;
         // Gain is the value of one eroding stack up to the assumed end round, converted into mana
         // terms.
-        float finishCost = AI.GetErodingGainValue(1, watcher.m_assumeEndTargetRound);
-        finishCost = AI.ManaLifeTransfer(finishCost, watcher.m_manaLifeTransferRate, true);
-        gainValue += finishCost;
+        float erodingGain = AI.GetErodingGainValue(1, watcher.m_assumeEndTargetRound);
+        erodingGain = AI.ManaLifeTransfer(erodingGain, watcher.m_manaLifeTransferRate, true);
+        gainValue += erodingGain;
         return (int)Response.R_OK;
     }
     
@@ -168,9 +168,9 @@ public class ShadowShrouding : Sorcery
     {
         AI_Parameter AI = AI_Parameter.GetInstance();
         AICasterWatcher watcher = GetCaster().m_aiWatcher;
-        float finishCost = AI.GetErodingGainValue(12, watcher.m_assumeEndTargetRound);
-        finishCost = AI.ManaLifeTransfer(finishCost, watcher.m_manaLifeTransferRate, true);
-        gainValue += finishCost;
+        float erodingGain = AI.GetErodingGainValue(12, watcher.m_assumeEndTargetRound);
+        erodingGain = AI.ManaLifeTransfer(erodingGain, watcher.m_manaLifeTransferRate, true);
+        gainValue += erodingGain;
         return (int)Response.R_OK;
     }
     
@@ -324,15 +324,15 @@ public class SoulDevour : Sorcery
         // Life of card 124 as a multiple of 50. For example, 100 life gives a ratio of 2.
         float outLifeRatio = soulVessel.m_life / 50f;
 
-        int handCount = 0;
+        int totalSoulCount = 0;
         int soulCount = 0;
-        bool bHasSoul = false;
-        float availeGain = 0;
+        bool bHasConvertible = false;
+        float conversionValue = 0;
         float allyTotalGain = 0;
         float allyCost = 0;
 
-        Dictionary<Caster, int> casterInfo = new Dictionary<Caster, int>();
-        Dictionary<Caster, int> soulInfo = new Dictionary<Caster, int>();
+        Dictionary<Caster, int> endRoundByCaster = new Dictionary<Caster, int>();
+        Dictionary<Caster, int> soulCountByCaster = new Dictionary<Caster, int>();
 
         foreach (Team tm in handler.m_battle.m_teams)
         {
@@ -344,49 +344,49 @@ public class SoulDevour : Sorcery
                     if (card.GetProperty().m_type == CardType.CT_Creature
                         && card.GetProperty().m_raceID != 3)//已经是灵魂就不成
                     {
-                        bHasSoul = true;
+                        bHasConvertible = true;
                         soulCount++;
                         // Per creature, the value is card 124's spend minus that creature's own
                         // spend. It is summed per team into ally gain or enemy cost.
-                        availeGain += soulCost - AI.GetBasicCastSpend(card.GetProperty());
+                        conversionValue += soulCost - AI.GetBasicCastSpend(card.GetProperty());
                     }
                 }
                 // Only casters with at least one convertible creature get entries. This keeps both
                 // dictionaries keyed the same way.
-                if (bHasSoul)
+                if (bHasConvertible)
                 {
-                    casterInfo.Add(caster, caster.m_aiWatcher.m_assumeEndTargetRound);
-                    soulInfo.Add(caster, soulCount);
+                    endRoundByCaster.Add(caster, caster.m_aiWatcher.m_assumeEndTargetRound);
+                    soulCountByCaster.Add(caster, soulCount);
                 }
-                bHasSoul = false;               
-                handCount += soulCount;
+                bHasConvertible = false;               
+                totalSoulCount += soulCount;
                 soulCount = 0;
             }            
             if (tm == team)
             {
-                allyTotalGain += availeGain;
+                allyTotalGain += conversionValue;
             }
             else
             {
-                allyCost += availeGain;   
+                allyCost += conversionValue;   
             }
 
-            availeGain = 0;
+            conversionValue = 0;
         }
-        float handEround = AI.GetErodingGainValue(handCount, 1);  
+        float erodingValue = AI.GetErodingGainValue(totalSoulCount, 1);  
         
-        foreach (KeyValuePair<Caster, int> pair in casterInfo)
+        foreach (KeyValuePair<Caster, int> pair in endRoundByCaster)
         {
             // Per-caster term: life ratio × eroding value × that caster's assumed end round × its
             // convertible creature count.
-            availeGain = (outLifeRatio * handEround * pair.Value * soulInfo[pair.Key]);
+            conversionValue = (outLifeRatio * erodingValue * pair.Value * soulCountByCaster[pair.Key]);
             if (pair.Key.m_team == team)
             {
-                allyTotalGain += availeGain;
+                allyTotalGain += conversionValue;
             }
             else
             {
-                allyCost += availeGain;
+                allyCost += conversionValue;
             }
         }
 

@@ -130,7 +130,7 @@ public abstract class Dialog_Base : MonoBehaviour
     protected NTree AddWaitForEndInstruction(NTree parent, bool afterDefeat = false)
     {
         NTree node = parent.Add(new NTree(DialogStep.WaitForEnd));
-        node.m_flag = afterDefeat;
+        node.m_afterDefeat = afterDefeat;
         return node;
     }
 
@@ -341,7 +341,7 @@ public abstract class Dialog_Base : MonoBehaviour
         BattleHandler handler = BattleRoot.s_battleHandler;
         Caster player = BattleRoot.FindPlayer(handler, m_stage);
         bool won = player != null && handler.m_battleController.m_winner == player.m_team;
-        if(won || m_current.m_flag)
+        if(won || m_current.m_afterDefeat)
             Next(0);
         else
             Finish();

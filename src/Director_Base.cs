@@ -134,32 +134,32 @@ public abstract class Director_Base : MonoBehaviour
 
 	protected void ClickObject(string selection)
 	{
-		Transform transforms = this.m_uiRoot.Find(selection);
-		if (transforms != null)
+		Transform found = this.m_uiRoot.Find(selection);
+		if (found != null)
 		{
-			UICamera.Notify(transforms.gameObject, "OnClick", null);
+			UICamera.Notify(found.gameObject, "OnClick", null);
 		}
 	}
 
 	private GameObject GetGameObject(string selection)
 	{
-		Transform transforms = this.m_uiRoot.Find(selection);
-		if (transforms != null)
+		Transform found = this.m_uiRoot.Find(selection);
+		if (found != null)
 		{
-			return transforms.gameObject;
+			return found.gameObject;
 		}
 		return null;
 	}
 
 	private GameObject GetGameObject(string selection, int index)
 	{
-		Transform transforms = this.m_uiRoot.Find(selection);
+		Transform found = this.m_uiRoot.Find(selection);
 		// An index past the last child yields null, and that selection is then skipped.
-		if (transforms == null || transforms.childCount <= index)
+		if (found == null || found.childCount <= index)
 		{
 			return null;
 		}
-		return transforms.GetChild(index).gameObject;
+		return found.GetChild(index).gameObject;
 	}
 
 	protected virtual void Awake()
@@ -280,14 +280,14 @@ public abstract class Director_Base : MonoBehaviour
 	/// </summary>
 	protected virtual void AddHoleInstruction(string mainName, string subName01, string subName02, int extended, bool waiting, string text, MaskToolMain.TextPosition textPos)
 	{
-		List<string> strs = new List<string>()
+		List<string> selections = new List<string>()
 		{
 			string.Concat(mainName, subName01),
 			string.Concat(mainName, subName02)
 		};
 		this.m_instruction.Enqueue(new Director_Base.HoleInstruction()
 		{
-			m_selections = strs,
+			m_selections = selections,
 			m_childIndex = -1,
 			m_width = extended,
 			m_height = extended,
@@ -299,7 +299,7 @@ public abstract class Director_Base : MonoBehaviour
 
 	protected virtual void AddHoleInstruction(string mainName, string subName01, string subName02, string subName03, int extended, bool waiting, string text, MaskToolMain.TextPosition textPos)
 	{
-		List<string> strs = new List<string>()
+		List<string> selections = new List<string>()
 		{
 			string.Concat(mainName, subName01),
 			string.Concat(mainName, subName02),
@@ -307,7 +307,7 @@ public abstract class Director_Base : MonoBehaviour
 		};
 		this.m_instruction.Enqueue(new Director_Base.HoleInstruction()
 		{
-			m_selections = strs,
+			m_selections = selections,
 			m_childIndex = -1,
 			m_width = extended,
 			m_height = extended,
@@ -475,19 +475,19 @@ public abstract class Director_Base : MonoBehaviour
 		this.m_maskTool.SetupEmpty();
 	}
 
-	protected void ProcessMaskToolByGameObjects(GameObject go, bool waiting, int origWidth, int origHeight, string text, MaskToolMain.TextPosition textPos, VoidDelegate onFinish)
+	protected void ProcessMaskToolByGameObjects(GameObject go, bool waiting, int extendedWidth, int extendedHeight, string text, MaskToolMain.TextPosition textPos, VoidDelegate onFinish)
 	{
 		this.ProcessMaskToolByGameObjects(new List<GameObject>()
 		{
 			go
-		}, waiting, origWidth, origHeight, text, textPos, onFinish);
+		}, waiting, extendedWidth, extendedHeight, text, textPos, onFinish);
 	}
 
 	/// <summary>
 	/// This computes one hole covering every object, in the director's local space. Each object
 	/// must have a UIWidget component, because its pivot and size are read without a null check.
 	/// </summary>
-	protected void ProcessMaskToolByGameObjects(List<GameObject> goList, bool waiting, int origWidth, int origHeight, string text, MaskToolMain.TextPosition textPos, VoidDelegate onFinish)
+	protected void ProcessMaskToolByGameObjects(List<GameObject> goList, bool waiting, int extendedWidth, int extendedHeight, string text, MaskToolMain.TextPosition textPos, VoidDelegate onFinish)
 	{
 		float minX = float.MaxValue;
 		float minY = float.MaxValue;
@@ -566,8 +566,8 @@ public abstract class Director_Base : MonoBehaviour
 		{
 			center = new Vector3((minX + maxX) * 0.5f, (minY + maxY) * 0.5f, 0f);
 			// Rounded size plus padding. For example, a span of 100.4 with padding 2 gives 102.
-			holeWidth = origWidth + Utils.RoundToInt(maxX - minX);
-			holeHeight = origHeight + Utils.RoundToInt(maxY - minY);
+			holeWidth = extendedWidth + Utils.RoundToInt(maxX - minX);
+			holeHeight = extendedHeight + Utils.RoundToInt(maxY - minY);
 		}
 		// A non-waiting hole advances on a click inside it. A waiting hole only shows text until
 		// it is dismissed.
@@ -581,10 +581,10 @@ public abstract class Director_Base : MonoBehaviour
 		}
 	}
 
-	protected IEnumerator WaitSecondsAndDo(float time, VoidDelegate something)
+	protected IEnumerator WaitSecondsAndDo(float time, VoidDelegate onDone)
 	{
 		yield return new WaitForSeconds(time);
-		something();
+		onDone();
 		yield break;
 	}
 }

@@ -113,12 +113,12 @@ public class Director_Character : Director_Base
                 {
                     // Offsets the element by one third of 1332, which is 444, the same step width
                     // used in ScrollTo, so the target lands one slot in from the left edge.
-                    float fbase = trans.localPosition.x - 1332.0f/3;
+                    float offset = trans.localPosition.x - 1332.0f/3;
                     // Moving the scroll transform and the panel clip offset by opposite amounts
                     // keeps the clipped view aligned with the content.
-                    transScroll.localPosition = new Vector3(-fbase, 0, 0);
+                    transScroll.localPosition = new Vector3(-offset, 0, 0);
                     UIPanel panel = transScroll.GetComponent<UIPanel>();
-                    panel.clipOffset = new Vector2(fbase, 0);
+                    panel.clipOffset = new Vector2(offset, 0);
                     goAgjold = trans.gameObject;
                     m_transAgjold = trans;
                     break;
@@ -175,9 +175,9 @@ public class Director_Character : Director_Base
         if (transScroll != null)
         {
             UIPanel panel = transScroll.GetComponent<UIPanel>();
-            float fbase = (index - 1f)*444f;
-            transScroll.localPosition = new Vector3(-fbase, 0, 0);
-            panel.clipOffset = new Vector2(fbase, 0);
+            float offset = (index - 1f)*444f;
+            transScroll.localPosition = new Vector3(-offset, 0, 0);
+            panel.clipOffset = new Vector2(offset, 0);
             nextStep.Invoke();
         }
     }

@@ -128,10 +128,10 @@ public class Director_DrawJewelry : Director_Base
 			GameObject bagObject = null;
 			foreach(Transform child in draw)
 			{
-				Sprite_CardBag card = child.GetComponent<Sprite_CardBag>();
-				if(card != null && card.m_jewelryBagField != null && card.m_jewelryBagField.m_bagType == BagType.BT_P5)
+				Sprite_CardBag bag = child.GetComponent<Sprite_CardBag>();
+				if(bag != null && bag.m_jewelryBagField != null && bag.m_jewelryBagField.m_bagType == BagType.BT_P5)
 				{
-					bagObject = card.transform.Find("Button").gameObject;
+					bagObject = bag.transform.Find("Button").gameObject;
 					break;
 				}
 			}

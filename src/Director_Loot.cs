@@ -37,10 +37,10 @@ public class Director_Loot : Director_Base
 		AddHoleInstruction("MainPanel/I_Level/Modes(Clone)/Activity", 2, false, "Please click here.", MaskToolMain.TextPosition.Right);
 		AddWaitForSecondsInstruction(0.6f);
 
-		AddCustomInstruction(SetupScrollBar);
+		AddCustomInstruction(SetupCampaignScrollBar);
 		AddCustomInstruction(SelectChapter);
 		AddWaitForSecondsInstruction(0.6f);
-		AddCustomInstruction(SetupScrollBar2);
+		AddCustomInstruction(SetupChapterScrollBar);
 		AddCustomInstruction(SelectStage);
 		AddWaitForSecondsInstruction(2f);
 
@@ -69,7 +69,7 @@ public class Director_Loot : Director_Base
 		DirectorRoot.CompleteDirector(PlayerData.Flags.PF_Director_Loot, true);
 	}
 
-	private void SetupScrollBar(VoidDelegate nextStep)
+	private void SetupCampaignScrollBar(VoidDelegate nextStep)
 	{
 		Transform bar = m_uiRoot.Find("MainPanel/I_Level/Campaign(Clone)/ScrollBar");
 		if(bar != null)
@@ -115,7 +115,7 @@ public class Director_Loot : Director_Base
 		}
 	}
 
-	private void SetupScrollBar2(VoidDelegate nextStep)
+	private void SetupChapterScrollBar(VoidDelegate nextStep)
 	{
 		Transform bar = m_uiRoot.Find("MainPanel/I_Level/Chapter(Clone)/ScrollBar");
 		if(bar != null)

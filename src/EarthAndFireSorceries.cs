@@ -153,19 +153,18 @@ public class DustStorm : Sorcery
 
         //计算损失的生命值 = 面对的下家攻墙数量结算的攻击力总和和和自己的墙总寿命取小值
         float totalDamage = 0;
-        float shield = 0;
-        float allAtk = 0;
+        float enemyAttack = 0;
+        float allyGroundLife = 0;
         foreach (Caster ally in team.m_casters)
         {
             // Only allies in danger with cards on the ground are counted.
             if (AI.CheckInDangerLifeRate(ally) && ally.m_ground.m_cards.Count > 0)
             {
-                allAtk = 0;
-                shield = 0;
+                allyGroundLife = 0;
+                enemyAttack = 0;
                 foreach (Card card in ally.m_ground.m_cards)
                 {
-                    // Despite the name, allAtk sums the current life of the ally's ground cards.
-                    allAtk += card.GetCurrentLife();
+                    allyGroundLife += card.GetCurrentLife();
                 }
                 foreach (Caster enemy in ally.m_aiWatcher.m_currentTargetOnMe)
                 {
@@ -173,27 +172,25 @@ public class DustStorm : Sorcery
                     {
                         if (card is Creature && card.GetProperty().m_attackable)
                         {
-                            // Despite the name, shield sums the attack of attackable enemy
-                            // creatures.
-                            shield += card.CalcAttack();
+                            enemyAttack += card.CalcAttack();
                         }
                     }
                 }
 
                 // Both sums are this ally's alone: they are reset at the start of each ally.
-                if ((allAtk) > shield)
+                if ((allyGroundLife) > enemyAttack)
                 {
-                    totalDamage += shield;
+                    totalDamage += enemyAttack;
                 }
                 else
                 {
-                    totalDamage += allAtk;
+                    totalDamage += allyGroundLife;
                 }
             }
         }
-        float cost = AI.ManaLifeTransfer(AI.GetLifeInfluence(totalDamage, true), watcher.m_manaLifeTransferRate, true);
+        float gain = AI.ManaLifeTransfer(AI.GetLifeInfluence(totalDamage, true), watcher.m_manaLifeTransferRate, true);
 
-        gainValue += cost;
+        gainValue += gain;
         return (int)Response.R_OK;
     }
 
@@ -292,10 +289,10 @@ public class Earthquake : Sorcery
         }
 
         // Iterates over a copy, since DestroyDirectly removes cards from the target's ground.
-        List<Card> drake = new List<Card>(target.m_ground.m_cards);
+        List<Card> groundCards = new List<Card>(target.m_ground.m_cards);
         int count = 0;
         
-        foreach (Card card in drake)
+        foreach (Card card in groundCards)
         {
             if ((card.CalcAbility() & CardAbility.CA_Resilience) == 0)
             {
@@ -348,20 +345,20 @@ public class EssenseOfEarth : Sorcery
          Caster caster = GetCaster();
          AI_Parameter AI = AI_Parameter.GetInstance();
          AICasterWatcher watcher = caster.m_aiWatcher;
-         int neles = 0;
+         int earthCount = 0;
 
          foreach (Card card in caster.m_hand.m_cards) 
          {
              if (card != this &&
                  (card.CalcElement() & CardElement.CE_Earth) != 0)
              {
-                 ++neles;
+                 ++earthCount;
              }
          }
 
          // Values 50 per other Earth card, scaled down as mana grows. For example, with 2 cards
          // and 100 mana the value is 2*50*200/300 ≈ 66.7.
-         float value = neles * 50 * (100f + caster.m_mana) /
+         float value = earthCount * 50 * (100f + caster.m_mana) /
              (100f + caster.m_mana * 2);
 
          gainValue += value;
@@ -641,7 +638,7 @@ public class Armageddon : Sorcery
         AICasterWatcher watcher = caster.m_aiWatcher;
         AI_Parameter AI = AI_Parameter.GetInstance();
         float damage = 0;
-        float target = 0;
+        float groundValue = 0;
         float gain = 0;
         float allCost = 0;
         float selfTargetLife = 0;
@@ -655,21 +652,21 @@ public class Armageddon : Sorcery
             {
                 foreach (Card card in cst.m_ground.m_cards)
                 {
-                    // target is reset after each caster, so it holds only the total of that
+                    // groundValue is reset after each caster, so it holds only the total of that
                     // caster's cards.
-                    target += AI.GetBasicCastSpend(card.GetProperty());
+                    groundValue += AI.GetBasicCastSpend(card.GetProperty());
                 }
                 damage += cst.m_ground.m_cards.Count;
             }
             if (cst.m_team != caster.m_team)
             {
-                gain += target;
+                gain += groundValue;
             }
             else
             {
-                allCost += target;
+                allCost += groundValue;
             }
-            target = 0;
+            groundValue = 0;
         }
 
         // Expected damage per caster is 10 per ground card in play. For example, 7 cards gives 70

@@ -14,13 +14,13 @@ public class ForceOfXuanWu : Enchantment
         AI_Parameter ai = AI_Parameter.GetInstance();
         AICasterWatcher watcher = GetCaster().m_aiWatcher;
         float lifeCycle = ai.GetLifeCycle(this, 3);
-        float gainCurse = watcher.GetTypeAmount(CardType.CT_Creature);
-        if (gainCurse > 0)
+        float creatureGain = watcher.GetTypeAmount(CardType.CT_Creature);
+        if (creatureGain > 0)
         {
             // AI score: creature share of the deck × actions per round × lifecycle × 100. Example:
             // 0.5 × 2 × 3 × 100 gives 300.
-            gainCurse = gainCurse / watcher.m_totalCardAmount * watcher.m_actTimesPR * lifeCycle * 100f;
-            gainValue += gainCurse;
+            creatureGain = creatureGain / watcher.m_totalCardAmount * watcher.m_actTimesPR * lifeCycle * 100f;
+            gainValue += creatureGain;
         }
 
         return (int)Response.R_OK;

@@ -20,8 +20,8 @@ public class GiftOfEarth : Enchantment
         AI_Parameter ai = AI_Parameter.GetInstance();
         float lifeCycle = ai.GetLifeCycle(this, 3);
         float gainMod = 0f;
-        float tempCount = 0f;
-        float earByRound = 0f;
+        float earthCount = 0f;
+        float earthByRound = 0f;
         foreach (Caster caster in owner.m_team.m_casters)
         {
             if (!caster.m_dead)
@@ -30,22 +30,22 @@ public class GiftOfEarth : Enchantment
                 {
                     if ((card.CalcElement() & CardElement.CE_Earth) != 0)
                     {
-                        ++tempCount;
+                        ++earthCount;
                     }
                 }
 
                 // Each living ally gains one earth recovery per round. This is capped by its
                 // assumed end round, the lifecycle and the earth cards in its pile. Example:
                 // min(5, 3, 2) = 2 gives 100.
-                earByRound = Math.Min(caster.m_aiWatcher.m_assumeEndSelfRound, lifeCycle);
-                earByRound = Math.Min(earByRound, tempCount);
+                earthByRound = Math.Min(caster.m_aiWatcher.m_assumeEndSelfRound, lifeCycle);
+                earthByRound = Math.Min(earthByRound, earthCount);
                 if (caster.m_team == owner.m_team)
                 {
-                    gainMod += earByRound * 50f;
+                    gainMod += earthByRound * 50f;
                 }
                 // The per-caster count is reset only inside the alive branch. Dead casters never
                 // increase it.
-                tempCount = 0f;
+                earthCount = 0f;
             }
         }
 

@@ -206,8 +206,8 @@ public class KimensCodeDragon : Ritual
 
     Response CheckCast(BattleObject invoker, BattleEventDesc eventDesc, object data)
     {
-        Caster hit = invoker as Caster;
-        if(m_effect != null && hit != null && hit == GetCaster())
+        Caster caster = invoker as Caster;
+        if(m_effect != null && caster != null && caster == GetCaster())
         {
             BattleEventDesc_CardUsing desc = eventDesc as BattleEventDesc_CardUsing;
             Card card = desc != null ? desc.m_usedCard : null;

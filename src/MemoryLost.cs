@@ -15,32 +15,32 @@ public class MemoryLost: Trap
         AI_Parameter param = AI_Parameter.GetInstance();
 
         Caster caster = GetCaster();
-        Caster me = GetTarget();
+        Caster target = GetTarget();
 
-        int acount = 3;
+        int maxCards = 3;
         int count = 0;
         float value = 0.0f;
-        foreach (Card card in me.m_ground.m_cards)
+        foreach (Card card in target.m_ground.m_cards)
         {
             if ((card.CalcAbility() & CardAbility.CA_Resilience) == 0)
             {
                 ++count;
                 value += param.GetBasicCastSpend(card.GetProperty());
 
-                if (count == acount)
+                if (count == maxCards)
                 {
                     break;
                 }
             }
         }
 
-        float total = me.m_library.m_cards.Count;
+        float total = target.m_library.m_cards.Count;
         // Computed but not used in the result.
         float factor = 100.0f * caster.m_aiWatcher.m_currentTerminalRound / Utils.Max(total - 10.0f, 0.01f);
 
         gainValue += value;
 
-        return me.m_library.m_cards.Count < 5 ? 0 : param.CAST_TOWIN_PRIORITY;
+        return target.m_library.m_cards.Count < 5 ? 0 : param.CAST_TOWIN_PRIORITY;
     }
 
     /// <summary>
@@ -52,32 +52,32 @@ public class MemoryLost: Trap
         AI_Parameter param = AI_Parameter.GetInstance();
 
         Caster caster = GetCaster();
-        Caster me = GetTarget();
+        Caster target = GetTarget();
 
-        bool flag = false;
+        bool hasStrongAttacker = false;
 
         foreach (Card card in caster.m_ground.m_cards)
         {
             if (card.CalcAttack() > 100.0f)
             {
-                flag = true;
+                hasStrongAttacker = true;
                 break;
             }
         }
 
-        if (!flag)
+        if (!hasStrongAttacker)
         {
             foreach (Card card in caster.m_hand.m_cards)
             {
                 if (card.CalcAttack() > 100.0f)
                 {
-                    flag = true;
+                    hasStrongAttacker = true;
                     break;
                 }
             }
         }
 
-        return flag ? 1.0f : param.TRIGGER_CONDITIONS_CHANCE;
+        return hasStrongAttacker ? 1.0f : param.TRIGGER_CONDITIONS_CHANCE;
     }
 
     protected override void RegisterCondition()
@@ -113,24 +113,24 @@ public class MemoryLost: Trap
             target.FillHand();
 
 
-            List<Card> tempcards = new List<Card>();
+            List<Card> candidates = new List<Card>();
             foreach (Card card in target.m_ground.m_cards)
             {
                 if ((card.CalcAbility() & CardAbility.CA_Resilience) == 0)
                 {
-                    tempcards.Add(card);
+                    candidates.Add(card);
                 }
             }
 
             System.Random rng = GetHandler().m_battleController.GetRNG();
-            tempcards.Shuffle(rng);
+            candidates.Shuffle(rng);
 
-            int acount = 3;
+            int destroyCount = 3;
             // Fewer than three eligible cards destroys all of them.
-            acount = Utils.Min(tempcards.Count, acount);
-            for (int ii = 0; ii < acount; ++ii)
+            destroyCount = Utils.Min(candidates.Count, destroyCount);
+            for (int ii = 0; ii < destroyCount; ++ii)
             {
-                tempcards[ii].DestroyDirectly(this);
+                candidates[ii].DestroyDirectly(this);
             }
         }
     }

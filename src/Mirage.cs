@@ -18,7 +18,7 @@ public class Mirage : Enchantment
         BattleHandler handler = GetHandler();
         Caster owner = GetCaster();
         float gainMod = 0f;
-        float remainAT = CalcMaxLife();
+        float remainingLife = CalcMaxLife();
         foreach (Team team in handler.m_battle.m_teams)
         {
             if (team == owner.m_team)
@@ -35,9 +35,9 @@ public class Mirage : Enchantment
                         (card.CalcElement() & CardElement.CE_Nature) != CardElement.CE_None &&
                         (card.CalcAbility() & CardAbility.CA_Unblockable) == 0)
                     {
-                        remainAT -= card.CalcAttack();
+                        remainingLife -= card.CalcAttack();
                         gainMod = ai.GetBasicCastSpend(card.GetProperty());
-                        if (remainAT <= 0)
+                        if (remainingLife <= 0)
                         {
                             break;
                         }

@@ -18,7 +18,7 @@ public class NTree
     // the choices of an option step
     public List<string> m_options = new List<string>();
     // a wait for the end that goes on after a defeat too
-    public bool m_flag;
+    public bool m_afterDefeat;
     public Dialog_Base.CustomAction m_action;
 
     public NTree(DialogStep step)

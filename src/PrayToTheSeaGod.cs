@@ -53,9 +53,9 @@ public class PoseidonEffect : Effect
             Caster caster = attachedTarget as Caster;
             if(caster != null)
             {
-                var place = caster.m_hand;
-                m_modGainValue.SetTarget(place);
-                m_modPriority.SetTarget(place);
+                var hand = caster.m_hand;
+                m_modGainValue.SetTarget(hand);
+                m_modPriority.SetTarget(hand);
 
                 // Only casters outside the prayer's team also get the extra cycle cost value.
                 if(caster.m_team != m_prayer.m_team)
@@ -63,7 +63,7 @@ public class PoseidonEffect : Effect
                     // One cost modifier is shared by every enemy target.
                     if(m_modCostValue == null)
                         m_modCostValue = new Modifier_Add(ModifierType.MT_Card_CalcCycleCostValue, this, 100);
-                    m_modCostValue.SetTarget(place);
+                    m_modCostValue.SetTarget(hand);
                 }
             }
         }
@@ -126,16 +126,16 @@ public class PrayToTheSeaGod : Ritual
 
         // The value is 100 for each ally beyond this caster plus 100 for each card in hand that
         // cannot be cycled.
-        float otherCount = 100f * (watcher.m_currentAllyAmount - 1f);
+        float estimatedGain = 100f * (watcher.m_currentAllyAmount - 1f);
         foreach(Card card in caster.m_hand.m_cards)
         {
             if(!card.IsCyclable())
             {
-                otherCount += 100f;
+                estimatedGain += 100f;
             }
         }
 
-        gainValue += otherCount;
+        gainValue += estimatedGain;
 
         return Macro.OK_RESULT;
     }
@@ -143,8 +143,8 @@ public class PrayToTheSeaGod : Ritual
 
     protected override void RegisterCondition()
     {
-        EventHandler OnManaChange = new EventHandler(CheckModMana);
-        GetHandler().RegisterEvent(BattleEventType.BE_OnManaChange, this, OnManaChange);
+        EventHandler onManaChange = new EventHandler(CheckModMana);
+        GetHandler().RegisterEvent(BattleEventType.BE_OnManaChange, this, onManaChange);
     }
 
     protected override void UnregisterCondition()

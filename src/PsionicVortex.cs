@@ -36,7 +36,7 @@ public class PsionicVortex : Sorcery
         Card card = caster.m_ground.m_cards.Last?.Value;
         if (card != null)
         {
-            List<Card> cards = new List<Card>();
+            List<Card> matches = new List<Card>();
 
             // The matches are gathered before any is moved, so the library is not changed while
             // being iterated.
@@ -45,15 +45,15 @@ public class PsionicVortex : Sorcery
             {
                 if (libraryCard.GetProperty().m_id == card.GetProperty().m_id)
                 {
-                    cards.Add(libraryCard);
-                    if (cards.Count == 5)
+                    matches.Add(libraryCard);
+                    if (matches.Count == 5)
                     {
                         break;
                     }
                 }
             }
 
-            foreach (Card libraryCard in cards)
+            foreach (Card libraryCard in matches)
             {
                 libraryCard.PlaceNether();
             }

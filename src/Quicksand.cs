@@ -14,7 +14,7 @@ public class Quicksand: Trap
     {
         AI_Parameter param = AI_Parameter.GetInstance();
 
-        Caster caster2 = GetTarget();
+        Caster target = GetTarget();
 
         // transfer the card arising from trap
         float impact = 0.0f;
@@ -22,7 +22,7 @@ public class Quicksand: Trap
         float count = 0.0f;
 
         // count benifit of destory card
-        foreach (Card card in caster2.m_ground.m_cards)
+        foreach (Card card in target.m_ground.m_cards)
         {
             if ((card.CalcAbility() & CardAbility.CA_Resilience) == 0)
             {
@@ -68,18 +68,18 @@ public class Quicksand: Trap
 
         // destory all cards without resilience
         List<Card> cards = new List<Card>(caster.m_ground.m_cards);
-        int acount = 0;
+        int destroyedCount = 0;
         foreach (Card card in cards)
         {
             if ((card.CalcAbility() & CardAbility.CA_Resilience) == 0)
             {
                 card.DestroyDirectly(this);
-                ++acount;
+                ++destroyedCount;
             }
         }
 
         // summon permanent
-        for (int ii = 0; ii < acount; ++ii)
+        for (int ii = 0; ii < destroyedCount; ++ii)
         {
             GetHandler().SummonPermanent(caster, 68, this);
         }

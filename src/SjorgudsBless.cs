@@ -19,69 +19,69 @@ public class SjorgudsBless: Sorcery
         AI_Parameter param = AI_Parameter.GetInstance();
         AICasterWatcher watcher = caster.m_aiWatcher;
 
-        float self = param.GetBasicCastSpend(GetProperty());
-        float spend = 0.0f;
-        float gain = 0.0f;
-        float incount = 0.0f;
-        float gaincount = 0.0f;
-        float count = 0.0f;
-        float count2 = 0.0f;
+        float selfSpend = param.GetBasicCastSpend(GetProperty());
+        float summonedSpend = 0.0f;
+        float allySummonedSpend = 0.0f;
+        float enemySummonedSpend = 0.0f;
+        float rescueBalance = 0.0f;
+        float pileReturnCount = 0.0f;
+        float libraryCount = 0.0f;
         foreach (Team team in handler.m_battle.m_teams)
         {
-            foreach (Caster caster2 in team.m_casters)
+            foreach (Caster teamCaster in team.m_casters)
             {
-                foreach (Card card in caster2.m_ground.m_cards)
+                foreach (Card card in teamCaster.m_ground.m_cards)
                 {
                     if (card.IsSummoned())
                     {
-                        spend += param.GetBasicCastSpend(card.GetProperty());
+                        summonedSpend += param.GetBasicCastSpend(card.GetProperty());
                     }
                 }
 
-                foreach (Card card2 in caster2.m_pile.m_cards)
+                foreach (Card pileCard in teamCaster.m_pile.m_cards)
                 {
                     // Non-sorcery pile cards are what CastImpl sends back to the library, so only
                     // they count toward refilling.
-                    if (card2.GetProperty().m_type != CardType.CT_Sorcery)
+                    if (pileCard.GetProperty().m_type != CardType.CT_Sorcery)
                     {
-                        ++count;
+                        ++pileReturnCount;
                     }
                 }
-                count2 = caster2.m_library.m_cards.Count;
-                if (caster2.m_team == caster.m_team)
+                libraryCount = teamCaster.m_library.m_cards.Count;
+                if (teamCaster.m_team == caster.m_team)
                 {
                     // Counts a caster whose library is below the danger amount but the pile return
                     // would lift it above.
-                    if (count2 < param.DANGEROUS_LIBRARY_AMOUNT
-                        && count2 + count > param.DANGEROUS_LIBRARY_AMOUNT)
+                    if (libraryCount < param.DANGEROUS_LIBRARY_AMOUNT
+                        && libraryCount + pileReturnCount > param.DANGEROUS_LIBRARY_AMOUNT)
                     {
-                        gaincount += 1.0f;
+                        rescueBalance += 1.0f;
                     }
 
-                    gain += spend;
+                    allySummonedSpend += summonedSpend;
                 }
                 else
                 {
-                    if (count2 < param.DANGEROUS_LIBRARY_AMOUNT
-                        && count2 + count > param.DANGEROUS_LIBRARY_AMOUNT)
+                    if (libraryCount < param.DANGEROUS_LIBRARY_AMOUNT
+                        && libraryCount + pileReturnCount > param.DANGEROUS_LIBRARY_AMOUNT)
                     {
-                        gaincount -= 1.0f;
+                        rescueBalance -= 1.0f;
                     }
 
-                    incount += spend;
+                    enemySummonedSpend += summonedSpend;
                 }
                 // Per-caster totals are reset so each caster's sums stay separate.
-                count = 0.0f;
-                spend = 0.0f;
+                pileReturnCount = 0.0f;
+                summonedSpend = 0.0f;
             }
         }
 
         // Net balance of rescued allies over rescued enemies decides the sign; a tie adds nothing.
-        float impact = gaincount > 0.0f ? self : 0.0f;
-        float impact2 = gaincount < 0.0f ? self : 0.0f;
+        float selfGain = rescueBalance > 0.0f ? selfSpend : 0.0f;
+        float selfCost = rescueBalance < 0.0f ? selfSpend : 0.0f;
 
-        gainValue += impact + incount;
-        otherCost += impact2 + gain;
+        gainValue += selfGain + enemySummonedSpend;
+        otherCost += selfCost + allySummonedSpend;
 
         return 0;
     }
@@ -92,9 +92,9 @@ public class SjorgudsBless: Sorcery
     /// </summary>
     protected override void CastImpl()
     {
-        List<Card> temp = new List<Card>();
+        List<Card> pileCards = new List<Card>();
         List<Card> groundCards = new List<Card>();
-        List<Place> places = new List<Place>();
+        List<Place> libraries = new List<Place>();
         List<Caster> casters = new List<Caster>();
         foreach (Caster caster in Macro.TraverseCaster(GetHandler(), GetCaster()))
         {
@@ -106,7 +106,7 @@ public class SjorgudsBless: Sorcery
             // Ground cards are copied first because PlacePile changes the ground while it would be
             // iterated.
             groundCards.AddRange(caster.m_ground.m_cards);
-            places.Add(caster.m_library);
+            libraries.Add(caster.m_library);
 
             casters.Add(caster);
         }
@@ -123,9 +123,9 @@ public class SjorgudsBless: Sorcery
         // library if not sorceries.
         foreach (Caster caster in casters)
         {
-            temp.AddRange(caster.m_pile.m_cards);
+            pileCards.AddRange(caster.m_pile.m_cards);
         }
-        foreach (Card card in temp)
+        foreach (Card card in pileCards)
         {
             if (card.GetProperty().m_type != CardType.CT_Sorcery)
             {
@@ -133,7 +133,7 @@ public class SjorgudsBless: Sorcery
             }
         }
 
-        foreach (Place place in places)
+        foreach (Place place in libraries)
         {
             place.Shuffle();
         }

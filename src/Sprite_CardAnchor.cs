@@ -25,8 +25,8 @@ public class Sprite_CardAnchor : MonoBehaviour
     public void SetJewelryID(int key, GameObjectDelegate onClicked)
     {
         GameObject prefab = Resources.Load<GameObject>("Prefabs/Main/Character/Passive");
-        GameObject obj = UITools.AddGameObject(prefab, transform);
-        Sprite_Jewelry jewelry = obj.GetComponent<Sprite_Jewelry>();
+        GameObject jewelryObject = UITools.AddGameObject(prefab, transform);
+        Sprite_Jewelry jewelry = jewelryObject.GetComponent<Sprite_Jewelry>();
         jewelry.SetInfo(JewelryData.GetIDFromKey(key), JewelryData.GetLevelFromKey(key));
 
         m_propField = null;
@@ -45,8 +45,8 @@ public class Sprite_CardAnchor : MonoBehaviour
     public void SetCardID(int id, GameObjectDelegate onClicked)
     {
         GameObject prefab = Resources.Load<GameObject>("Prefabs/Main/Character/Card");
-        GameObject obj = UITools.AddGameObject(prefab, transform);
-        Sprite_StaticCard card = obj.GetComponent<Sprite_StaticCard>();
+        GameObject cardObject = UITools.AddGameObject(prefab, transform);
+        Sprite_StaticCard card = cardObject.GetComponent<Sprite_StaticCard>();
         card.SetInfo(id);
         card.HideAllCount();
 
@@ -124,11 +124,11 @@ public class Sprite_CardAnchor : MonoBehaviour
         s_rotating = false;
     }
 
-    protected System.Collections.IEnumerator WaitForSecondAndDo(float seconds, VoidDelegate something)
+    protected System.Collections.IEnumerator WaitForSecondAndDo(float seconds, VoidDelegate onDone)
     {
         yield return new WaitForSeconds(seconds);
-        if (something != null)
-            something();
+        if (onDone != null)
+            onDone();
     }
 
     /// <summary>

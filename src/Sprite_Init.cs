@@ -157,8 +157,8 @@ public class Sprite_Init : MonoBehaviour
                 // This keeps the login screen at the device aspect ratio against a reference width
                 // of 1334. For example, 1080 / 1920 = 0.5625 gives a height of 1334 * 0.5625 ≈
                 // 750.
-                float truncHeight = (float) Screen.height / (float) Screen.width;
-                screen.GetComponent<UIWidget>().height = (int) ((float) 1334 * truncHeight);
+                float aspectRatio = (float) Screen.height / (float) Screen.width;
+                screen.GetComponent<UIWidget>().height = (int) ((float) 1334 * aspectRatio);
                                
                 
                 // Show Version
@@ -324,9 +324,9 @@ public class Sprite_Init : MonoBehaviour
         /// This re-shows itself as its own dismissal callback, passing the same message along, so
         /// the dialog can never be closed for good.
         /// </summary>
-        void EternalNotifyVersion(object obj)
+        void EternalNotifyVersion(object message)
         {                
-                MessageDialog.ShowNoOptBegin(obj.ToString(), EternalNotifyVersion, obj);
+                MessageDialog.ShowNoOptBegin(message.ToString(), EternalNotifyVersion, message);
         }
         
         void CheckVersionNotify()
@@ -606,9 +606,9 @@ public class Sprite_Init : MonoBehaviour
         
         void OnBeginScreenButtonClicked(GameObject go)
         {       
-                Transform panel = transform.Find("LoginScreen/Begin");                                                
+                Transform beginButton = transform.Find("LoginScreen/Begin");                                                
                 
-                UIEventListener listener = panel.GetComponent<UIEventListener>();
+                UIEventListener listener = beginButton.GetComponent<UIEventListener>();
                 // Unsubscribing first stops a second tap during the shake from starting another
                 // shake and fade.
                 listener.onClick -= OnBeginScreenButtonClicked;                 
@@ -618,14 +618,14 @@ public class Sprite_Init : MonoBehaviour
                 Shaker.Begin(go, go.transform.localPosition, 1f, 0f, 0.2f, 10f, true, 0.8f, AfterBeginScreenButtonClicked);
         
                 // Alpha
-                Transform father = transform.Find("LoginScreen");
-                Alphator.Begin(father.gameObject, 1f, 0f, 0.8f);
+                Transform loginScreen = transform.Find("LoginScreen");
+                Alphator.Begin(loginScreen.gameObject, 1f, 0f, 0.8f);
         }
         
         void AfterBeginScreenButtonClicked()
         {
-                Transform father = transform.Find("LoginScreen");                
-                father.gameObject.SetActive(false);
+                Transform loginScreen = transform.Find("LoginScreen");                
+                loginScreen.gameObject.SetActive(false);
                 NextStep();    
         }
         
@@ -753,8 +753,8 @@ public class Sprite_Init : MonoBehaviour
                 }
                 else
                 {
-                        string backupFolder = MainGameRoot.GetStepBackupPath();
-                        BattleRoot.StepData stepData = IOExtensions.LoadJsonData<BattleRoot.StepData>(backupFolder);
+                        string backupPath = MainGameRoot.GetStepBackupPath();
+                        BattleRoot.StepData stepData = IOExtensions.LoadJsonData<BattleRoot.StepData>(backupPath);
                         // A seed above -1 marks a saved battle that is still unfinished. A missing
                         // file or a seed of -1 skips straight to the announcements.
                         if(stepData != null && stepData.m_seed > -1)

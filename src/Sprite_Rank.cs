@@ -190,9 +190,9 @@ public class Sprite_Rank : Sprite_LevelNode {
 
 		if(l_pvpData.FightCharTID != 0) {
 			CharacterIDData l_idData = l_playerData.FightingCharacterIDData;
-			CharacterData l_dataData = l_playerData.FightingCharacterData;
+			CharacterData l_charData = l_playerData.FightingCharacterData;
 
-			RefreshByCharacterData(l_idData, l_dataData, l_pvpData);
+			RefreshByCharacterData(l_idData, l_charData, l_pvpData);
 
 			SetupRecordButton(true);
 		} else {

@@ -40,7 +40,7 @@ public class Sprite_Slot : MonoBehaviour {
 	void Initialize() {
 	}
 
-	public void SetData(Sprite_Stage parent, int slot, CasterSlotType slotType, object data, bool unknown) {
+	public void SetData(Sprite_Stage parent, int slot, CasterSlotType slotType, object data, bool assist) {
 		Initialize();
 
 		m_parent = parent;
@@ -60,11 +60,11 @@ public class Sprite_Slot : MonoBehaviour {
 
 		if(data != null) {
 			if(data is CharacterData) {
-				l_portraitSprite.SetCharacterData((CharacterData)data, MainGameRoot.s_playerData.PlayerID, slot, slotType, this, unknown);
+				l_portraitSprite.SetCharacterData((CharacterData)data, MainGameRoot.s_playerData.PlayerID, slot, slotType, this, assist);
 			} else if(data is FixData) {
-				l_portraitSprite.SetFixData((FixData)data, slot, slotType, this, unknown);
+				l_portraitSprite.SetFixData((FixData)data, slot, slotType, this, assist);
 			} else if(data is CharacterPackData) {
-				l_portraitSprite.SetPvPData((CharacterPackData)data, slot, slotType, this, unknown);
+				l_portraitSprite.SetPvPData((CharacterPackData)data, slot, slotType, this, assist);
 			}
 		} else {
 			l_portraitSprite.SetEmptyData(slot, slotType, this);

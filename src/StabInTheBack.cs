@@ -14,10 +14,10 @@ public class StabInTheBack: Trap
     {
         AI_Parameter param = AI_Parameter.GetInstance();
 
-        Card card0 = GetTarget().m_ground.m_cards.First?.Value;
+        Card firstCard = GetTarget().m_ground.m_cards.First?.Value;
 
-        float impact = param.GetLifeInfluence((card0 != null ? card0.CalcAttack() : param.GetAssumeAverageNumber(NumericType.NT_Damage, CardType.CT_Permanent)));
-        float spend = param.GetBasicCastSpend(card0 != null ? card0.GetProperty() : null);
+        float impact = param.GetLifeInfluence((firstCard != null ? firstCard.CalcAttack() : param.GetAssumeAverageNumber(NumericType.NT_Damage, CardType.CT_Permanent)));
+        float spend = param.GetBasicCastSpend(firstCard != null ? firstCard.GetProperty() : null);
 
         gainValue += impact + spend;
 
@@ -39,9 +39,9 @@ public class StabInTheBack: Trap
         {
             if (team != caster.m_team)
             {
-                foreach (Caster caster2 in team.m_casters)
+                foreach (Caster enemy in team.m_casters)
                 {
-                    foreach (Card card in caster2.m_ground.m_cards)
+                    foreach (Card card in enemy.m_ground.m_cards)
                     {
                         if (card.GetProperty().m_type == CardType.CT_Permanent)
                         {

@@ -16,7 +16,7 @@ public class UIEffectManager : SilentBehaviour
     /// Keyed by ability instead of object; only the Resilience path writes here, and nothing here
     /// removes entries from it.
     /// </summary>
-    Dictionary<CardAbility, Dictionary<Card, GameObject>> m_effectMap2 = new Dictionary<CardAbility, Dictionary<Card, GameObject>>();
+    Dictionary<CardAbility, Dictionary<Card, GameObject>> m_abilityEffectMap = new Dictionary<CardAbility, Dictionary<Card, GameObject>>();
 
     // This samples:
     //     - attached objects
@@ -26,18 +26,18 @@ public class UIEffectManager : SilentBehaviour
     {
         if (!m_effectMap.ContainsKey(key))
         {
-            Dictionary<Card, GameObject> an = new Dictionary<Card, GameObject>();
-            an.Add(card, obj);
-            m_effectMap.Add(key, an);
+            Dictionary<Card, GameObject> cardMap = new Dictionary<Card, GameObject>();
+            cardMap.Add(card, obj);
+            m_effectMap.Add(key, cardMap);
         }
         else
         {
-            Dictionary<Card, GameObject> an = m_effectMap[key];
-            if (an.ContainsKey(card))
+            Dictionary<Card, GameObject> cardMap = m_effectMap[key];
+            if (cardMap.ContainsKey(card))
             {
                 return false;
             }
-            an.Add(card, obj);
+            cardMap.Add(card, obj);
         }
         return true;
     }
@@ -45,20 +45,20 @@ public class UIEffectManager : SilentBehaviour
 
     private bool AddToMultiMap(CardAbility key, Card card, GameObject obj)
     {
-        if (!m_effectMap2.ContainsKey(key))
+        if (!m_abilityEffectMap.ContainsKey(key))
         {
-            Dictionary<Card, GameObject> an = new Dictionary<Card, GameObject>();
-            an.Add(card, obj);
-            m_effectMap2.Add(key, an);
+            Dictionary<Card, GameObject> cardMap = new Dictionary<Card, GameObject>();
+            cardMap.Add(card, obj);
+            m_abilityEffectMap.Add(key, cardMap);
         }
         else
         {
-            Dictionary<Card, GameObject> an = m_effectMap2[key];
-            if (an.ContainsKey(card))
+            Dictionary<Card, GameObject> cardMap = m_abilityEffectMap[key];
+            if (cardMap.ContainsKey(card))
             {
                 return false;
             }
-            an.Add(card, obj);
+            cardMap.Add(card, obj);
         }
         return true;
     }
@@ -71,12 +71,12 @@ public class UIEffectManager : SilentBehaviour
     {
         if (m_effectMap.ContainsKey(key))
         {
-            Dictionary<Card, GameObject> li = m_effectMap[key];
-            if (li.ContainsKey(card))
+            Dictionary<Card, GameObject> cardMap = m_effectMap[key];
+            if (cardMap.ContainsKey(card))
             {
-                GameObject go = li[card];
-                li.Remove(card);
-                if (li.Count == 0)
+                GameObject go = cardMap[card];
+                cardMap.Remove(card);
+                if (cardMap.Count == 0)
                 {
                     m_effectMap.Remove(key);
                 }
@@ -156,8 +156,8 @@ public class UIEffectManager : SilentBehaviour
     private void OnIgniteAttached(SilenctEventParam eventParam)
     {
         BattleEventDesc_AttachObject desc = (BattleEventDesc_AttachObject)eventParam.m_eventDesc;
-        GameObject seal = Resources.Load<GameObject>("Prefabs/Effect/Status/Ignite");
-        OnObjectAttached((Card)eventParam.m_invoker, desc.m_attachedObject, seal);
+        GameObject ignite = Resources.Load<GameObject>("Prefabs/Effect/Status/Ignite");
+        OnObjectAttached((Card)eventParam.m_invoker, desc.m_attachedObject, ignite);
     }
 
     private void OnAbsorbActivated(SilenctEventParam eventParam)
@@ -187,7 +187,7 @@ public class UIEffectManager : SilentBehaviour
     {
         BattleEventDesc_CardPassive desc = (BattleEventDesc_CardPassive)eventParam.m_eventDesc;
         GameObject obj = Resources.Load<GameObject>("Prefabs/Effect/Status/Resilience");
-        // Keyed by ability in m_effectMap2, which the deactivation path never reads.
+        // Keyed by ability in m_abilityEffectMap, which the deactivation path never reads.
         OnObjectAttached((Card)eventParam.m_invoker, desc.m_cardAbility, obj);
     }
 

@@ -20,7 +20,7 @@ public class WindOfAwaken : Sorcery
         AI_Parameter param = AI_Parameter.GetInstance();
         Caster caster = GetCaster();
 
-        float htotal = 0.0f;
+        float missingLife = 0.0f;
         float gain = 0.0f;
         foreach (Card card in caster.m_ground.m_cards)
         {
@@ -28,9 +28,9 @@ public class WindOfAwaken : Sorcery
             {
                 // Assigned, not accumulated: only the current card's missing life is used in its
                 // term.
-                htotal = card.CalcMaxLife() - card.GetCurrentLife();
-                htotal = htotal > 100.0f ? 100.0f : htotal;
-                gain += card.CalcAttack() * (htotal / 50.0f);
+                missingLife = card.CalcMaxLife() - card.GetCurrentLife();
+                missingLife = missingLife > 100.0f ? 100.0f : missingLife;
+                gain += card.CalcAttack() * (missingLife / 50.0f);
             }
         }
 

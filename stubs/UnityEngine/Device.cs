@@ -1,4 +1,4 @@
-// Stand-in for Unity's device and application statics (Screen, Application, SystemInfo, Handheld, GUI): printed or fixed values.
+// Stand-in for Unity's device and application statics (Screen, Application, SystemInfo, Handheld, GUI), 2D colliders, UI.Graphic and SceneManager: printed or fixed values.
 using System;
 using System.IO;
 using System.Security.Cryptography;
