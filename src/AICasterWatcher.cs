@@ -249,7 +249,7 @@ public class AICasterWatcher
 
     private float Evaluate(Card card, AI_Parameter ai, out int priority)
     {
-        float actionCost = m_caster.CalcActionCost() / 100f * ai.DEFAULT_CYCLE_VALUE;
+        float actionCost = m_caster.CalcActionCost() / Caster.ACTION_COST * ai.DEFAULT_CYCLE_VALUE;
         float otherCost = 0;
         float gainValue = 0;
         float manaCost;

@@ -13,8 +13,7 @@ public class ConeOfIce: Sorcery
     {
         base.OnBorn();
 
-        EventHandler handler = new EventHandler(CheckFreeze);
-        GetHandler().RegisterEvent(BattleEventType.BE_Caster_AfterStatusChange, this, handler);
+        GetHandler().RegisterEvent(BattleEventType.BE_Caster_AfterStatusChange, this, new EventHandler(CheckFreeze));
     }
 
     protected override void OnTerminate()

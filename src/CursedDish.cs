@@ -50,10 +50,10 @@ public class CursedDish : Enchantment
         AI_Parameter ai = AI_Parameter.GetInstance();
         // AI score: 50 for each expected time the owner is attacked, minus 100 for each assumed
         // turn. A positive result counts as gain and a non-positive one as extra cost.
-        float lifeCycle = ai.GetLifeCycle(this, 3);
+        int lifeCycle = ai.GetLifeCycle(this, 3);
         Caster owner = GetCaster();
         AICasterWatcher watcher = owner.m_aiWatcher;
-        float underAttackTimes = watcher.GetUnderAttackTimes((int)lifeCycle);
+        float underAttackTimes = watcher.GetUnderAttackTimes(lifeCycle);
         float gainMod = 50f * underAttackTimes - lifeCycle * 100f;
         gainMod = ai.GetLifeInfluence(gainMod, true);
         gainMod = ai.ManaLifeTransfer(gainMod, owner.m_aiWatcher.m_manaLifeTransferRate);

@@ -21,24 +21,19 @@ public static class DB_Curve
         if (File.Exists(path))
         {
             using FileStream fs = new FileStream(path, FileMode.Open);
-            if (fs != null)
-            {
-                using StreamReader reader = new StreamReader(fs);
-                string data = reader.ReadToEnd();
+            using StreamReader reader = new StreamReader(fs);
+            string data = reader.ReadToEnd();
 
-                if(decode)
-                    data = DataPackage.DeCryptData(data);
-                // If the JSON yields null, s_field keeps its previous values instead of being
-                // replaced.
-                CurveField field = JsonConvert.DeserializeObject<CurveField>(data);
-                if (field != null)
-                {
-                    s_field = field;
-                }
-                reader.Close();
-                fs.Close();
-                return data;
+            if(decode)
+                data = DataPackage.DeCryptData(data);
+            // If the JSON yields null, s_field keeps its previous values instead of being
+            // replaced.
+            CurveField field = JsonConvert.DeserializeObject<CurveField>(data);
+            if (field != null)
+            {
+                s_field = field;
             }
+            return data;
         }
         return string.Empty;
     }
@@ -225,7 +220,7 @@ public static class DB_Curve
 	
     public static float GetPassiveMultiplierByLevel(int level, float multiplier, float power)
     {
-        return (float)Math.Pow((double)level * (double)multiplier / 1000, (double)power);
+        return (float)Math.Pow((double)level * multiplier / 1000, power);
     }
 
     public static int GetResetCost(int charLv)
@@ -269,7 +264,7 @@ public static class DB_Curve
     public static float GetBaseJewelryExp(short level, short star)
     {
         // Star 1 gives a factor of D^0 = 1. Each extra star multiplies the experience by m_bje_D.
-        return (float)((Math.Pow((float)level, s_field.m_bje_C) * s_field.m_bje_B + s_field.m_bje_A) * Math.Pow(s_field.m_bje_D, star-1));
+        return (float)((Math.Pow(level, s_field.m_bje_C) * s_field.m_bje_B + s_field.m_bje_A) * Math.Pow(s_field.m_bje_D, star-1));
     }
 
     /// <summary>
@@ -316,7 +311,7 @@ public static class DB_Curve
             if (thisExp > exp)
             {
                 float prob = (exp - lastExp) / (thisExp - lastExp);
-                return (float)(l - 1) + prob;
+                return (l - 1) + prob;
             }
         }
         return 10.0f;
@@ -409,7 +404,7 @@ public static class DB_Curve
 
     public static int GetHonorFromScore(int rank, int fightCount)
     {
-        float tRank = (float)Math.Pow((float)rank / (float)GetStandardScore(), s_field.m_hfs_FixPow) * s_field.m_hfs_FixBase;
+        float tRank = (float)Math.Pow((float)rank / GetStandardScore(), s_field.m_hfs_FixPow) * s_field.m_hfs_FixBase;
         float tFight = Utils.LinearStep(fightCount, s_field.m_hfs_MinFight, s_field.m_hfs_MaxFight);
 
         return Utils.RoundToInt(tRank * tFight);

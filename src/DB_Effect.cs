@@ -134,7 +134,6 @@ public class DB_Effect
         string data = text ? text.text : string.Empty;
         m_effectMap = JsonConvert.DeserializeObject<Dictionary<int, EffectDescMap>>(data) ?? new Dictionary<int, EffectDescMap>();
 
-        text = null;
         text = Resources.Load("ClientData/CasterPassiveEffect") as TextAsset;
         data = text ? text.text : string.Empty;
         // An empty or missing resource deserializes to null, which is swapped for an empty map so

@@ -47,7 +47,6 @@ public class JewelryField
         m_group             = field.m_group;
         m_raceID            = field.m_raceID;
         m_description       = string.Copy(field.m_description);
-        m_element           = field.m_element;
         m_rarity            = field.m_rarity;
         m_star              = field.m_star;
         m_levelable         = field.m_levelable;

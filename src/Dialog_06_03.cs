@@ -5,9 +5,6 @@ public class Dialog_06_03 : Dialog_Base
 {
     private void Start()
     {
-    // id_1 is looked up but not used in the lines below.
-    string id_1 = GetPortrait(1);
-
     NTree root = GetRoot();
     root = AddConversationAndWaitingInstruction(root, "Inka", "Hah! You did great. Judging from how fast you learn, maybe I won't be able to defeat you in two or three years.");
     root = AddConversationAndWaitingInstruction(root, "Arndris", "You're being too kind, Inka. It's my turn to have a game with him.");

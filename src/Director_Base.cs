@@ -186,8 +186,7 @@ public abstract class Director_Base : MonoBehaviour
 	/// </summary>
 	protected virtual void AddHoleInstruction(Vector3 position, int width, int height, string text, MaskToolMain.TextPosition textPos)
 	{
-		Queue<Director_Base.Instruction> instructions = this.m_instruction;
-		Director_Base.HoleInstruction holeInstruction = new Director_Base.HoleInstruction()
+		this.m_instruction.Enqueue(new Director_Base.HoleInstruction()
 		{
 			m_position = position,
 			m_width = width,
@@ -195,8 +194,7 @@ public abstract class Director_Base : MonoBehaviour
 			m_waiting = false,
 			m_text = text,
 			m_textPos = textPos
-		};
-		instructions.Enqueue(holeInstruction);
+		});
 	}
 
 	/// <summary>
@@ -407,7 +405,7 @@ public abstract class Director_Base : MonoBehaviour
 						// Selections that resolve to nothing are skipped. If none resolve, the
 						// hole falls back to a 32x32 default.
 						GameObject target = (holeInstruction.m_childIndex >= 0 ? this.GetGameObject(selection, holeInstruction.m_childIndex) : this.GetGameObject(selection));
-						if (!(target != null))
+						if (target == null)
 						{
 							continue;
 						}
@@ -514,14 +512,14 @@ public abstract class Director_Base : MonoBehaviour
 				case UIWidget.Pivot.Top:
 				case UIWidget.Pivot.TopRight:
 				{
-					position -= new Vector3(0f, (float)widget.height * dupe.transform.localScale.y * 0.5f, 0f);
+					position -= new Vector3(0f, widget.height * dupe.transform.localScale.y * 0.5f, 0f);
 					break;
 				}
 				case UIWidget.Pivot.BottomLeft:
 				case UIWidget.Pivot.Bottom:
 				case UIWidget.Pivot.BottomRight:
 				{
-					position += new Vector3(0f, (float)widget.height * dupe.transform.localScale.y * 0.5f, 0f);
+					position += new Vector3(0f, widget.height * dupe.transform.localScale.y * 0.5f, 0f);
 					break;
 				}
 			}
@@ -531,25 +529,25 @@ public abstract class Director_Base : MonoBehaviour
 				case UIWidget.Pivot.Left:
 				case UIWidget.Pivot.BottomLeft:
 				{
-					position += new Vector3((float)widget.width * dupe.transform.localScale.x * 0.5f, 0f, 0f);
+					position += new Vector3(widget.width * dupe.transform.localScale.x * 0.5f, 0f, 0f);
 					break;
 				}
 				case UIWidget.Pivot.TopRight:
 				case UIWidget.Pivot.Right:
 				case UIWidget.Pivot.BottomRight:
 				{
-					position -= new Vector3((float)widget.width * dupe.transform.localScale.x * 0.5f, 0f, 0f);
+					position -= new Vector3(widget.width * dupe.transform.localScale.x * 0.5f, 0f, 0f);
 					break;
 				}
 			}
-			float scaledWidth = dupe.transform.localScale.x * (float)widget.width;
-			float scaledHeight = dupe.transform.localScale.y * (float)widget.height;
+			float scaledWidth = dupe.transform.localScale.x * widget.width;
+			float scaledHeight = dupe.transform.localScale.y * widget.height;
 			// The bounds grow by half the scaled size around each centre, which gives the union
 			// box of all targets.
-			minX = Utils.Min<float>(minX, position.x - scaledWidth * 0.5f);
-			minY = Utils.Min<float>(minY, position.y - scaledHeight * 0.5f);
-			maxX = Utils.Max<float>(maxX, position.x + scaledWidth * 0.5f);
-			maxY = Utils.Max<float>(maxY, position.y + scaledHeight * 0.5f);
+			minX = Utils.Min(minX, position.x - scaledWidth * 0.5f);
+			minY = Utils.Min(minY, position.y - scaledHeight * 0.5f);
+			maxX = Utils.Max(maxX, position.x + scaledWidth * 0.5f);
+			maxY = Utils.Max(maxY, position.y + scaledHeight * 0.5f);
 			// Destroy is deferred to the end of the frame, so the temporary object exists until
 			// then.
 			UnityEngine.Object.Destroy(dupe);
@@ -585,6 +583,5 @@ public abstract class Director_Base : MonoBehaviour
 	{
 		yield return new WaitForSeconds(time);
 		onDone();
-		yield break;
 	}
 }

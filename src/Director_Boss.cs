@@ -49,7 +49,7 @@ public class Director_Boss : Director_Base
 		bool hasFriends = MainGameRoot.s_playerData.FriendList.Count > 0;
 		// The player has their own allies if they own more than one character, or if the current
 		// character has more than one slot.
-		bool hasOwnAllies = (MainGameRoot.s_playerData.CharacterIDData.Count > 1 ? true : MainGameRoot.s_playerData.CurrentCharacterIDData.GetSlotCount() > 1);
+		bool hasOwnAllies = MainGameRoot.s_playerData.CharacterIDData.Count > 1 || MainGameRoot.s_playerData.CurrentCharacterIDData.GetSlotCount() > 1;
 		// With no friend and no spare character there is nothing to pick. In that case the guide
 		// sends the player to the social page instead of the selector.
 		if (!hasFriends && !hasOwnAllies)

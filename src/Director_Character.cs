@@ -50,7 +50,7 @@ public class Director_Character : Director_Base
         AddWaitingInstruction();
         // The special-character detour is queued only when the player does not yet own character
         // 11. The check runs while the script is built, not when the steps play.
-        if (!MainGameRoot.s_playerData.CharacterIDData.ContainsKey((short)11))
+        if (!MainGameRoot.s_playerData.CharacterIDData.ContainsKey(11))
         {
             AddHoleInstruction("MainPanel/II_Character/A_Character/FixPart/Options/Button_Change", 2, false, "Oh, right, if you need to, you can think about unlocking a special character.", MaskToolMain.TextPosition.Up);
             AddWaitForSecondsInstruction(0.8f, true);

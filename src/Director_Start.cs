@@ -48,7 +48,6 @@ public class Director_Start : Director_Base
 	private int GetSuitableStageIndex()
 	{
 		short characterId = MainGameRoot.s_playerData.CurrentCharacter.ID;
-		int index = (3 - characterId) % 3;
-		return index;
+		return (3 - characterId) % 3;
 	}
 }

@@ -943,9 +943,7 @@ public class Burn : Sorcery
         otherCost += AI.ManaLifeTransfer(AI.GetLifeInfluence(60f, true),
             watcher.m_manaLifeTransferRate, true);
         bool allow = watcher.CheckAllowLoseLife(60f, 0, false);
-        int prior = allow ? (int)Response.R_OK : AI.SPELL_LIFEDANGER_PRIORITY;
-
-        return prior;
+        return allow ? (int)Response.R_OK : AI.SPELL_LIFEDANGER_PRIORITY;
     }
 
     protected override void CastImpl()

@@ -14,9 +14,7 @@ public class EssenceOfErneuernCrystal : Sorcery
 
         // If losing 200 life is judged too risky, the life-danger priority is returned instead of
         // the OK result.
-        int priority = watcher.CheckAllowLoseLife(200f) ? Macro.OK_RESULT : aiP.SPELL_LIFEDANGER_PRIORITY;
-
-        return priority;
+        return watcher.CheckAllowLoseLife(200f) ? Macro.OK_RESULT : aiP.SPELL_LIFEDANGER_PRIORITY;
     }
 
     protected override void CastImpl()

@@ -13,9 +13,7 @@ public class EssenceOfTheDark : Sorcery
         otherCost += cost;
 
         // Same check as the cast cost, applied to the 100 life lost on cycle.
-        int priority = watcher.CheckAllowLoseLife(100f) ? Macro.OK_RESULT : aiP.SPELL_LIFEDANGER_PRIORITY;
-
-        return priority;
+        return watcher.CheckAllowLoseLife(100f) ? Macro.OK_RESULT : aiP.SPELL_LIFEDANGER_PRIORITY;
     }
 
     protected override void CycleImpl()

@@ -62,8 +62,7 @@ public class Immolation : Sorcery
         float lifeCost = aiP.ManaLifeTransfer(aiP.GetLifeInfluence(destroyLife), watcher.m_manaLifeTransferRate);
         otherCost += lifeCost;
 
-        int priority = watcher.CheckAllowLoseLife(destroyLife) ? Macro.OK_RESULT : aiP.SPELL_LIFEDANGER_PRIORITY;
-        return priority;
+        return watcher.CheckAllowLoseLife(destroyLife) ? Macro.OK_RESULT : aiP.SPELL_LIFEDANGER_PRIORITY;
     }
 
     protected override void CastImpl()

@@ -260,14 +260,14 @@ public class MaskToolMain : MonoBehaviour
 			case MaskToolMain.TextPosition.UpLeft:
 			case MaskToolMain.TextPosition.UpRight:
 			{
-				y = (float)height * 0.5f + MaskToolMain.TextMargin;
+				y = height * 0.5f + MaskToolMain.TextMargin;
 				break;
 			}
 			case MaskToolMain.TextPosition.Down:
 			case MaskToolMain.TextPosition.DownLeft:
 			case MaskToolMain.TextPosition.DownRight:
 			{
-				y = -((float)height * 0.5f + MaskToolMain.TextMargin);
+				y = -(height * 0.5f + MaskToolMain.TextMargin);
 				break;
 			}
 		}
@@ -277,14 +277,14 @@ public class MaskToolMain : MonoBehaviour
 			case MaskToolMain.TextPosition.UpLeft:
 			case MaskToolMain.TextPosition.DownLeft:
 			{
-				x = -((float)width * 0.5f + MaskToolMain.TextMargin);
+				x = -(width * 0.5f + MaskToolMain.TextMargin);
 				break;
 			}
 			case MaskToolMain.TextPosition.Right:
 			case MaskToolMain.TextPosition.UpRight:
 			case MaskToolMain.TextPosition.DownRight:
 			{
-				x = (float)width * 0.5f + MaskToolMain.TextMargin;
+				x = width * 0.5f + MaskToolMain.TextMargin;
 				break;
 			}
 		}
@@ -357,8 +357,8 @@ public class MaskToolMain : MonoBehaviour
 		UIWidget widget = go.GetComponent<UIWidget>();
 		if (widget != null)
 		{
-			halfWidth = (float)widget.width * scale.x * 0.5f;
-			halfHeight = (float)widget.height * scale.y * 0.5f;
+			halfWidth = widget.width * scale.x * 0.5f;
+			halfHeight = widget.height * scale.y * 0.5f;
 			switch (widget.pivot)
 			{
 				case UIWidget.Pivot.TopLeft:
@@ -395,7 +395,7 @@ public class MaskToolMain : MonoBehaviour
 			}
 		}
 		// Half a pixel of slack absorbs the rounding of the hole's size.
-		return System.Math.Abs(position.x - this.m_center.x) + halfWidth <= (float)this.m_width * 0.5f + 0.5f && System.Math.Abs(position.y - this.m_center.y) + halfHeight <= (float)this.m_height * 0.5f + 0.5f;
+		return System.Math.Abs(position.x - this.m_center.x) + halfWidth <= this.m_width * 0.5f + 0.5f && System.Math.Abs(position.y - this.m_center.y) + halfHeight <= this.m_height * 0.5f + 0.5f;
 	}
 
 	private string GetPath()

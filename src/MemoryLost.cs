@@ -14,7 +14,6 @@ public class MemoryLost: Trap
     {
         AI_Parameter param = AI_Parameter.GetInstance();
 
-        Caster caster = GetCaster();
         Caster target = GetTarget();
 
         int maxCards = 3;
@@ -34,13 +33,9 @@ public class MemoryLost: Trap
             }
         }
 
-        float total = target.m_library.m_cards.Count;
-        // Computed but not used in the result.
-        float factor = 100.0f * caster.m_aiWatcher.m_currentTerminalRound / Utils.Max(total - 10.0f, 0.01f);
-
         gainValue += value;
 
-        return target.m_library.m_cards.Count < 5 ? 0 : param.CAST_TOWIN_PRIORITY;
+        return target.m_library.m_cards.Count < param.DANGEROUS_LIBRARY_AMOUNT ? 0 : param.CAST_TOWIN_PRIORITY;
     }
 
     /// <summary>

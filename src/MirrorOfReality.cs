@@ -6,8 +6,6 @@ using System;
 /// </summary>
 public class MirrorOfReality : Enchantment
 {
-    private Modifier_AddPercentageLimit m_modifier;
-
     public MirrorOfReality()
     {
         _SetAbility(CardAbility.CA_Eternal);

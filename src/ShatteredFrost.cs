@@ -38,7 +38,6 @@ public class ShatteredFrost: Sorcery
 
     private Response CountPermanent(BattleObject invoker, BattleEventDesc eventDesc, object data)
     {
-        Card card = invoker as Card;
         BattleEventDesc_PlaceChange desc = eventDesc as BattleEventDesc_PlaceChange;
         // Only moves into or out of a ground can change the ground count, so other moves skip the
         // refresh.

@@ -116,7 +116,7 @@ public class Sprite_CardAnchor : MonoBehaviour
     void BeginRotate()
     {
         // Turns 180 degrees around Y over 0.5 s to show the front face.
-        Rotate.Begin(transform, new Vector3(0, 1, 0), 180, 0, 0.5f, Rotate.Method.Damping_Type1, OnFinishRotation);
+        Rotate.Begin(transform, Vector3.up, 180, 0, 0.5f, Rotate.Method.Damping_Type1, OnFinishRotation);
     }
 
     void OnFinishRotation(GameObject go)

@@ -157,8 +157,8 @@ public class Sprite_Init : MonoBehaviour
                 // This keeps the login screen at the device aspect ratio against a reference width
                 // of 1334. For example, 1080 / 1920 = 0.5625 gives a height of 1334 * 0.5625 ≈
                 // 750.
-                float aspectRatio = (float) Screen.height / (float) Screen.width;
-                screen.GetComponent<UIWidget>().height = (int) ((float) 1334 * aspectRatio);
+                float aspectRatio = (float) Screen.height / Screen.width;
+                screen.GetComponent<UIWidget>().height = (int) (1334 * aspectRatio);
                                
                 
                 // Show Version

@@ -142,7 +142,7 @@ public class Sprite_JewelryOpt : MonoBehaviour
 		{
 			this.m_materials.Add(index);
 			short level = JewelryData.GetLevelFromKey(this.m_items[this.m_target]);
-			this.m_prob.text = (level >= Sprite_JewelryOpt.MaxLevel ? "Upgrade" : string.Concat("Lv", ((int)level + 1).ToString(), "-", System.Math.Min((int)level + this.m_materials.Count, (int)Sprite_JewelryOpt.MaxLevel).ToString()));
+			this.m_prob.text = (level >= Sprite_JewelryOpt.MaxLevel ? "Upgrade" : string.Concat("Lv", (level + 1).ToString(), "-", System.Math.Min(level + this.m_materials.Count, Sprite_JewelryOpt.MaxLevel).ToString()));
 		}
 	}
 
@@ -182,7 +182,7 @@ public class Sprite_JewelryOpt : MonoBehaviour
 		else
 		{
 			int gain = (this.m_onCheatDone != null ? Sprite_JewelryOpt.MaxLevel : 1 + MainGameRoot.s_rng.Next(this.m_materials.Count));
-			result = JewelryData.GetKeyFromIDLevel(id, (short)System.Math.Min(level + gain, (int)Sprite_JewelryOpt.MaxLevel));
+			result = JewelryData.GetKeyFromIDLevel(id, (short)System.Math.Min(level + gain, Sprite_JewelryOpt.MaxLevel));
 		}
 		Dictionary<int, int> map = MainGameRoot.s_playerData.JewelryCollection.m_jewelryMap;
 		this.m_materials.Add(this.m_target);

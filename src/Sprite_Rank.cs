@@ -128,7 +128,7 @@ public class Sprite_Rank : Sprite_LevelNode {
 
 				// A key whose id is not in DB_Jewelry leaves the slot empty rather than failing.
 				if(DB_Jewelry.JewelryMap.ContainsKey(l_id)) {
-					GameObject l_jewelryPrefab = Resources.Load<GameObject>("Prefabs/Main/Character/SlotObject") as GameObject;
+					GameObject l_jewelryPrefab = Resources.Load<GameObject>("Prefabs/Main/Character/SlotObject");
 					m_equippedJewelry = UITools.AddGameObject(l_jewelryPrefab, transform.Find("Equip"));
 					m_equippedJewelry.GetComponent<LongPressListener>().m_onClick += OnJewelrySlotClicked;
 					Sprite_JewelrySlot l_jewelryScript = m_equippedJewelry.GetComponent<Sprite_JewelrySlot>();
@@ -322,8 +322,7 @@ public class Sprite_Rank : Sprite_LevelNode {
 
 					l_passiveScript.transform.localScale = Utils.ToVector3(0.7f);
 
-					GameObject l_go = l_passive;
-					l_go.GetComponent<LongPressListener>().m_onClick += OnMedalSelected;
+					l_passive.GetComponent<LongPressListener>().m_onClick += OnMedalSelected;
 				}
 			}
 

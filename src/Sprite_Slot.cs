@@ -52,7 +52,7 @@ public class Sprite_Slot : MonoBehaviour {
 		Sprite_Portrait l_portraitSprite = null;
 		// A new portrait is created under this slot on every call. Earlier portraits are not
 		// removed here.
-		GameObject l_portrait = Instantiate(DataNodeBase.s_template_Portrait) as GameObject;
+		GameObject l_portrait = Instantiate(DataNodeBase.s_template_Portrait);
 		l_portrait.transform.SetParent(transform, false);
 		l_portrait.transform.localPosition = Vector3.zero;
 		l_portrait.transform.localScale = Vector3.one;

@@ -45,10 +45,8 @@ public class StrataSpring : Enchantment
 
     protected override void EffectOnImpl()
     {
-        EventHandler evh;
-        evh = new EventHandler(CheckGroundElement);
         GetHandler().RegisterEvent(BattleEventType.BE_OnBeginTurn, this,
-                                    evh, GetCaster(), null);
+                                    new EventHandler(CheckGroundElement), GetCaster(), null);
 
         // The null check prevents a second -50 modifier on a repeated effect-on.
         if (m_modifier == null)
@@ -78,10 +76,8 @@ public class StrataSpring : Enchantment
     {
         base.OnChangeCaster();
         GetHandler().UnregisterEvent(BattleEventType.BE_OnBeginTurn, this, null);
-        EventHandler evh;
-        evh = new EventHandler(CheckGroundElement);
         GetHandler().RegisterEvent(BattleEventType.BE_OnBeginTurn, this,
-                                    evh, GetCaster(), null);
+                                    new EventHandler(CheckGroundElement), GetCaster(), null);
 
         // This assumes the effect is on. m_modifier would be null after EffectOffImpl.
         m_modifier.Dispose();

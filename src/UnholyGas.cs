@@ -38,10 +38,8 @@ public class UnholyGas : Enchantment
     {
         Caster owner = GetCaster();
 
-        EventHandler evh;
-        evh = new EventHandler(CheckRound);
         GetHandler().RegisterEvent(BattleEventType.BE_OnBeginTurn, this,
-                                    evh, owner, null);
+                                    new EventHandler(CheckRound), owner, null);
 
         AI_Parameter ai = AI_Parameter.GetInstance();
         float gainManaVal = 30f; // 판단은 정확히 안되지만, 가치는 안정적으로 낸다
@@ -71,10 +69,8 @@ public class UnholyGas : Enchantment
         // The turn trigger is re-registered so it listens to the new owner's turn start and not
         // the old one's.
         GetHandler().UnregisterEvent(BattleEventType.BE_OnBeginTurn, this, null);
-        EventHandler evh;
-        evh = new EventHandler(CheckRound);
         GetHandler().RegisterEvent(BattleEventType.BE_OnBeginTurn, this,
-                                    evh, owner, null);
+                                    new EventHandler(CheckRound), owner, null);
 
         // The modifier is detached and then re-targeted at the new owner's team, keeping the same
         // instance.
