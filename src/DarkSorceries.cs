@@ -329,7 +329,7 @@ public class SoulDevour : Sorcery
         bool bHasConvertible = false;
         float conversionValue = 0;
         float allyTotalGain = 0;
-        float allyCost = 0;
+        float enemyGain = 0;
 
         Dictionary<Caster, int> endRoundByCaster = new Dictionary<Caster, int>();
         Dictionary<Caster, int> soulCountByCaster = new Dictionary<Caster, int>();
@@ -368,7 +368,7 @@ public class SoulDevour : Sorcery
             }
             else
             {
-                allyCost += conversionValue;   
+                enemyGain += conversionValue;   
             }
 
             conversionValue = 0;
@@ -386,12 +386,12 @@ public class SoulDevour : Sorcery
             }
             else
             {
-                allyCost += conversionValue;
+                enemyGain += conversionValue;
             }
         }
 
         gainValue += allyTotalGain;
-        otherCost += allyCost;
+        otherCost += enemyGain;
         return (int)Response.R_OK;
     }
 

@@ -123,9 +123,9 @@ public class MemoryLost: Trap
             int destroyCount = 3;
             // Fewer than three eligible cards destroys all of them.
             destroyCount = Utils.Min(candidates.Count, destroyCount);
-            for (int ii = 0; ii < destroyCount; ++ii)
+            for (int i = 0; i < destroyCount; ++i)
             {
-                candidates[ii].DestroyDirectly(this);
+                candidates[i].DestroyDirectly(this);
             }
         }
     }

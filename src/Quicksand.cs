@@ -64,10 +64,10 @@ public class Quicksand: Trap
     {
         base.TriggerImpl(invoker, desc);
 
-        Caster caster = GetTarget();
+        Caster target = GetTarget();
 
         // destory all cards without resilience
-        List<Card> cards = new List<Card>(caster.m_ground.m_cards);
+        List<Card> cards = new List<Card>(target.m_ground.m_cards);
         int destroyedCount = 0;
         foreach (Card card in cards)
         {
@@ -79,9 +79,9 @@ public class Quicksand: Trap
         }
 
         // summon permanent
-        for (int ii = 0; ii < destroyedCount; ++ii)
+        for (int i = 0; i < destroyedCount; ++i)
         {
-            GetHandler().SummonPermanent(caster, 68, this);
+            GetHandler().SummonPermanent(target, 68, this);
         }
 
     }
