@@ -106,23 +106,17 @@ public class DB_Effect
         if (File.Exists(path))
         {
             using FileStream fs = new FileStream(path, FileMode.Open);
-            if (fs != null)
-            {
-                using StreamReader reader = new StreamReader(fs);
-                string data = reader.ReadToEnd();
+            using StreamReader reader = new StreamReader(fs);
+            string data = reader.ReadToEnd();
 
-                switch (type)
-                {
-                    case InitType.Card:
-                        m_effectMap = JsonConvert.DeserializeObject<Dictionary<int, EffectDescMap>>(data) ?? new Dictionary<int, EffectDescMap>();
-                        break;
-                    case InitType.CasterPassive:
-                        m_passiveEffectMap = JsonConvert.DeserializeObject<Dictionary<short, EffectDescMap>>(data) ?? new Dictionary<short, EffectDescMap>();
-                        break;
-                }
-                
-                reader.Close();
-                fs.Close();
+            switch (type)
+            {
+                case InitType.Card:
+                    m_effectMap = JsonConvert.DeserializeObject<Dictionary<int, EffectDescMap>>(data) ?? new Dictionary<int, EffectDescMap>();
+                    break;
+                case InitType.CasterPassive:
+                    m_passiveEffectMap = JsonConvert.DeserializeObject<Dictionary<short, EffectDescMap>>(data) ?? new Dictionary<short, EffectDescMap>();
+                    break;
             }
         }
     }

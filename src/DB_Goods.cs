@@ -311,37 +311,31 @@ public class DB_Goods {
                 // Open the stream and read it.
                 using FileStream fs = new FileStream(path, FileMode.Open);
 
-                if (fs != null)
+                // Lists are cleared only once the file is open. A null list in the JSON keeps
+                // the cleared old list, leaving that category empty.
+                UninitializeDB();
+
+                using StreamReader sr = new StreamReader(fs);
+                string text = sr.ReadToEnd();
+                if (decode)
                 {
-                    // Lists are cleared only once the file is open. A null list in the JSON keeps
-                    // the cleared old list, leaving that category empty.
-                    UninitializeDB();
-
-                    using StreamReader sr = new StreamReader(fs);
-                    string text = sr.ReadToEnd();
-                    if (decode)
-                    {
-                        text = DataPackage.DeCryptData(text);
-                    }
-                    GoodsLists lists = JsonConvert.DeserializeObject<GoodsLists>(text) ?? new GoodsLists();
-
-                    if (lists.m_stone != null)
-                        s_goodsListStone = lists.m_stone;
-
-                    if (lists.m_general != null)
-                        s_goodsListGeneral = lists.m_general;
-
-                    if (lists.m_honor != null)
-                        s_goodsListHonor = lists.m_honor;
-
-                    if (lists.m_activity != null)
-                        s_goodsListActivity = lists.m_activity;
-
-                    sr.Close();
-                    fs.Close();
-
-                    return text;
+                    text = DataPackage.DeCryptData(text);
                 }
+                GoodsLists lists = JsonConvert.DeserializeObject<GoodsLists>(text) ?? new GoodsLists();
+
+                if (lists.m_stone != null)
+                    s_goodsListStone = lists.m_stone;
+
+                if (lists.m_general != null)
+                    s_goodsListGeneral = lists.m_general;
+
+                if (lists.m_honor != null)
+                    s_goodsListHonor = lists.m_honor;
+
+                if (lists.m_activity != null)
+                    s_goodsListActivity = lists.m_activity;
+
+                return text;
             }
 
             return string.Empty;

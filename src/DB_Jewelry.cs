@@ -134,27 +134,21 @@ public static class DB_Jewelry {
             // Open the stream and read it.
             using FileStream fs = new FileStream(path, FileMode.Open);
             
-            if (fs != null)
+            using StreamReader sr = new StreamReader(fs);
+            string text = sr.ReadToEnd();
+            if (decode)
             {
-                using StreamReader sr = new StreamReader(fs);
-                string text = sr.ReadToEnd();
-                if (decode)
-                {
-                    text = DataPackage.DeCryptData(text);
-                }
-                Dictionary<short, JewelryField> map = JsonConvert.DeserializeObject<Dictionary<short, JewelryField>>(text);
-
-                if (map != null)
-                    s_jewelryMap = map;
-
-                sr.Close();
-                fs.Close();
-
-                // The drawer is rebuilt from a snapshot of the values and does not track later
-                // changes to the map.
-                s_cardDrawer = new JewelryDrawer(new List<JewelryField>(s_jewelryMap.Values));
-                return text;
+                text = DataPackage.DeCryptData(text);
             }
+            Dictionary<short, JewelryField> map = JsonConvert.DeserializeObject<Dictionary<short, JewelryField>>(text);
+
+            if (map != null)
+                s_jewelryMap = map;
+
+            // The drawer is rebuilt from a snapshot of the values and does not track later
+            // changes to the map.
+            s_cardDrawer = new JewelryDrawer(new List<JewelryField>(s_jewelryMap.Values));
+            return text;
         }
         return string.Empty;
 	}

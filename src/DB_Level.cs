@@ -24,19 +24,13 @@ public static class DB_Level
             // Open the stream and read it.
             using FileStream fs = new FileStream(path, FileMode.Open);
 
-            if (fs != null)
+            using StreamReader sr = new StreamReader(fs);
+            text = sr.ReadToEnd();
+            if (decode)
             {
-                using StreamReader sr = new StreamReader(fs);
-                text = sr.ReadToEnd();
-                if (decode)
-                {
-                    text = DataPackage.DeCryptData(text);
-                }
-                s_levelData = JsonConvert.DeserializeObject<LevelData>(text);
-
-                sr.Close();
-                fs.Close();
+                text = DataPackage.DeCryptData(text);
             }
+            s_levelData = JsonConvert.DeserializeObject<LevelData>(text);
         }
 
         if (s_levelData == null)

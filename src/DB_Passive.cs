@@ -42,23 +42,18 @@ public class DB_Passive {
             // Open the stream and read it.
             using FileStream fs = new FileStream(path, FileMode.Open);
 
-            if (fs != null)
+            using StreamReader sr = new StreamReader(fs);
+            string text = sr.ReadToEnd();
+            if (decode)
             {
-                using StreamReader sr = new StreamReader(fs);
-                string text = sr.ReadToEnd();
-                if (decode)
-                {
-                    text = DataPackage.DeCryptData(text);
-                }
-                Dictionary<short, PassiveField> map = JsonConvert.DeserializeObject<Dictionary<short, PassiveField>>(text);
-
-                if (map != null)
-                    s_passiveMap = map;
-
-                sr.Close();
-                fs.Close();
-                return text;
+                text = DataPackage.DeCryptData(text);
             }
+            Dictionary<short, PassiveField> map = JsonConvert.DeserializeObject<Dictionary<short, PassiveField>>(text);
+
+            if (map != null)
+                s_passiveMap = map;
+
+            return text;
         }
 
         return string.Empty;
